@@ -1,0 +1,119 @@
+// Stand-in for the diagram library's node base class, written from the parts' calls.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using MindFusion.Drawing;
+
+namespace MindFusion.Diagramming
+{
+	/// <summary>A node: an item with bounds that links connect.</summary>
+	public abstract partial class DiagramNode : DiagramItem
+	{
+		private RectangleF bounds;
+
+		protected DiagramNode()
+		{
+		}
+
+		protected DiagramNode(Diagram parent) : base(parent)
+		{
+		}
+
+		public DiagramLinkCollection IncomingLinks { get; } = new DiagramLinkCollection();
+		public DiagramLinkCollection OutgoingLinks { get; } = new DiagramLinkCollection();
+
+		public bool Obstacle { get; set; } = true;
+		public bool AllowIncomingLinks { get; set; } = true;
+		public bool AllowOutgoingLinks { get; set; } = true;
+
+		/// <summary>The node's rectangle; setting it moves the ends of its links.</summary>
+		public virtual RectangleF Bounds
+		{
+			get { return bounds; }
+			set { SetBounds(value, true, true); }
+		}
+
+		public virtual void SetBounds(RectangleF rect, bool moveLinks, bool updateGroups)
+		{
+			RectangleF old = bounds;
+			bounds = rect;
+			OnBoundsChanged(old, moveLinks, updateGroups);
+			Invalidate();
+		}
+
+		/// <summary>Called when the bounds change; moves link ends.</summary>
+		protected virtual void OnBoundsChanged(RectangleF oldBounds, bool moveLinks, bool updateGroups)
+		{
+			if (!moveLinks)
+				return;
+			foreach (DiagramLink link in GetAllLinks())
+				link.UpdateFromNodes();
+		}
+
+		public void Move(float x, float y)
+		{
+			Bounds = new RectangleF(x, y, bounds.Width, bounds.Height);
+		}
+
+		public void Resize(float width, float height)
+		{
+			Bounds = new RectangleF(bounds.X, bounds.Y, width, height);
+		}
+
+		public PointF GetCenter()
+		{
+			return new PointF(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+		}
+
+		public List<DiagramLink> GetAllLinks()
+		{
+			var links = new List<DiagramLink>(IncomingLinks);
+			foreach (DiagramLink link in OutgoingLinks)
+				if (!links.Contains(link))
+					links.Add(link);
+			return links;
+		}
+
+		/// <summary>The node's rectangle in its own coordinates, with (0, 0) at its top left.</summary>
+		public RectangleF GetLocalBounds()
+		{
+			return new RectangleF(0, 0, bounds.Width, bounds.Height);
+		}
+
+		public override RectangleF GetBounds() => bounds;
+
+		public override bool HitTest(PointF point) => bounds.Contains(point);
+
+		/// <summary>The point where a line from the node's centre towards the given point leaves its outline.</summary>
+		public virtual PointF GetIntersection(PointF outside)
+		{
+			return Geometry.RectangleIntersection(bounds, outside);
+		}
+
+		/// <summary>Draws in diagram coordinates: moves the origin to the node's corner and draws locally.</summary>
+		public override void Draw(IGraphics graphics, RenderOptions options)
+		{
+			var state = graphics.Save();
+			graphics.TranslateTransform(bounds.X, bounds.Y);
+			DrawLocal(graphics, options);
+			graphics.Restore(state);
+		}
+
+		public override void DrawShadow(IGraphics graphics, RenderOptions options)
+		{
+			var state = graphics.Save();
+			graphics.TranslateTransform(bounds.X, bounds.Y);
+			DrawShadowLocal(graphics, options);
+			graphics.Restore(state);
+		}
+
+		/// <summary>Draws the node in its own coordinates (see GetLocalBounds).</summary>
+		public virtual void DrawLocal(IGraphics graphics, RenderOptions options)
+		{
+		}
+
+		public virtual void DrawShadowLocal(IGraphics graphics, RenderOptions options)
+		{
+		}
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for the drawing library's pen, written from the parts' calls.
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+
+namespace MindFusion.Drawing
+{
+	/// <summary>A pen in diagram units; width 0 draws one pixel wide.</summary>
+	public class Pen
+	{
+		public Pen() : this(Color.Black, 0) { }
+		public Pen(Color color) : this(color, 0) { }
+
+		public Pen(Color color, float width)
+		{
+			Color = color;
+			Width = width;
+			DashStyle = DashStyle.Solid;
+		}
+
+		/// <summary>Parses the designer form "width/#AARRGGBB/dash/…"; only width, colour and dash are read.</summary>
+		public Pen(string text) : this()
+		{
+			string[] fields = text.Split('/');
+			if (fields.Length > 0 && fields[0].Length > 0)
+				Width = float.Parse(fields[0], CultureInfo.InvariantCulture);
+			if (fields.Length > 1 && fields[1].Length > 0)
+				Color = Brush.ParseColor(fields[1]);
+			if (fields.Length > 2 && fields[2].Length > 0)
+				DashStyle = (DashStyle)int.Parse(fields[2], CultureInfo.InvariantCulture);
+		}
+
+		public Color Color { get; set; }
+		public float Width { get; set; }
+		public DashStyle DashStyle { get; set; }
+
+		public System.Drawing.Pen CreateGdiPen()
+		{
+			return new System.Drawing.Pen(Color, Width) { DashStyle = DashStyle };
+		}
+
+		public System.Drawing.Pen CreateGdiPen(IGraphics graphics)
+		{
+			return CreateGdiPen();
+		}
+	}
+}
