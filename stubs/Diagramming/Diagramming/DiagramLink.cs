@@ -80,6 +80,19 @@ namespace MindFusion.Diagramming
 		public MindFusion.Drawing.Pen HeadPen { get; set; }
 		public bool AutoRoute { get; set; }
 
+		/// <summary>The index of the origin's anchor point the link starts at, or -1 for none.</summary>
+		public int OriginAnchor { get; set; } = -1;
+		public int DestinationAnchor { get; set; } = -1;
+
+		/// <summary>The anchor point's position, or null when the link is not anchored there.</summary>
+		private static PointF? AnchorPosition(DiagramNode node, int anchor)
+		{
+			AnchorPattern pattern = node.AnchorPattern;
+			if (pattern == null || anchor < 0 || anchor >= pattern.Points.Count)
+				return null;
+			return pattern.Points[anchor].GetPosition(node.Bounds);
+		}
+
 		public PointF StartPoint
 		{
 			get { return ControlPoints.Count > 0 ? ControlPoints[0] : PointF.Empty; }
@@ -103,8 +116,8 @@ namespace MindFusion.Diagramming
 				SetCascadingPoints(c1, c2);
 				return;
 			}
-			PointF start = Origin.GetIntersection(c2);
-			PointF end = Destination.GetIntersection(c1);
+			PointF start = AnchorPosition(Origin, OriginAnchor) ?? Origin.GetIntersection(c2);
+			PointF end = AnchorPosition(Destination, DestinationAnchor) ?? Destination.GetIntersection(c1);
 			if (Origin == Destination)
 			{
 				RectangleF b = Origin.Bounds;

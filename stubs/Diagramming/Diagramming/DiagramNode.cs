@@ -22,6 +22,7 @@ namespace MindFusion.Diagramming
 		public DiagramLinkCollection IncomingLinks { get; } = new DiagramLinkCollection();
 		public DiagramLinkCollection OutgoingLinks { get; } = new DiagramLinkCollection();
 
+		public AnchorPattern AnchorPattern { get; set; }
 		public bool Obstacle { get; set; } = true;
 		public bool AllowIncomingLinks { get; set; } = true;
 		public bool AllowOutgoingLinks { get; set; } = true;
