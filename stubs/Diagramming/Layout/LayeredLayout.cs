@@ -199,28 +199,21 @@ namespace MindFusion.Diagramming.Layout
 					pos += Breadth(v) + NodeDistance;
 				}
 			}
-			for (int pass = 0; pass < 4; pass++)
+			for (int pass = 0; pass < 8; pass++)
 			{
 				bool down = pass % 2 == 0;
 				for (int k = 1; k < layers.Count; k++)
 				{
 					List<Vertex> layer = layers[down ? k : layers.Count - 1 - k];
-					foreach (Vertex v in layer)
+					var wanted = new float[layer.Count];
+					for (int i = 0; i < layer.Count; i++)
 					{
-						List<Vertex> neighbours = down ? v.Up : v.Down;
-						if (neighbours.Count > 0)
-							v.Position = neighbours.Average(n => n.Position);
+						List<Vertex> neighbours = down ? layer[i].Up : layer[i].Down;
+						wanted[i] = neighbours.Count > 0 ? neighbours.Average(n => n.Position) : layer[i].Position;
 					}
-					// Remove overlaps from left to right, then pull back from right to left.
-					for (int i = 1; i < layer.Count; i++)
-					{
-						float min = layer[i - 1].Position + (Breadth(layer[i - 1]) + Breadth(layer[i])) / 2 + NodeDistance;
-						if (layer[i].Position < min)
-							layer[i].Position = min;
-					}
+					RemoveOverlaps(layer, wanted);
 				}
 			}
-
 			float left = layers.SelectMany(l => l).Min(v => v.Position - Breadth(v) / 2);
 			float depth = (Vertical ? diagram.Bounds.Y : diagram.Bounds.X) + (Vertical ? YGap : XGap);
 			float side = (Vertical ? diagram.Bounds.X : diagram.Bounds.Y) + (Vertical ? XGap : YGap) - left;
@@ -246,6 +239,36 @@ namespace MindFusion.Diagramming.Layout
 				}
 				depth += layerDepth + LayerDistance;
 			}
+		}
+
+		/// <summary>Puts the vertices of a layer as near their wanted positions as the node distance lets
+		/// them (least squares): runs of vertices that would overlap are moved as one block to their mean.
+		/// Bend points of long links weigh more when they are to be straightened.</summary>
+		private void RemoveOverlaps(List<Vertex> layer, float[] wanted)
+		{
+			// With offset[i] the least distance from the first vertex, the shifted positions must not decrease.
+			var offset = new float[layer.Count];
+			for (int i = 1; i < layer.Count; i++)
+				offset[i] = offset[i - 1] + (Breadth(layer[i - 1]) + Breadth(layer[i])) / 2 + NodeDistance;
+			var blocks = new List<float[]>(); // { mean, weight, count }
+			for (int i = 0; i < layer.Count; i++)
+			{
+				float weight = layer[i].Node == null && StraightenLongLinks ? 4 : 1;
+				blocks.Add(new[] { wanted[i] - offset[i], weight, 1 });
+				while (blocks.Count > 1 && blocks[blocks.Count - 2][0] > blocks[blocks.Count - 1][0])
+				{
+					float[] last = blocks[blocks.Count - 1], prev = blocks[blocks.Count - 2];
+					float w = prev[1] + last[1];
+					prev[0] = (prev[0] * prev[1] + last[0] * last[1]) / w;
+					prev[1] = w;
+					prev[2] += last[2];
+					blocks.RemoveAt(blocks.Count - 1);
+				}
+			}
+			int index = 0;
+			foreach (float[] block in blocks)
+				for (int j = 0; j < block[2]; j++, index++)
+					layer[index].Position = block[0] + offset[index];
 		}
 
 		/// <summary>Each link leaves the origin's lower side, bends at its long-edge vertices and enters the destination's upper side.</summary>
