@@ -1,6 +1,7 @@
 // Stand-in for the diagram library's layered layout, written from the parts' calls: nodes are put in
 // layers that follow the link direction (longest path from the sources), ordered in each layer by the
-// barycentre of their neighbours, and links go from a layer to a lower one.
+// barycentre of their neighbours, placed near their neighbours without overlapping, and links go from a
+// layer to a lower one (with Anchoring.Reassign, ending at the nodes' nearest anchor points).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -285,11 +286,28 @@ namespace MindFusion.Diagramming.Layout
 				points.Add(Vertical ? new PointF(to.X + to.Width / 2, to.Top) : new PointF(to.Left, to.Y + to.Height / 2));
 				if (reversed.Contains(link))
 					points.Reverse();
+				if (Anchoring == Anchoring.Reassign)
+				{
+					int anchor;
+					points[0] = NearestAnchor(link.Origin, points[0], false, out anchor);
+					link.OriginAnchor = anchor;
+					points[points.Count - 1] = NearestAnchor(link.Destination, points[points.Count - 1], true, out anchor);
+					link.DestinationAnchor = anchor;
+				}
 				link.ControlPoints.Clear();
 				link.ControlPoints.AddRange(points);
 				link.SegmentCount = (short)(points.Count - 1);
 				link.Shape = LinkShape.Polyline;
 			}
+		}
+
+		/// <summary>The node's anchor point nearest to the routed end that takes the link, and its index;
+		/// the end itself and -1 when there is none.</summary>
+		private static PointF NearestAnchor(DiagramNode node, PointF end, bool incoming, out int anchor)
+		{
+			AnchorPattern pattern = node.AnchorPattern;
+			anchor = pattern != null ? pattern.GetNearest(node.Bounds, end, incoming) : -1;
+			return anchor >= 0 ? pattern.Points[anchor].GetPosition(node.Bounds) : end;
 		}
 
 		/// <summary>Grows the diagram's bounds where the arranged nodes reach beyond them.</summary>

@@ -14,11 +14,6 @@ namespace MindFusion.Diagramming.WinForms
 		LinkShapes, DrawShapes, DrawLinks, Modify, DrawTables, LinkTables, Link, DoNothing, Pan, Custom
 	}
 
-	public enum MouseWheelAction
-	{
-		Scroll, Zoom, ScrollOrZoomWithoutKey, None
-	}
-
 	/// <summary>A control that shows a diagram.</summary>
 	public partial class DiagramView : ScrollableControl
 	{

@@ -1,0 +1,74 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using MindFusion.Diagramming.WinForms.Samples.CS.LayeredLayout;
+using Xunit;
+
+namespace Tests.Part010
+{
+    public class LayeredLayoutTests
+    {
+        private static T Field<T>(MainForm form, string name) =>
+            (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        [Fact]
+        public void StartSetsFourStopGradientAndStrokesOnAnEmptyDiagram()
+        {
+            using (var form = new MainForm())
+            {
+                Diagram diagram = Field<Diagram>(form, "diagram1");
+                var brush = Assert.IsType<MindFusion.Drawing.LinearGradientBrush>(diagram.ShapeNodeStyle.Brush);
+                Assert.Equal(new[] { 0f, 0.37f, 0.86f, 1f }, brush.InterpolationColors.Positions);
+                Assert.Equal(Color.FromArgb(207, 222, 255).ToArgb(), brush.InterpolationColors.Colors[1].ToArgb());
+                // The gradient a node is filled with has all four stops.
+                using (var gdi = (System.Drawing.Drawing2D.LinearGradientBrush)brush.CreateGdiBrush(new RectangleF(0, 0, 40, 40)))
+                    Assert.Equal(4, gdi.InterpolationColors.Colors.Length);
+                Assert.Equal(Color.FromArgb(97, 106, 127).ToArgb(), diagram.ShapeNodeStyle.Stroke.MainColor.ToArgb());
+                Assert.Equal(Color.FromArgb(97, 106, 127).ToArgb(), diagram.DiagramLinkStyle.Stroke.MainColor.ToArgb());
+                Assert.Empty(diagram.Nodes);
+            }
+        }
+
+        [Fact]
+        public void RandomGraphIsLaidOutInLayersWithLinksDownAndFitsTheView()
+        {
+            using (var form = new MainForm())
+            {
+                Diagram diagram = Field<Diagram>(form, "diagram1");
+                DiagramView view = Field<DiagramView>(form, "diagramView1");
+                MethodInfo click = typeof(MainForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                click.Invoke(form, new object[] { null, EventArgs.Empty });
+                DiagramNode[] first = diagram.Nodes.Cast<DiagramNode>().ToArray();
+                click.Invoke(form, new object[] { null, EventArgs.Empty });
+
+                // A new graph of 30 chains of 2..16 nodes replaced the first one.
+                Assert.InRange(diagram.Nodes.Count, 60, 480);
+                Assert.DoesNotContain(diagram.Nodes.Cast<DiagramNode>(), n => first.Contains(n));
+                foreach (DiagramLink link in diagram.Links)
+                {
+                    // From a higher layer to a lower one, leaving at the bottom anchor and entering at the top one.
+                    RectangleF o = link.Origin.Bounds, d = link.Destination.Bounds;
+                    Assert.True(d.Top - o.Bottom >= 15 - 0.01f);
+                    Assert.Equal(1, link.OriginAnchor);
+                    Assert.Equal(0, link.DestinationAnchor);
+                    Assert.Equal(new PointF(o.X + o.Width / 2, o.Bottom), link.ControlPoints[0]);
+                    Assert.Equal(new PointF(d.X + d.Width / 2, d.Top), link.ControlPoints[link.ControlPoints.Count - 1]);
+                }
+                foreach (var layer in diagram.Nodes.Cast<DiagramNode>().GroupBy(n => n.Bounds.Top))
+                {
+                    float[] lefts = layer.Select(n => n.Bounds.Left).OrderBy(x => x).ToArray();
+                    for (int i = 1; i < lefts.Length; i++)
+                        Assert.True(lefts[i] - lefts[i - 1] >= 40 + 10 - 0.01f);
+                }
+                // The diagram is fitted to its items and the view shows all of it.
+                RectangleF content = diagram.GetContentBounds(false, false);
+                content.Inflate(5, 5);
+                Assert.Equal(content, diagram.Bounds);
+                Assert.True(view.ClientRectangle.Contains(view.DocToClient(diagram.Bounds)));
+            }
+        }
+    }
+}
