@@ -17,6 +17,7 @@ namespace MindFusion.Diagramming
 		public MindFusion.Drawing.Brush ShadowBrush { get; set; }
 		public string FontFamily { get; set; }
 		public float? FontSize { get; set; }
+		public System.Drawing.GraphicsUnit? FontUnit { get; set; }
 	}
 
 	public class DiagramStyle : Style

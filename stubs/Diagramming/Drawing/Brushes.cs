@@ -40,7 +40,7 @@ namespace MindFusion.Drawing
 		}
 	}
 
-	public class LinearGradientBrush : Brush
+	public partial class LinearGradientBrush : Brush
 	{
 		private ColorBlend interpolationColors;
 

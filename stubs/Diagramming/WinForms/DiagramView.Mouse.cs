@@ -97,6 +97,8 @@ namespace MindFusion.Diagramming.WinForms
 			if (drag == Drag.None)
 				return;
 			dragCurrent = ClientToDoc(e.Location);
+			if (drag == Drag.Link)
+				DragLinkTo(dragCurrent);
 			float dx = dragCurrent.X - dragStart.X, dy = dragCurrent.Y - dragStart.Y;
 			if (drag == Drag.Move)
 			{
@@ -155,10 +157,12 @@ namespace MindFusion.Diagramming.WinForms
 					}
 					break;
 				case Drag.Link:
+					EndLinkDrag();
 					DiagramNode target = diagram.GetNodeAt(p);
 					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
 					{
 						DiagramLink link = diagram.Factory.CreateDiagramLink(dragNode, target);
+						RouteDrawnLink(link);
 						diagram.RaiseLinkCreated(link);
 						diagram.Selection.Change(link);
 					}
@@ -167,6 +171,8 @@ namespace MindFusion.Diagramming.WinForms
 						// A click without a drag selects the node.
 						diagram.Selection.Change(dragNode);
 					}
+					else
+						EndLinkAway(dragNode, p);
 					break;
 			}
 			dragNode = null;
@@ -186,7 +192,7 @@ namespace MindFusion.Diagramming.WinForms
 				}
 				else if (drag == Drag.Link)
 				{
-					graphics.DrawLine(pen, dragNode.GetCenter(), dragCurrent);
+					DrawLinkPreview(graphics, pen);
 				}
 			}
 		}
