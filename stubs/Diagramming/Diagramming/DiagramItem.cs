@@ -66,7 +66,7 @@ namespace MindFusion.Diagramming
 		internal MindFusion.Drawing.Brush EffectiveBrush =>
 			Brush ?? (Parent != null ? Parent.StyleValue(this, s => s.Brush) : null) ?? new MindFusion.Drawing.SolidBrush(Color.White);
 
-		internal Font EffectiveFont => Font ?? (Parent != null ? Parent.Font : null) ?? SystemFonts.DefaultFont;
+		internal Font EffectiveFont => Font ?? (Parent != null ? Parent.StyleFont(this) ?? Parent.Font : null) ?? SystemFonts.DefaultFont;
 
 		internal Color TextColor =>
 			(TextBrush ?? (Parent != null ? Parent.StyleValue(this, s => s.TextBrush) : null))?.MainColor ?? Color.Black;

@@ -50,6 +50,7 @@ namespace MindFusion.Diagramming
 				{
 					using (System.Drawing.Brush brush = EffectiveBrush.CreateGdiBrush(rect))
 						graphics.FillPath(brush, path);
+					DrawEffects(graphics, path, rect);
 					if (Image != null && options.EnableImages)
 						DrawImage(graphics, rect);
 					using (System.Drawing.Pen pen = EffectivePen.CreateGdiPen(graphics))

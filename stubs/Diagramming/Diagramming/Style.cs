@@ -7,7 +7,7 @@ using MindFusion.Drawing;
 namespace MindFusion.Diagramming
 {
 	/// <summary>Appearance values that items take when they set none of their own.</summary>
-	public class Style
+	public partial class Style
 	{
 		public MindFusion.Drawing.Brush Brush { get; set; }
 		public MindFusion.Drawing.Brush Stroke { get; set; }

@@ -35,9 +35,15 @@ namespace MindFusion.Drawing
 		public float Width { get; set; }
 		public DashStyle DashStyle { get; set; }
 
+		/// <summary>Bands across the pen's width (0 to 1) drawn as parallel lines, e.g. {0, .2, .8, 1} for a double line.</summary>
+		public float[] CompoundArray { get; set; }
+
 		public System.Drawing.Pen CreateGdiPen()
 		{
-			return new System.Drawing.Pen(Color, Width) { DashStyle = DashStyle };
+			var pen = new System.Drawing.Pen(Color, Width) { DashStyle = DashStyle };
+			if (CompoundArray != null && CompoundArray.Length >= 2 && CompoundArray.Length % 2 == 0)
+				pen.CompoundArray = CompoundArray;
+			return pen;
 		}
 
 		public System.Drawing.Pen CreateGdiPen(IGraphics graphics)
