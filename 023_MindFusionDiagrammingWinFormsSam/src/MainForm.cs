@@ -432,7 +432,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     {
                         // Start labels are "n:START0" or "n:START1", so "3:START1" gives a
                         // StarterID of "3".
-                        dr["StarterID"] = node.Text.Substring(0, 1);
+                        dr["StarterID"] = node.Text.Substring(0, node.Text.IndexOf(':'));
                     }
                     // Until the user picks a file, the text is still "CIRCUIT", and that text
                     // reaches LoadFromFile as a path.

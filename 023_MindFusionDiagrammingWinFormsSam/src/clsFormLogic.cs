@@ -12,11 +12,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         public static System.Drawing.Color[] arrColors;
 
         /// <summary>
-        /// Assigns slots 0 to 9 and never allocates, so arrColors must already hold at least ten
-        /// elements before this runs, or indexing throws.
+        /// Allocates arrColors with ten elements and assigns slots 0 to 9.
         /// </summary>
         public static void initializeArrayOfColors()
         {
+            arrColors = new System.Drawing.Color[10];
             arrColors[0] = System.Drawing.Color.Blue;
             arrColors[1] = System.Drawing.Color.Red;
             arrColors[2] = System.Drawing.Color.Green;

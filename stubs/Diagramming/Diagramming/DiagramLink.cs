@@ -52,6 +52,7 @@ namespace MindFusion.Diagramming
 				SegmentCount = parent.LinkSegments;
 				HeadShape = parent.LinkHeadShape;
 				HeadShapeSize = parent.LinkHeadShapeSize;
+				BaseShape = parent.LinkBaseShape;
 			}
 		}
 
@@ -113,7 +114,8 @@ namespace MindFusion.Diagramming
 			PointF c1 = Origin.GetCenter(), c2 = Destination.GetCenter();
 			if (Shape == LinkShape.Cascading)
 			{
-				SetCascadingPoints(c1, c2);
+				if (!SetAnchoredCascadingPoints())
+					SetCascadingPoints(c1, c2);
 				return;
 			}
 			PointF start = AnchorPosition(Origin, OriginAnchor) ?? Origin.GetIntersection(c2);

@@ -98,6 +98,7 @@ namespace MindFusion.Diagramming
 			graphics.TranslateTransform(bounds.X, bounds.Y);
 			DrawLocal(graphics, options);
 			graphics.Restore(state);
+			DrawAnchorMarks(graphics);
 		}
 
 		public override void DrawShadow(IGraphics graphics, RenderOptions options)

@@ -147,7 +147,7 @@ namespace MindFusion.Diagramming.WinForms
 				case Drag.Create:
 					RectangleF r = RectangleF.FromLTRB(Math.Min(dragStart.X, p.X), Math.Min(dragStart.Y, p.Y),
 						Math.Max(dragStart.X, p.X), Math.Max(dragStart.Y, p.Y));
-					if (r.Width * Scale >= 4 && r.Height * Scale >= 4)
+					if (r.Width * Scale >= 4 && r.Height * Scale >= 4 && diagram.ValidateNodeCreating(new ShapeNode(diagram) { Bounds = r }))
 					{
 						ShapeNode node = diagram.Factory.CreateShapeNode(r);
 						diagram.RaiseNodeCreated(node);
@@ -156,11 +156,18 @@ namespace MindFusion.Diagramming.WinForms
 					break;
 				case Drag.Link:
 					DiagramNode target = diagram.GetNodeAt(p);
-					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
+					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4) &&
+						diagram.AllowsLink(dragNode, target))
 					{
 						DiagramLink link = diagram.Factory.CreateDiagramLink(dragNode, target);
+						if (!diagram.SnapLinkToAnchors(link, dragStart, p))
+						{
+							diagram.Links.Remove(link);
+							break;
+						}
 						diagram.RaiseLinkCreated(link);
-						diagram.Selection.Change(link);
+						if (diagram.SelectAfterCreate)
+							diagram.Selection.Change(link);
 					}
 					else if (Geometry.Distance(dragStart, p) * Scale <= 4)
 					{

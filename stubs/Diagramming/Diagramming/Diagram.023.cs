@@ -1,0 +1,20 @@
+// Stand-in for members of the diagram library's Diagram that part 023 calls and no other area holds:
+// finding a node by tag, the default link base shape and the table row height.
+namespace MindFusion.Diagramming
+{
+	public partial class Diagram
+	{
+		/// <summary>The shape drawn at the start of new links, or null for none.</summary>
+		public Shape LinkBaseShape { get; set; }
+		public float TableRowHeight { get; set; } = 6;
+
+		/// <summary>The first node whose Tag equals the given value, or null.</summary>
+		public DiagramNode FindNode(object tag)
+		{
+			foreach (DiagramNode node in Nodes)
+				if (Equals(node.Tag, tag))
+					return node;
+			return null;
+		}
+	}
+}
