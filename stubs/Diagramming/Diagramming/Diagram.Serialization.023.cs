@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Xml;
+using MindFusion.Drawing;
 
 namespace MindFusion.Diagramming
 {
@@ -28,6 +29,9 @@ namespace MindFusion.Diagramming
 				e.SetAttribute("Bounds", Floats(node.Bounds.X, node.Bounds.Y, node.Bounds.Width, node.Bounds.Height));
 				e.SetAttribute("Transparent", node.Transparent ? "true" : "false");
 				e.SetAttribute("EnabledHandles", ((int)node.EnabledHandles).ToString(Invariant));
+				e.SetAttribute("ImageAlign", node.ImageAlign.ToString());
+				e.SetAttribute("TextAlignment", node.TextFormat.Alignment.ToString());
+				e.SetAttribute("LineAlignment", node.TextFormat.LineAlignment.ToString());
 				if (node.Shape?.Id != null)
 					e.SetAttribute("Shape", node.Shape.Id);
 				Child(e, "Text").InnerText = node.Text ?? "";
@@ -93,6 +97,13 @@ namespace MindFusion.Diagramming
 				node.Bounds = new RectangleF(b[0], b[1], b[2], b[3]);
 				node.Transparent = e.GetAttribute("Transparent") == "true";
 				node.EnabledHandles = (AdjustmentHandles)int.Parse(e.GetAttribute("EnabledHandles"), Invariant);
+				if (e.HasAttribute("ImageAlign"))
+					node.ImageAlign = (ImageAlign)Enum.Parse(typeof(ImageAlign), e.GetAttribute("ImageAlign"));
+				if (e.HasAttribute("TextAlignment"))
+				{
+					node.TextFormat.Alignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), e.GetAttribute("TextAlignment"));
+					node.TextFormat.LineAlignment = (StringAlignment)Enum.Parse(typeof(StringAlignment), e.GetAttribute("LineAlignment"));
+				}
 				node.Text = e["Text"]?.InnerText ?? "";
 				XmlElement tag = e["Tag"];
 				if (tag != null)

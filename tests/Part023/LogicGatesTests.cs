@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms.Samples.CS.LogicGates;
+using Xunit;
+
+namespace Tests.Part023
+{
+    public class LogicGatesTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        private const int AND = 0, NOT = 3, CIRCUIT = 7, START0 = 8, START1 = 9, TERMINATOR = 10;
+
+        private static object Call(MainForm form, string name, params object[] args)
+        {
+            try
+            {
+                return typeof(MainForm).GetMethod(name, Private).Invoke(form, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        private static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, Private).GetValue(form);
+
+        /// <summary>The form shown, so its Load handler has run as at start-up.</summary>
+        private static MainForm Start()
+        {
+            var form = new MainForm();
+            form.Show();
+            return form;
+        }
+
+        /// <summary>Selects the toolbox item and left-clicks the canvas, as the view reports a click; returns the new node.</summary>
+        private static ShapeNode Place(MainForm form, int type, float x, float y)
+        {
+            ListView toolbox = Field<ListView>(form, "lsvToolbox");
+            foreach (ListViewItem item in toolbox.Items)
+                item.Selected = item.Index == type;
+            Diagram diagram = Field<Diagram>(form, "diagram");
+            DiagramNode[] before = diagram.Nodes.ToArray();
+            Call(form, "diagram_Clicked", diagram, new DiagramEventArgs(new PointF(x, y), MouseButtons.Left));
+            return (ShapeNode)diagram.Nodes.Except(before).SingleOrDefault();
+        }
+
+        private static void Link(MainForm form, DiagramNode from, DiagramNode to) =>
+            Field<Diagram>(form, "diagram").Factory.CreateDiagramLink(from, to);
+
+        /// <summary>Runs the action and closes every dialog it opens, returning them (message boxes and the result form).</summary>
+        private static List<Form> Dialogs(MainForm form, Action action, DialogResult answer = DialogResult.OK)
+        {
+            var seen = new List<Form>();
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!before.Contains(open) && open.Visible && !seen.Contains(open))
+                    {
+                        seen.Add(open);
+                        open.DialogResult = answer;
+                        open.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return seen;
+        }
+
+        /// <summary>The dialog's title, its controls' texts and, for a message box, its message.</summary>
+        private static string TextOf(Form dialog) =>
+            string.Join(" ", new[] { dialog.Text, dialog.GetType().GetField("msgbox_text", Private)?.GetValue(dialog) as string }
+                .Concat(dialog.Controls.Cast<Control>().Select(c => c.Text)));
+
+        private static List<Form> Generate(MainForm form) => Dialogs(form, () => Call(form, "mitGenerateTruthTable_Click", form, EventArgs.Empty));
+
+        [Theory]
+        [InlineData(0, "0001")]
+        [InlineData(1, "1110")]
+        [InlineData(2, "1000")]
+        [InlineData(3, "1100")]
+        [InlineData(4, "0111")]
+        [InlineData(5, "1001")]
+        [InlineData(6, "0110")]
+        public void EachGateGivesItsOutputThroughCircuitResultBuilder(int gate, string outputs)
+        {
+            string results = "";
+            foreach (int[] inputs in new[] { new[] { 0, 0 }, new[] { 0, 1 }, new[] { 1, 0 }, new[] { 1, 1 } })
+            {
+                // Rows as MainForm fills them: two starts feeding the gate (NOT takes the first only), the gate feeding the terminator.
+                DataTable table = clsBLL.BuildTransactionTable();
+                bool two = clsBLL.InputsOf(gate) == 2;
+                table.Rows.Add(-15, -15, -15, -15, 2, gate, 0, START0 + inputs[0], -15, -15, -15, "1:START", 1);
+                table.Rows.Add(-15, -15, -15, -15, two ? 2 : -15, two ? gate : -15, 1, START0 + inputs[1], -15, -15, -15, "2:START", 2);
+                table.Rows.Add(0, two ? 1 : -15, START0 + inputs[0], two ? START0 + inputs[1] : -15, 3, TERMINATOR, 2, gate, -15, -15, -15, "GATE", DBNull.Value);
+                table.Rows.Add(2, -15, gate, -15, -15, -15, 3, TERMINATOR, -15, -15, -15, "TERMINATOR", DBNull.Value);
+                results += clsBLL.CircuitResultBuilder(ref table);
+            }
+            Assert.Equal(outputs, results);
+        }
+
+        [Fact]
+        public void StartShowsTheToolboxAndTheInstructionBoxWhichTheFirstClickRemoves()
+        {
+            MainForm form = Start();
+            Diagram diagram = Field<Diagram>(form, "diagram");
+            Assert.Equal(11, Field<ListView>(form, "lsvToolbox").Items.Count);
+            Assert.Equal(11, Field<ImageList>(form, "ilsIcons").Images.Count);
+            Assert.NotNull(diagram.FindNode(42));
+
+            ShapeNode and = Place(form, AND, 100, 100);
+
+            Assert.Null(diagram.FindNode(42));
+            Assert.Equal("AND", and.Text);
+            Assert.Equal("0|0", and.Tag);
+            Assert.NotNull(and.Image);
+            // Two inputs on the left side, the output on the right.
+            Assert.Equal(new[] { "0 True", "0 True", "100 False" }, and.AnchorPattern.Points.Select(p => p.X + " " + p.AllowIncoming));
+        }
+
+        [Fact]
+        public void ASecondTerminatorIsRefusedWithAMessage()
+        {
+            MainForm form = Start();
+            Place(form, TERMINATOR, 100, 100);
+
+            List<Form> dialogs = Dialogs(form, () => Place(form, TERMINATOR, 300, 100));
+
+            Assert.Single(Field<Diagram>(form, "diagram").Nodes);
+            Assert.Contains("There is already a terminator in the circuit", TextOf(Assert.Single(dialogs)));
+        }
+
+        [Fact]
+        public void TwoInputsAndAnAndGiveTheResultAndAFourRowTruthTable()
+        {
+            MainForm form = Start();
+            ShapeNode a = Place(form, START0, 50, 50), b = Place(form, START1, 50, 150);
+            ShapeNode and = Place(form, AND, 200, 100), end = Place(form, TERMINATOR, 350, 100);
+            Link(form, a, and);
+            Link(form, b, and);
+            Link(form, and, end);
+
+            ResultForm result = Assert.IsType<ResultForm>(Assert.Single(Generate(form)));
+
+            Assert.Contains("Result: 0", TextOf(result));
+            Assert.Equal(2, result.inputsCount);
+            Assert.Equal(new[] { "0 0 0", "0 1 0", "1 0 0", "1 1 1" },
+                result.dT.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+            Assert.Equal(new[] { "Input 1", "Input 2", "Output" }, result.dT.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(5, result.tt.Trim().Split('\n').Length);
+        }
+
+        [Fact]
+        public void AGateWithAMissingLinkIsRefused()
+        {
+            MainForm form = Start();
+            ShapeNode a = Place(form, START1, 50, 50);
+            ShapeNode and = Place(form, AND, 200, 100), end = Place(form, TERMINATOR, 350, 100);
+            Link(form, a, and);
+            Link(form, and, end);
+
+            Assert.False(clsBLL.IsBoxProperlyLinked(AND, 1, 1));
+            Assert.Contains("Incorrect Circuit, Please check links", TextOf(Assert.Single(Generate(form))));
+        }
+
+        [Fact]
+        public void ACircuitNodeNeedsAFileAndThenGivesTheSavedCircuitsOutput()
+        {
+            // A saved circuit: 1 AND 1.
+            MainForm saved = Start();
+            ShapeNode a = Place(saved, START1, 50, 50), b = Place(saved, START1, 50, 150);
+            ShapeNode and = Place(saved, AND, 200, 100), end = Place(saved, TERMINATOR, 350, 100);
+            Link(saved, a, and);
+            Link(saved, b, and);
+            Link(saved, and, end);
+            string file = Path.Combine(Path.GetTempPath(), "part023-" + Guid.NewGuid().ToString("N") + ".xml");
+            Field<Diagram>(saved, "diagram").SaveToFile(file, true);
+
+            MainForm form = Start();
+            ShapeNode circuit = Place(form, CIRCUIT, 50, 50);
+            ShapeNode not = Place(form, NOT, 200, 50), terminator = Place(form, TERMINATOR, 350, 50);
+            Link(form, circuit, not);
+            Link(form, not, terminator);
+            Assert.Contains("Please Select a File for the Circuit", TextOf(Assert.Single(Generate(form))));
+
+            // What diagram_NodeClicked does with the file the user picks.
+            circuit.Text = file;
+            ResultForm result = Assert.IsType<ResultForm>(Assert.Single(Generate(form)));
+            Assert.Contains("Result: 0", TextOf(result));
+            Assert.Equal(0, result.inputsCount);
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void TheTwelfthInputKeepsItsWholeNumber()
+        {
+            MainForm form = Start();
+            typeof(MainForm).GetField("labelCounter", Private).SetValue(form, 12);
+            ShapeNode start = Place(form, START0, 50, 50);
+            ShapeNode not = Place(form, NOT, 200, 50), end = Place(form, TERMINATOR, 350, 50);
+            Link(form, start, not);
+            Link(form, not, end);
+
+            ResultForm result = Assert.IsType<ResultForm>(Assert.Single(Generate(form)));
+
+            Assert.Equal("12:START0", start.Text);
+            Assert.Equal(new[] { "Input 12", "Output" }, result.dT.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Contains("Result: 1", TextOf(result));
+        }
+
+        [Fact]
+        public void NewAsksFirstAndThenClearsTheCircuit()
+        {
+            MainForm form = Start();
+            Place(form, AND, 100, 100);
+
+            List<Form> dialogs = Dialogs(form, () => Call(form, "mitNew_Click", form, EventArgs.Empty), DialogResult.Yes);
+
+            Assert.Contains("Are You Sure", TextOf(Assert.Single(dialogs)));
+            Assert.Empty(Field<Diagram>(form, "diagram").Nodes);
+            Assert.Equal(-1, Field<int>(form, "counter"));
+        }
+    }
+}
