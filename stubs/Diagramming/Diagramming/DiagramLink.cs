@@ -72,7 +72,20 @@ namespace MindFusion.Diagramming
 		public DiagramNode Destination { get; set; }
 		public PointCollection ControlPoints { get; } = new PointCollection();
 		public LinkShape Shape { get; set; } = LinkShape.Polyline;
-		public short SegmentCount { get; set; } = 1;
+		private short segmentCount = 1;
+
+		/// <summary>Setting another count lays the points out again: straight between the ends, or cascading.</summary>
+		public short SegmentCount
+		{
+			get { return segmentCount; }
+			set
+			{
+				bool changed = value != segmentCount;
+				segmentCount = value;
+				if (changed && ControlPoints.Count >= 2)
+					ResetPoints();
+			}
+		}
 		public Shape HeadShape { get; set; } = ArrowHeads.Triangle;
 		public float HeadShapeSize { get; set; } = 5;
 		public Shape BaseShape { get; set; }

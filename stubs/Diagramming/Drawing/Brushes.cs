@@ -53,6 +53,15 @@ namespace MindFusion.Drawing
 			Angle = angle;
 		}
 
+		/// <summary>Parses the designer form "angle;#color1;#color2;…"; the rest is ignored.</summary>
+		public LinearGradientBrush(string text)
+		{
+			string[] fields = text.Split(';');
+			Angle = float.Parse(fields[0], CultureInfo.InvariantCulture);
+			StartColor = ParseColor(fields[1]);
+			EndColor = ParseColor(fields[2]);
+		}
+
 		public Color StartColor { get; set; }
 		public Color EndColor { get; set; }
 		public float Angle { get; set; }

@@ -8,35 +8,79 @@ namespace MindFusion.Diagramming.WinForms
 {
 	public partial class DiagramView
 	{
-		private enum Drag { None, Move, Resize, Create, Link }
+		private enum Drag { None, Move, Resize, Create, Link, LinkPoint, Pan }
 
 		private Drag drag;
 		private PointF dragStart, dragCurrent;
 		private DiagramNode dragNode;
 		private RectangleF dragOriginalBounds;
 		private int dragHandle;
+		private DiagramLink dragLink;
+		private Point panStart, panScroll;
+
+		// Where and with which button the last press happened, for telling clicks from drags.
+		private Point pressLocation;
+		private MouseButtons pressButton;
+		private bool pressDragged;
+
+		/// <summary>How a press in the view starts work, by the Behavior and ModificationStart.</summary>
+		public ModificationStart ModificationStart { get; set; } = ModificationStart.SelectedOnly;
+
+		/// <summary>Whether a link drawn with the mouse is selected after it is made; likewise nodes.</summary>
+		private bool LinkingBehavior => Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawLinks ||
+			Behavior == Behavior.Link || Behavior == Behavior.LinkTables;
+
+		private bool CreatingBehavior => Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawShapes ||
+			Behavior == Behavior.DrawTables || Behavior == Behavior.LinkTables;
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
+			if (EndEditOnPress(e.Location))
+				return;
 			Focus();
+			pressLocation = e.Location;
+			pressButton = e.Button;
+			pressDragged = false;
 			if (e.Button != MouseButtons.Left || Behavior == Behavior.DoNothing)
 				return;
 			PointF p = ClientToDoc(e.Location);
 			dragStart = dragCurrent = p;
 			drag = Drag.None;
+			if (Behavior == Behavior.Pan)
+			{
+				drag = Drag.Pan;
+				panStart = e.Location;
+				panScroll = new Point(-AutoScrollPosition.X, -AutoScrollPosition.Y);
+				Capture = true;
+				return;
+			}
 
-			// A handle of a selected node resizes it.
+			// A handle of a selected node resizes it (of any node under the mouse with AutoHandles).
+			int handle;
+			DiagramNode handleNode = HitResizeHandle(p, out handle);
+			if (handleNode != null)
+			{
+				if (!handleNode.Selected)
+					diagram.Selection.Change(handleNode);
+				StartNodeDrag(handleNode, Drag.Resize, handle);
+				return;
+			}
+
+			// A point of a selected link moves that point.
 			foreach (DiagramItem item in diagram.Selection.Items)
 			{
-				if (item is DiagramNode selected && !selected.Locked)
+				if (item is DiagramLink selectedLink && !selectedLink.Locked)
 				{
-					PointF[] handles = GetHandlePoints(selected.Bounds);
-					for (int i = 0; i < handles.Length; i++)
+					for (int i = 0; i < selectedLink.ControlPoints.Count; i++)
 					{
-						if (Math.Abs(handles[i].X - p.X) <= HandleSize && Math.Abs(handles[i].Y - p.Y) <= HandleSize)
+						PointF cp = selectedLink.ControlPoints[i];
+						if (Math.Abs(cp.X - p.X) <= HandleSize && Math.Abs(cp.Y - p.Y) <= HandleSize)
 						{
-							StartNodeDrag(selected, Drag.Resize, i);
+							dragLink = selectedLink;
+							dragHandle = i;
+							drag = Drag.LinkPoint;
+							Capture = true;
 							return;
 						}
 					}
@@ -46,8 +90,8 @@ namespace MindFusion.Diagramming.WinForms
 			DiagramItem hit = diagram.GetItemAt(p, false);
 			if (hit is DiagramNode node)
 			{
-				bool linking = !node.Selected && !node.Locked && (Behavior == Behavior.LinkShapes ||
-					Behavior == Behavior.DrawLinks || Behavior == Behavior.Link || Behavior == Behavior.LinkTables);
+				bool moveNow = node.Selected || (ModificationStart == ModificationStart.AutoHandles && node.CanMove);
+				bool linking = !moveNow && !node.Locked && LinkingBehavior;
 				if (linking && node.AllowOutgoingLinks)
 				{
 					dragNode = node;
@@ -56,7 +100,7 @@ namespace MindFusion.Diagramming.WinForms
 					return;
 				}
 				SelectOnClick(node);
-				if (!node.Locked)
+				if (!node.Locked && node.CanMove && Behavior != Behavior.DoNothing)
 					StartNodeDrag(node, Drag.Move, -1);
 			}
 			else if (hit is DiagramLink link)
@@ -66,7 +110,7 @@ namespace MindFusion.Diagramming.WinForms
 			else
 			{
 				diagram.Selection.Clear();
-				if (Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawShapes)
+				if (CreatingBehavior)
 				{
 					drag = Drag.Create;
 					Capture = true;
@@ -94,18 +138,37 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
+			if (Math.Abs(e.X - pressLocation.X) > SystemInformation.DragSize.Width / 2 ||
+				Math.Abs(e.Y - pressLocation.Y) > SystemInformation.DragSize.Height / 2)
+				pressDragged = true;
 			if (drag == Drag.None)
+			{
+				if (e.Button == MouseButtons.None)
+					UpdateCursor(ClientToDoc(e.Location));
 				return;
+			}
 			dragCurrent = ClientToDoc(e.Location);
 			float dx = dragCurrent.X - dragStart.X, dy = dragCurrent.Y - dragStart.Y;
 			if (drag == Drag.Move)
 			{
-				dragNode.Bounds = new RectangleF(dragOriginalBounds.X + dx, dragOriginalBounds.Y + dy,
-					dragOriginalBounds.Width, dragOriginalBounds.Height);
+				dragNode.Bounds = dragNode.Constraints.ApplyMove(dragOriginalBounds, dx, dy);
 			}
 			else if (drag == Drag.Resize)
 			{
-				dragNode.Bounds = ResizeByHandle(dragOriginalBounds, dragHandle, dx, dy);
+				dragNode.Bounds = dragNode.Constraints.ApplyResize(dragOriginalBounds, ResizeByHandle(dragOriginalBounds, dragHandle, dx, dy));
+			}
+			else if (drag == Drag.LinkPoint)
+			{
+				dragLink.ControlPoints[dragHandle] = dragCurrent;
+			}
+			else if (drag == Drag.Pan)
+			{
+				AutoScrollPosition = new Point(panScroll.X - (e.X - panStart.X), panScroll.Y - (e.Y - panStart.Y));
+			}
+			else if (drag == Drag.Link)
+			{
+				DiagramNode target = diagram.GetNodeAt(dragCurrent);
+				Cursor = target == null || diagram.LinkAllowed(dragNode, target) ? Cursors.Hand : Cursors.No;
 			}
 			Invalidate();
 		}
@@ -131,12 +194,17 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
+			PointF p = ClientToDoc(e.Location);
+			if (!pressDragged && e.Button == pressButton && pressButton != MouseButtons.None)
+			{
+				pressButton = MouseButtons.None;
+				diagram.RaiseClicked(diagram.GetItemAt(p, false), p, e.Button);
+			}
 			if (drag == Drag.None)
 				return;
 			Drag kind = drag;
 			drag = Drag.None;
 			Capture = false;
-			PointF p = ClientToDoc(e.Location);
 			switch (kind)
 			{
 				case Drag.Move:
@@ -144,23 +212,35 @@ namespace MindFusion.Diagramming.WinForms
 					if (dragNode.Bounds != dragOriginalBounds)
 						diagram.RaiseNodeModified(dragNode);
 					break;
+				case Drag.LinkPoint:
+					dragLink.UpdateFromPoints();
+					diagram.RaiseLinkModified(dragLink);
+					break;
 				case Drag.Create:
 					RectangleF r = RectangleF.FromLTRB(Math.Min(dragStart.X, p.X), Math.Min(dragStart.Y, p.Y),
 						Math.Max(dragStart.X, p.X), Math.Max(dragStart.Y, p.Y));
 					if (r.Width * Scale >= 4 && r.Height * Scale >= 4)
 					{
-						ShapeNode node = diagram.Factory.CreateShapeNode(r);
-						diagram.RaiseNodeCreated(node);
-						diagram.Selection.Change(node);
+						DiagramNode node = null;
+						CreateBehaviorNode(r, ref node);
+						node = node ?? new ShapeNode(diagram) { Bounds = r };
+						AddCreatedNode(node);
 					}
 					break;
 				case Drag.Link:
 					DiagramNode target = diagram.GetNodeAt(p);
-					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
+					if (target != null && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
 					{
-						DiagramLink link = diagram.Factory.CreateDiagramLink(dragNode, target);
-						diagram.RaiseLinkCreated(link);
-						diagram.Selection.Change(link);
+						if (diagram.LinkAllowed(dragNode, target))
+						{
+							var link = new DiagramLink(diagram, dragNode, target);
+							if (diagram.ConfirmLinkCreating(link))
+							{
+								diagram.Links.Add(link);
+								diagram.RaiseLinkCreated(link);
+								diagram.Selection.Change(link);
+							}
+						}
 					}
 					else if (Geometry.Distance(dragStart, p) * Scale <= 4)
 					{
@@ -170,7 +250,34 @@ namespace MindFusion.Diagramming.WinForms
 					break;
 			}
 			dragNode = null;
+			dragLink = null;
+			UpdateCursor(p);
 			Invalidate();
+		}
+
+		/// <summary>Adds a node the user made, if the NodeCreating handlers agree, raises NodeCreated and selects it.</summary>
+		internal bool AddCreatedNode(DiagramNode node)
+		{
+			if (!diagram.ConfirmNodeCreating(node))
+				return false;
+			diagram.Nodes.Add(node);
+			diagram.RaiseNodeCreated(node);
+			if (node.Parent == diagram && diagram.Nodes.Contains(node))
+				diagram.Selection.Change(node);
+			return true;
+		}
+
+		/// <summary>Lets other behaviours (tables...) supply the node drawn with the mouse; a ShapeNode otherwise.</summary>
+		partial void CreateBehaviorNode(RectangleF bounds, ref DiagramNode node);
+
+		protected override void OnMouseDoubleClick(MouseEventArgs e)
+		{
+			base.OnMouseDoubleClick(e);
+			PointF p = ClientToDoc(e.Location);
+			DiagramItem item = diagram.GetItemAt(p, false);
+			diagram.RaiseDoubleClicked(item, p, e.Button);
+			if (item != null && AllowInplaceEdit && e.Button == MouseButtons.Left && !item.Locked && editControl == null)
+				StartEdit(item, p);
 		}
 
 		/// <summary>Draws the rubber band of a node or link being drawn.</summary>
@@ -194,11 +301,10 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
-			if (e.KeyCode == Keys.Delete)
+			if (e.KeyCode == Keys.Delete && editControl == null)
 			{
 				foreach (DiagramItem item in diagram.Selection.Items.ToArray())
-					if (!item.Locked)
-						diagram.Remove(item);
+					diagram.DeleteByUser(item);
 			}
 		}
 	}

@@ -9,11 +9,6 @@ using MindFusion.Drawing;
 
 namespace MindFusion.Diagramming.WinForms
 {
-	public enum Behavior
-	{
-		LinkShapes, DrawShapes, DrawLinks, Modify, DrawTables, LinkTables, Link, DoNothing, Pan, Custom
-	}
-
 	public enum MouseWheelAction
 	{
 		Scroll, Zoom, ScrollOrZoomWithoutKey, None
@@ -196,14 +191,7 @@ namespace MindFusion.Diagramming.WinForms
 				{
 					if (item is DiagramNode node)
 					{
-						RectangleF b = node.Bounds;
-						using (var dash = new System.Drawing.Pen(Color.Gray, 0) { DashStyle = DashStyle.Dash })
-							graphics.DrawRectangle(dash, b.X, b.Y, b.Width, b.Height);
-						foreach (PointF p in GetHandlePoints(b))
-						{
-							graphics.FillRectangle(fill, p.X - size / 2, p.Y - size / 2, size, size);
-							graphics.DrawRectangle(pen, p.X - size / 2, p.Y - size / 2, size, size);
-						}
+						DrawNodeHandles(graphics, node);
 					}
 					else if (item is DiagramLink link)
 					{
