@@ -32,5 +32,56 @@ namespace MindFusion.Diagramming
 			}
 			Invalidate();
 		}
+	
+		/// <summary>The control point near the point.</summary>
+		public override AdjustmentHandle HitTestHandle(PointF point, float distance)
+		{
+			for (int i = 0; i < ControlPoints.Count; i++)
+				if (System.Math.Abs(ControlPoints[i].X - point.X) <= distance && System.Math.Abs(ControlPoints[i].Y - point.Y) <= distance)
+					return new LinkAdjustmentHandle(i);
+			return null;
+		}
+
+		/// <summary>Drawing a link starts at the origin's outline (or the point) and follows the mouse.</summary>
+		protected override void StartCreate(PointF startPoint)
+		{
+			ControlPoints.Clear();
+			PointF start = Origin != null ? Origin.GetIntersection(startPoint) : startPoint;
+			ControlPoints.Add(start);
+			ControlPoints.Add(startPoint);
+		}
+
+		protected override void UpdateCreate(PointF currentPoint)
+		{
+			EndPoint = currentPoint;
+		}
+
+		/// <summary>Ends on the node under the point, laid out between the nodes; without one the link stays loose.</summary>
+		protected override void CompleteCreate(PointF endPoint)
+		{
+			DiagramNode target = Parent?.GetNodeAt(endPoint);
+			if (target != null)
+			{
+				Destination = target;
+				UpdateFromNodes();
+			}
+			else
+			{
+				EndPoint = endPoint;
+			}
+		}
+
+		protected override void UpdateModify(PointF currentPoint, InteractionState interactionState)
+		{
+			if (interactionState.AdjustmentHandle is LinkAdjustmentHandle handle && handle.ControlPointIndex < ControlPoints.Count)
+				ControlPoints[handle.ControlPointIndex] = currentPoint;
+			Invalidate();
+		}
+
+		protected override void CompleteModify(PointF endPoint, InteractionState interactionState)
+		{
+			UpdateModify(endPoint, interactionState);
+			UpdateFromPoints();
+		}
 	}
 }

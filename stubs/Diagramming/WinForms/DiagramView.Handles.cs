@@ -38,83 +38,10 @@ namespace MindFusion.Diagramming.WinForms
 			return null;
 		}
 
-		/// <summary>Draws the frame and the handles of a selected node in its HandlesStyle; disabled handles are grey or hidden.</summary>
+		/// <summary>Draws a selected node's handles at the view's handle size.</summary>
 		private void DrawNodeHandles(IGraphics graphics, DiagramNode node)
 		{
-			HandlesStyle style = node.HandlesStyle;
-			if (style == HandlesStyle.Invisible || style == HandlesStyle.InvisibleMove)
-				return;
-			RectangleF b = node.Bounds;
-			float size = HandleSize;
-			Color frameColor = style == HandlesStyle.Blue || style == HandlesStyle.Blue45 ? Color.RoyalBlue : Color.Gray;
-			using (var frame = new System.Drawing.Pen(frameColor, 0) { DashStyle = DashStyle.Dash })
-			{
-				if (style == HandlesStyle.RoundedRectangle)
-				{
-					float r = Math.Min(Math.Min(b.Width, b.Height) / 4, size * 2);
-					RectangleF outer = RectangleF.Inflate(b, size / 2, size / 2);
-					using (GraphicsPath path = RoundedRect(outer, r))
-						graphics.DrawPath(frame, path);
-				}
-				else if (style == HandlesStyle.HatchFrame || style == HandlesStyle.HatchHandles ||
-					style == HandlesStyle.HatchHandles2 || style == HandlesStyle.HatchHandles3)
-				{
-					using (var hatch = new HatchBrush(HatchStyle.BackwardDiagonal, Color.Gray, Color.Transparent))
-					using (var path = new GraphicsPath(FillMode.Alternate))
-					{
-						path.AddRectangle(RectangleF.Inflate(b, size / 2, size / 2));
-						path.AddRectangle(b);
-						graphics.FillPath(hatch, path);
-					}
-				}
-				else
-				{
-					graphics.DrawRectangle(frame, b.X, b.Y, b.Width, b.Height);
-				}
-			}
-			if (style == HandlesStyle.DashFrame || style == HandlesStyle.HatchFrame || style == HandlesStyle.MoveOnly)
-				return;
-
-			PointF[] points = GetHandlePoints(b);
-			using (var pen = new System.Drawing.Pen(Color.Black, 0))
-			using (var fill = new System.Drawing.SolidBrush(style == HandlesStyle.Blue || style == HandlesStyle.Blue45 ? Color.RoyalBlue : Color.White))
-			using (var disabled = new System.Drawing.SolidBrush(Color.LightGray))
-			{
-				for (int i = 0; i < points.Length; i++)
-				{
-					bool enabled = node.CanResizeAt(i);
-					if (!enabled && !diagram.ShowDisabledHandles)
-						continue;
-					var r = new RectangleF(points[i].X - size / 2, points[i].Y - size / 2, size, size);
-					if (style == HandlesStyle.DiagonalCross)
-					{
-						graphics.DrawLine(pen, r.Left, r.Top, r.Right, r.Bottom);
-						graphics.DrawLine(pen, r.Right, r.Top, r.Left, r.Bottom);
-					}
-					else if (style == HandlesStyle.RoundedRectangle)
-					{
-						graphics.FillEllipse(enabled ? fill : disabled, r);
-						graphics.DrawEllipse(pen, r);
-					}
-					else
-					{
-						graphics.FillRectangle(enabled ? fill : disabled, r);
-						graphics.DrawRectangle(pen, r.X, r.Y, r.Width, r.Height);
-					}
-				}
-			}
-		}
-
-		private static GraphicsPath RoundedRect(RectangleF r, float radius)
-		{
-			var path = new GraphicsPath();
-			float d = Math.Max(radius * 2, 0.01f);
-			path.AddArc(r.X, r.Y, d, d, 180, 90);
-			path.AddArc(r.Right - d, r.Y, d, d, 270, 90);
-			path.AddArc(r.Right - d, r.Bottom - d, d, d, 0, 90);
-			path.AddArc(r.X, r.Bottom - d, d, d, 90, 90);
-			path.CloseFigure();
-			return path;
+			node.DrawHandles(graphics, new HandlesVisualStyle { Size = HandleSize }, new RenderOptions());
 		}
 
 		/// <summary>Sets the cursor for what lies under the point: a handle, a movable or linkable node, empty space.</summary>

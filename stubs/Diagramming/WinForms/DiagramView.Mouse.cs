@@ -42,6 +42,12 @@ namespace MindFusion.Diagramming.WinForms
 			pressLocation = e.Location;
 			pressButton = e.Button;
 			pressDragged = false;
+			if (CustomBehavior != null)
+			{
+				Capture = e.Button == MouseButtons.Left;
+				CustomBehavior.OnMouseDown(ClientToDoc(e.Location), e.Button);
+				return;
+			}
 			if (e.Button != MouseButtons.Left || Behavior == Behavior.DoNothing)
 				return;
 			PointF p = ClientToDoc(e.Location);
@@ -141,6 +147,11 @@ namespace MindFusion.Diagramming.WinForms
 			if (Math.Abs(e.X - pressLocation.X) > SystemInformation.DragSize.Width / 2 ||
 				Math.Abs(e.Y - pressLocation.Y) > SystemInformation.DragSize.Height / 2)
 				pressDragged = true;
+			if (CustomBehavior != null)
+			{
+				CustomBehavior.OnMouseMove(ClientToDoc(e.Location), e.Button);
+				return;
+			}
 			if (drag == Drag.None)
 			{
 				if (e.Button == MouseButtons.None)
@@ -199,6 +210,12 @@ namespace MindFusion.Diagramming.WinForms
 			{
 				pressButton = MouseButtons.None;
 				diagram.RaiseClicked(diagram.GetItemAt(p, false), p, e.Button);
+			}
+			if (CustomBehavior != null)
+			{
+				Capture = false;
+				CustomBehavior.OnMouseUp(p, e.Button);
+				return;
 			}
 			if (drag == Drag.None)
 				return;
@@ -283,6 +300,7 @@ namespace MindFusion.Diagramming.WinForms
 		/// <summary>Draws the rubber band of a node or link being drawn.</summary>
 		private void DrawInteraction(IGraphics graphics)
 		{
+			CustomBehavior?.DrawInteraction(graphics);
 			using (var pen = new System.Drawing.Pen(Color.Gray, 0) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash })
 			{
 				if (drag == Drag.Create)
