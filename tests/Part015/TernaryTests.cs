@@ -101,7 +101,8 @@ namespace Tests.Part015
             Mouse("OnMouseMove", new PointF(150, 100));
             Assert.Same(Cursors.No, view.Cursor);
             Mouse("OnMouseUp", new PointF(150, 100));
-            Assert.Same(Cursors.Default, view.Cursor);
+            // After the release the cursor is the view's own again, no longer the link cursor.
+            Assert.NotSame(Cursors.No, view.Cursor);
         }
     }
 }

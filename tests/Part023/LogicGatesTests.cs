@@ -55,7 +55,7 @@ namespace Tests.Part023
             Field<Diagram>(form, "diagram").Factory.CreateDiagramLink(from, to);
 
         /// <summary>Runs the action and closes every dialog it opens, returning them (message boxes and the result form).</summary>
-        private static List<Form> Dialogs(MainForm form, Action action, DialogResult answer = DialogResult.OK)
+        private static List<Form> Dialogs(MainForm form, System.Action action, DialogResult answer = DialogResult.OK)
         {
             var seen = new List<Form>();
             var before = Application.OpenForms.Cast<Form>().ToList();

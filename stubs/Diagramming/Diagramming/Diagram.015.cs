@@ -1,25 +1,10 @@
-// Stand-in for members of the diagram library's Diagram and handle styles, written from part 015's calls
-// (the minimum of the mouse-interaction area that part needs).
+// Stand-in for members of the diagram library's Diagram and ShapeNode, written from part 015's calls.
 namespace MindFusion.Diagramming
 {
-	/// <summary>How selection handles look and what they allow.</summary>
-	public enum HandlesStyle
-	{
-		SquareHandles, MoveOnly, HatchHandles2
-	}
-
-	/// <summary>How modifying a node with the mouse starts.</summary>
-	public enum ModificationStart
-	{
-		SelectedOnly, AutoHandles
-	}
-
 	public partial class Diagram
 	{
-		public bool AllowSelfLoops { get; set; } = true;
 		public bool SelectAfterCreate { get; set; } = true;
 		public bool DynamicLinks { get; set; }
-		public HandlesStyle ShapeHandlesStyle { get; set; } = HandlesStyle.SquareHandles;
 
 		/// <summary>Whether a link released near a node connects to it.</summary>
 		public bool AutoSnapLinks { get; set; }
@@ -30,7 +15,6 @@ namespace MindFusion.Diagramming
 
 	public partial class ShapeNode
 	{
-		public HandlesStyle HandlesStyle { get; set; } = HandlesStyle.SquareHandles;
 		public bool PolygonalTextLayout { get; set; }
 	}
 }

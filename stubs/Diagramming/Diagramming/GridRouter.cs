@@ -17,9 +17,46 @@ namespace MindFusion.Diagramming
 			PointF[] points = FindRoute(link.Parent, link.Origin, link.Destination, link);
 			if (points == null)
 				return false;
+			// End points that the caller placed on the nodes' outlines stay where they are.
+			var route = new List<PointF>(points);
+			if (link.ControlPoints.Count >= 2)
+			{
+				if (OnOutline(link.Origin.Bounds, link.StartPoint))
+					KeepEnd(route, link.StartPoint, 0, 1);
+				if (OnOutline(link.Destination.Bounds, link.EndPoint))
+					KeepEnd(route, link.EndPoint, route.Count - 1, route.Count - 2);
+			}
 			link.ControlPoints.Clear();
-			link.ControlPoints.AddRange(points);
+			link.ControlPoints.AddRange(route);
 			return true;
+		}
+
+		private static bool OnOutline(RectangleF r, PointF p)
+		{
+			const float e = 0.01f;
+			bool inside = p.X >= r.Left - e && p.X <= r.Right + e && p.Y >= r.Top - e && p.Y <= r.Bottom + e;
+			return inside && (Math.Abs(p.X - r.Left) < e || Math.Abs(p.X - r.Right) < e ||
+				Math.Abs(p.Y - r.Top) < e || Math.Abs(p.Y - r.Bottom) < e);
+		}
+
+		/// <summary>Moves the route's end to the point, keeping its first segment horizontal or vertical.</summary>
+		private static void KeepEnd(List<PointF> route, PointF point, int end, int next)
+		{
+			PointF a = route[end], b = route[next];
+			bool horizontal = Math.Abs(a.Y - b.Y) < 0.001f;
+			if (route.Count == 2)
+			{
+				// A straight route gets a joint so that it stays orthogonal.
+				var joint = horizontal ? new PointF(b.X, point.Y) : new PointF(point.X, b.Y);
+				route.Insert(Math.Max(end, next), joint);
+				if (end > next)
+					end++;
+			}
+			else
+			{
+				route[next] = horizontal ? new PointF(b.X, point.Y) : new PointF(point.X, b.Y);
+			}
+			route[end] = point;
 		}
 
 		[Flags]
@@ -128,6 +165,9 @@ namespace MindFusion.Diagramming
 					int next = ny * cols + nx;
 					Cell kind = cells[next];
 					if ((kind & Cell.Blocked) != 0)
+						continue;
+					if (!options.AllowsStep((cells[cell] & Cell.Origin) != 0 && (kind & Cell.Origin) == 0,
+						(cells[cell] & Cell.Destination) == 0 && (kind & Cell.Destination) != 0, StepY[d]))
 						continue;
 					long step = options.LengthCost;
 					bool nextInEnd = (kind & (Cell.Origin | Cell.Destination)) != 0;

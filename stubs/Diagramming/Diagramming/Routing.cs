@@ -42,6 +42,30 @@ namespace MindFusion.Diagramming
 
 		/// <summary>The size of the routing grid's cells, in diagram units.</summary>
 		public float GridSize { get; set; } = 2;
+
+		private Orientation? startOrientation, endOrientation;
+
+		/// <summary>The direction in which routes leave their origin; unset, any.</summary>
+		public Orientation StartOrientation
+		{
+			get { return startOrientation ?? Orientation.Horizontal; }
+			set { startOrientation = value; }
+		}
+
+		/// <summary>The direction in which routes enter their destination; unset, any.</summary>
+		public Orientation EndOrientation
+		{
+			get { return endOrientation ?? Orientation.Horizontal; }
+			set { endOrientation = value; }
+		}
+
+		/// <summary>Whether a step in the direction (dx, dy) may leave the origin or enter the destination.</summary>
+		internal bool AllowsStep(bool leavesOrigin, bool entersDestination, int dy)
+		{
+			Orientation step = dy == 0 ? Orientation.Horizontal : Orientation.Vertical;
+			return !(leavesOrigin && startOrientation.HasValue && startOrientation.Value != step) &&
+				!(entersDestination && endOrientation.HasValue && endOrientation.Value != step);
+		}
 	}
 
 	public partial class Diagram

@@ -8,35 +8,85 @@ namespace MindFusion.Diagramming.WinForms
 {
 	public partial class DiagramView
 	{
-		private enum Drag { None, Move, Resize, Create, Link }
+		private enum Drag { None, Move, Resize, Create, Link, LinkPoint, Pan }
 
 		private Drag drag;
 		private PointF dragStart, dragCurrent;
 		private DiagramNode dragNode;
 		private RectangleF dragOriginalBounds;
 		private int dragHandle;
+		private DiagramLink dragLink;
+		private Point panStart, panScroll;
+
+		// Where and with which button the last press happened, for telling clicks from drags.
+		private Point pressLocation;
+		private MouseButtons pressButton;
+		private bool pressDragged;
+
+		/// <summary>How a press in the view starts work, by the Behavior and ModificationStart.</summary>
+		public ModificationStart ModificationStart { get; set; } = ModificationStart.SelectedOnly;
+
+		/// <summary>Whether a link drawn with the mouse is selected after it is made; likewise nodes.</summary>
+		private bool LinkingBehavior => Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawLinks ||
+			Behavior == Behavior.Link || Behavior == Behavior.LinkTables;
+
+		private bool CreatingBehavior => Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawShapes ||
+			Behavior == Behavior.DrawTables || Behavior == Behavior.LinkTables;
 
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
+			if (EndEditOnPress(e.Location))
+				return;
 			Focus();
+			pressLocation = e.Location;
+			pressButton = e.Button;
+			pressDragged = false;
+			if (CustomBehavior != null)
+			{
+				Capture = e.Button == MouseButtons.Left;
+				CustomBehavior.OnMouseDown(ClientToDoc(e.Location), e.Button);
+				return;
+			}
 			if (e.Button != MouseButtons.Left || Behavior == Behavior.DoNothing)
 				return;
 			PointF p = ClientToDoc(e.Location);
 			dragStart = dragCurrent = p;
 			drag = Drag.None;
+			if (Behavior == Behavior.Pan)
+			{
+				drag = Drag.Pan;
+				panStart = e.Location;
+				panScroll = new Point(-AutoScrollPosition.X, -AutoScrollPosition.Y);
+				Capture = true;
+				return;
+			}
 
-			// A handle of a selected node resizes it.
+			// A handle of a selected node resizes it (of any node under the mouse with AutoHandles).
+			int handle;
+			DiagramNode handleNode = HitResizeHandle(p, out handle);
+			if (handleNode != null)
+			{
+				if (!handleNode.Selected)
+					diagram.Selection.Change(handleNode);
+				StartNodeDrag(handleNode, Drag.Resize, handle);
+				return;
+			}
+
+			// A point of a selected link moves that point.
 			foreach (DiagramItem item in diagram.Selection.Items)
 			{
-				if (item is DiagramNode selected && !selected.Locked)
+				if (item is DiagramLink selectedLink && !selectedLink.Locked)
 				{
-					PointF[] handles = GetHandlePoints(selected.Bounds);
-					for (int i = 0; i < handles.Length; i++)
+					for (int i = 0; i < selectedLink.ControlPoints.Count; i++)
 					{
-						if (Math.Abs(handles[i].X - p.X) <= HandleSize && Math.Abs(handles[i].Y - p.Y) <= HandleSize)
+						PointF cp = selectedLink.ControlPoints[i];
+						if (Math.Abs(cp.X - p.X) <= HandleSize && Math.Abs(cp.Y - p.Y) <= HandleSize)
 						{
-							StartNodeDrag(selected, Drag.Resize, i);
+							dragLink = selectedLink;
+							dragHandle = i;
+							drag = Drag.LinkPoint;
+							Capture = true;
 							return;
 						}
 					}
@@ -46,8 +96,11 @@ namespace MindFusion.Diagramming.WinForms
 			DiagramItem hit = diagram.GetItemAt(p, false);
 			if (hit is DiagramNode node)
 			{
-				bool linking = !node.Selected && !node.Locked && (Behavior == Behavior.LinkShapes ||
-					Behavior == Behavior.DrawLinks || Behavior == Behavior.Link || Behavior == Behavior.LinkTables);
+				// With AutoHandles an unselected node moves at once, but a linking behaviour keeps its inside
+				// for drawing links and moves it by its frame.
+				bool moveNow = node.Selected || (ModificationStart == ModificationStart.AutoHandles && node.CanMove &&
+					(!LinkingBehavior || OnFrame(node.Bounds, p)));
+				bool linking = !moveNow && !node.Locked && LinkingBehavior;
 				if (linking && node.AllowOutgoingLinks)
 				{
 					dragNode = node;
@@ -56,7 +109,7 @@ namespace MindFusion.Diagramming.WinForms
 					return;
 				}
 				SelectOnClick(node);
-				if (!node.Locked)
+				if (!node.Locked && node.CanMove && Behavior != Behavior.DoNothing)
 					StartNodeDrag(node, Drag.Move, -1);
 			}
 			else if (hit is DiagramLink link)
@@ -66,12 +119,19 @@ namespace MindFusion.Diagramming.WinForms
 			else
 			{
 				diagram.Selection.Clear();
-				if (Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawShapes)
+				if (CreatingBehavior)
 				{
 					drag = Drag.Create;
 					Capture = true;
 				}
 			}
+		}
+
+		/// <summary>Whether the point lies within a handle's size of the rectangle's edge.</summary>
+		private bool OnFrame(RectangleF bounds, PointF p)
+		{
+			RectangleF inner = RectangleF.Inflate(bounds, -HandleSize, -HandleSize);
+			return bounds.Contains(p) && !inner.Contains(p);
 		}
 
 		private void SelectOnClick(DiagramItem item)
@@ -94,20 +154,39 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			if (drag == Drag.None)
+			if (Math.Abs(e.X - pressLocation.X) > SystemInformation.DragSize.Width / 2 ||
+				Math.Abs(e.Y - pressLocation.Y) > SystemInformation.DragSize.Height / 2)
+				pressDragged = true;
+			if (CustomBehavior != null)
+			{
+				CustomBehavior.OnMouseMove(ClientToDoc(e.Location), e.Button);
 				return;
+			}
+			if (drag == Drag.None)
+			{
+				if (e.Button == MouseButtons.None)
+					UpdateCursor(ClientToDoc(e.Location));
+				return;
+			}
 			dragCurrent = ClientToDoc(e.Location);
 			if (drag == Drag.Link)
 				DragLinkTo(dragCurrent);
 			float dx = dragCurrent.X - dragStart.X, dy = dragCurrent.Y - dragStart.Y;
 			if (drag == Drag.Move)
 			{
-				dragNode.Bounds = new RectangleF(dragOriginalBounds.X + dx, dragOriginalBounds.Y + dy,
-					dragOriginalBounds.Width, dragOriginalBounds.Height);
+				dragNode.Bounds = dragNode.Constraints.ApplyMove(dragOriginalBounds, dx, dy);
 			}
 			else if (drag == Drag.Resize)
 			{
-				dragNode.Bounds = ResizeByHandle(dragOriginalBounds, dragHandle, dx, dy);
+				dragNode.Bounds = dragNode.Constraints.ApplyResize(dragOriginalBounds, ResizeByHandle(dragOriginalBounds, dragHandle, dx, dy));
+			}
+			else if (drag == Drag.LinkPoint)
+			{
+				dragLink.ControlPoints[dragHandle] = dragCurrent;
+			}
+			else if (drag == Drag.Pan)
+			{
+				AutoScrollPosition = new Point(panScroll.X - (e.X - panStart.X), panScroll.Y - (e.Y - panStart.Y));
 			}
 			Invalidate();
 		}
@@ -133,12 +212,23 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
+			PointF p = ClientToDoc(e.Location);
+			if (!pressDragged && e.Button == pressButton && pressButton != MouseButtons.None)
+			{
+				pressButton = MouseButtons.None;
+				diagram.RaiseClicked(diagram.GetItemAt(p, false), p, e.Button);
+			}
+			if (CustomBehavior != null)
+			{
+				Capture = false;
+				CustomBehavior.OnMouseUp(p, e.Button);
+				return;
+			}
 			if (drag == Drag.None)
 				return;
 			Drag kind = drag;
 			drag = Drag.None;
 			Capture = false;
-			PointF p = ClientToDoc(e.Location);
 			switch (kind)
 			{
 				case Drag.Move:
@@ -146,32 +236,43 @@ namespace MindFusion.Diagramming.WinForms
 					if (dragNode.Bounds != dragOriginalBounds)
 						diagram.RaiseNodeModified(dragNode);
 					break;
+				case Drag.LinkPoint:
+					dragLink.UpdateFromPoints();
+					diagram.RaiseLinkModified(dragLink);
+					break;
 				case Drag.Create:
 					RectangleF r = RectangleF.FromLTRB(Math.Min(dragStart.X, p.X), Math.Min(dragStart.Y, p.Y),
 						Math.Max(dragStart.X, p.X), Math.Max(dragStart.Y, p.Y));
-					if (r.Width * Scale >= 4 && r.Height * Scale >= 4 && diagram.ValidateNodeCreating(new ShapeNode(diagram) { Bounds = r }))
+					if (r.Width * Scale >= 4 && r.Height * Scale >= 4)
 					{
-						ShapeNode node = diagram.Factory.CreateShapeNode(r);
-						diagram.RaiseNodeCreated(node);
-						diagram.Selection.Change(node);
+						DiagramNode node = null;
+						CreateBehaviorNode(r, ref node);
+						node = node ?? new ShapeNode(diagram) { Bounds = r };
+						AddCreatedNode(node);
 					}
 					break;
 				case Drag.Link:
 					EndLinkDrag();
 					DiagramNode target = diagram.GetNodeAt(p);
-					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4) &&
-						diagram.AllowsLink(dragNode, target))
+					if (target != null && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
 					{
-						DiagramLink link = diagram.Factory.CreateDiagramLink(dragNode, target);
-						if (!diagram.SnapLinkToAnchors(link, dragStart, p))
+						if (diagram.LinkAllowed(dragNode, target))
 						{
-							diagram.Links.Remove(link);
-							break;
+							var link = new DiagramLink(diagram, dragNode, target);
+							if (diagram.ConfirmLinkCreating(link))
+							{
+								diagram.Links.Add(link);
+								if (!diagram.SnapLinkToAnchors(link, dragStart, p))
+								{
+									diagram.Links.Remove(link);
+									break;
+								}
+								RouteDrawnLink(link);
+								diagram.RaiseLinkCreated(link);
+								if (diagram.SelectAfterCreate)
+									diagram.Selection.Change(link);
+							}
 						}
-						RouteDrawnLink(link);
-						diagram.RaiseLinkCreated(link);
-						if (diagram.SelectAfterCreate)
-							diagram.Selection.Change(link);
 					}
 					else if (Geometry.Distance(dragStart, p) * Scale <= 4)
 					{
@@ -183,12 +284,40 @@ namespace MindFusion.Diagramming.WinForms
 					break;
 			}
 			dragNode = null;
+			dragLink = null;
+			UpdateCursor(p);
 			Invalidate();
+		}
+
+		/// <summary>Adds a node the user made, if the NodeCreating handlers agree, raises NodeCreated and selects it.</summary>
+		internal bool AddCreatedNode(DiagramNode node)
+		{
+			if (!diagram.ConfirmNodeCreating(node))
+				return false;
+			diagram.Nodes.Add(node);
+			diagram.RaiseNodeCreated(node);
+			if (node.Parent == diagram && diagram.Nodes.Contains(node))
+				diagram.Selection.Change(node);
+			return true;
+		}
+
+		/// <summary>Lets other behaviours (tables...) supply the node drawn with the mouse; a ShapeNode otherwise.</summary>
+		partial void CreateBehaviorNode(RectangleF bounds, ref DiagramNode node);
+
+		protected override void OnMouseDoubleClick(MouseEventArgs e)
+		{
+			base.OnMouseDoubleClick(e);
+			PointF p = ClientToDoc(e.Location);
+			DiagramItem item = diagram.GetItemAt(p, false);
+			diagram.RaiseDoubleClicked(item, p, e.Button);
+			if (item != null && AllowInplaceEdit && e.Button == MouseButtons.Left && !item.Locked && editControl == null)
+				StartEdit(item, p);
 		}
 
 		/// <summary>Draws the rubber band of a node or link being drawn.</summary>
 		private void DrawInteraction(IGraphics graphics)
 		{
+			CustomBehavior?.DrawInteraction(graphics);
 			using (var pen = new System.Drawing.Pen(Color.Gray, 0) { DashStyle = System.Drawing.Drawing2D.DashStyle.Dash })
 			{
 				if (drag == Drag.Create)
@@ -207,11 +336,10 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
-			if (e.KeyCode == Keys.Delete)
+			if (e.KeyCode == Keys.Delete && editControl == null)
 			{
 				foreach (DiagramItem item in diagram.Selection.Items.ToArray())
-					if (!item.Locked)
-						diagram.Remove(item);
+					diagram.DeleteByUser(item);
 			}
 		}
 	}

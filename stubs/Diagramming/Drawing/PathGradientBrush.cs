@@ -1,5 +1,5 @@
-// Stand-in for the drawing library's gradient brushes made from designer strings, written from part 027's
-// calls: "angle;#AARRGGBB;#AARRGGBB;..." and "#AARRGGBB;#AARRGGBB;..."; the fields after the colours are ignored.
+// Stand-in for the drawing library's path gradient brush, written from part 027's calls; the designer
+// string "#AARRGGBB;#AARRGGBB;..." is read for its two colours.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -7,17 +7,6 @@ using System.Globalization;
 
 namespace MindFusion.Drawing
 {
-	public partial class LinearGradientBrush
-	{
-		public LinearGradientBrush(string spec)
-		{
-			string[] fields = spec.Split(';');
-			Angle = float.Parse(fields[0], CultureInfo.InvariantCulture);
-			StartColor = ParseColor(fields[1]);
-			EndColor = ParseColor(fields[2]);
-		}
-	}
-
 	/// <summary>A gradient from the centre colour in the middle of the area to the surround colour at its edges.</summary>
 	public class PathGradientBrush : Brush
 	{
