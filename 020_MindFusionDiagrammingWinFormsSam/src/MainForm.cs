@@ -112,9 +112,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Entities
 			table.CaptionBrush = new MindFusion.Drawing.SolidBrush(Color.White);
 			
 			// The input anchor accepts only incoming links and the output anchor only outgoing
-			// ones.
-			AnchorPoint inputAnchor =	new AnchorPoint(50, 50, true, false, Color.FromArgb(206, 0, 0), 0);
-			AnchorPoint outputAnchor = new AnchorPoint(50, 50, false, true, Color.FromArgb(206, 0, 0), 3);
+			// ones. Row anchors are in percent of the row: inputs sit on its left side, outputs on
+			// its right side.
+			AnchorPoint inputAnchor =	new AnchorPoint(0, 50, true, false, Color.FromArgb(206, 0, 0), 0);
+			AnchorPoint outputAnchor = new AnchorPoint(100, 50, false, true, Color.FromArgb(206, 0, 0), 3);
 			
 			// populate table
 			ArrayList anchors = new ArrayList();

@@ -34,6 +34,12 @@ namespace MindFusion.Diagramming
 		public int MarkStyle { get; set; }
 		public object Tag { get; set; }
 
+		/// <summary>A copy with the same position, directions, colour, mark and tag.</summary>
+		public object Clone()
+		{
+			return new AnchorPoint(X, Y, AllowIncoming, AllowOutgoing, Color, MarkStyle) { Tag = Tag };
+		}
+
 		/// <summary>The point in diagram coordinates on the given rectangle.</summary>
 		public PointF GetPosition(RectangleF bounds)
 		{

@@ -101,6 +101,7 @@ namespace MindFusion.Diagramming
 			{
 				foreach (DiagramLink link in node.GetAllLinks())
 					Links.Remove(link);
+				OnNodeRemovedFromGroups(node);
 			}
 			else if (item is DiagramLink link)
 			{
@@ -185,6 +186,8 @@ namespace MindFusion.Diagramming
 		{
 			if (item is ShapeNode)
 				return ShapeNodeStyle;
+			if (item is TableNode)
+				return TableNodeStyle;
 			if (item is DiagramLink)
 				return DiagramLinkStyle;
 			return null;

@@ -87,10 +87,7 @@ namespace MindFusion.Diagramming
 		/// <summary>The anchor point's position, or null when the link is not anchored there.</summary>
 		private static PointF? AnchorPosition(DiagramNode node, int anchor)
 		{
-			AnchorPattern pattern = node.AnchorPattern;
-			if (pattern == null || anchor < 0 || anchor >= pattern.Points.Count)
-				return null;
-			return pattern.Points[anchor].GetPosition(node.Bounds);
+			return node.GetAnchorPosition(anchor);
 		}
 
 		public PointF StartPoint
@@ -142,17 +139,25 @@ namespace MindFusion.Diagramming
 			RectangleF o = Origin.Bounds, d = Destination.Bounds;
 			ControlPoints.Clear();
 			bool vertical = Math.Abs(c2.Y - c1.Y) >= Math.Abs(c2.X - c1.X);
+			PointF? a1 = AnchorPosition(Origin, OriginAnchor), a2 = AnchorPosition(Destination, DestinationAnchor);
+			if (a1 != null || a2 != null)
+			{
+				// Anchored ends leave their side: horizontally from a left or right edge, else vertically.
+				PointF a = a1 ?? a2.Value;
+				RectangleF n = a1 != null ? o : d;
+				vertical = Math.Abs(a.X - n.Left) > 0.01f && Math.Abs(a.X - n.Right) > 0.01f;
+			}
 			if (vertical)
 			{
-				PointF start = new PointF(c1.X, c2.Y > c1.Y ? o.Bottom : o.Top);
-				PointF end = new PointF(c2.X, c2.Y > c1.Y ? d.Top : d.Bottom);
+				PointF start = a1 ?? new PointF(c1.X, c2.Y > c1.Y ? o.Bottom : o.Top);
+				PointF end = a2 ?? new PointF(c2.X, c2.Y > c1.Y ? d.Top : d.Bottom);
 				float midY = (start.Y + end.Y) / 2;
 				ControlPoints.AddRange(new[] { start, new PointF(start.X, midY), new PointF(end.X, midY), end });
 			}
 			else
 			{
-				PointF start = new PointF(c2.X > c1.X ? o.Right : o.Left, c1.Y);
-				PointF end = new PointF(c2.X > c1.X ? d.Left : d.Right, c2.Y);
+				PointF start = a1 ?? new PointF(c2.X > c1.X ? o.Right : o.Left, c1.Y);
+				PointF end = a2 ?? new PointF(c2.X > c1.X ? d.Left : d.Right, c2.Y);
 				float midX = (start.X + end.X) / 2;
 				ControlPoints.AddRange(new[] { start, new PointF(midX, start.Y), new PointF(midX, end.Y), end });
 			}

@@ -39,6 +39,8 @@ namespace MindFusion.Diagramming
 			RectangleF old = bounds;
 			bounds = rect;
 			OnBoundsChanged(old, moveLinks, updateGroups);
+			if (updateGroups)
+				UpdateGroup();
 			Invalidate();
 		}
 

@@ -20,6 +20,8 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			base.OnMouseDown(e);
 			Focus();
+			if (TableMouseDown(e))
+				return;
 			if (e.Button != MouseButtons.Left || Behavior == Behavior.DoNothing)
 				return;
 			PointF p = ClientToDoc(e.Location);
@@ -66,7 +68,7 @@ namespace MindFusion.Diagramming.WinForms
 			else
 			{
 				diagram.Selection.Clear();
-				if (Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawShapes)
+				if (Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawShapes || Behavior == Behavior.DrawTables)
 				{
 					drag = Drag.Create;
 					Capture = true;
@@ -94,6 +96,7 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
+			TrackAnchorHover(e.Location);
 			if (drag == Drag.None)
 				return;
 			dragCurrent = ClientToDoc(e.Location);
@@ -131,6 +134,7 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
+			TableMouseUp(e);
 			if (drag == Drag.None)
 				return;
 			Drag kind = drag;
@@ -149,7 +153,7 @@ namespace MindFusion.Diagramming.WinForms
 						Math.Max(dragStart.X, p.X), Math.Max(dragStart.Y, p.Y));
 					if (r.Width * Scale >= 4 && r.Height * Scale >= 4)
 					{
-						ShapeNode node = diagram.Factory.CreateShapeNode(r);
+						DiagramNode node = CreateNodeByBehavior(r);
 						diagram.RaiseNodeCreated(node);
 						diagram.Selection.Change(node);
 					}
@@ -159,6 +163,7 @@ namespace MindFusion.Diagramming.WinForms
 					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
 					{
 						DiagramLink link = diagram.Factory.CreateDiagramLink(dragNode, target);
+						SnapNewLink(link, dragStart, p);
 						diagram.RaiseLinkCreated(link);
 						diagram.Selection.Change(link);
 					}

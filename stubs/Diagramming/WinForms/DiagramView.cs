@@ -9,11 +9,6 @@ using MindFusion.Drawing;
 
 namespace MindFusion.Diagramming.WinForms
 {
-	public enum Behavior
-	{
-		LinkShapes, DrawShapes, DrawLinks, Modify, DrawTables, LinkTables, Link, DoNothing, Pan, Custom
-	}
-
 	public enum MouseWheelAction
 	{
 		Scroll, Zoom, ScrollOrZoomWithoutKey, None
@@ -177,6 +172,7 @@ namespace MindFusion.Diagramming.WinForms
 			var graphics = new GdiGraphics(g);
 			DrawDiagram(graphics, new RenderOptions());
 			DrawSelection(graphics);
+			DrawAnchors(graphics);
 			DrawInteraction(graphics);
 		}
 
