@@ -1,0 +1,74 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using MindFusion.Diagramming.WinForms.Samples.CS.InteractiveTable;
+using Xunit;
+
+namespace Tests.Part016
+{
+	public class InteractiveTableTests
+	{
+		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
+
+		private static void Mouse(DiagramView view, string method, PointF doc)
+		{
+			Point p = view.DocToClient(doc);
+			try
+			{
+				typeof(Control).GetMethod(method, Private).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		[Fact]
+		public void DrawnTableIsStyledAndTheComboEditWritesTheChosenAnimalIntoTheCell()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				Diagram diagram = Field<Diagram>(form, "diagram");
+				DiagramView view = Field<DiagramView>(form, "diagramView");
+				ComboBox combo = Field<ComboBox>(form, "_comboBox");
+				Assert.True(((ShapeNode)diagram.Nodes.Single()).Locked);
+
+				// Drawing on empty space makes a one-column table that NodeCreated styles.
+				Mouse(view, "OnMouseDown", new PointF(100, 20));
+				Mouse(view, "OnMouseMove", new PointF(140, 60));
+				Mouse(view, "OnMouseUp", new PointF(140, 60));
+				TableNode table = diagram.Nodes.OfType<TableNode>().Single();
+				Assert.Equal(1, table.ColumnCount);
+				Assert.Equal(MindFusion.Diagramming.ColumnStyle.AutoWidth, table.Columns[0].ColumnStyle);
+				Assert.Equal(Color.FromArgb(0, 52, 102), table.CaptionBrush.MainColor);
+				Assert.IsType<MindFusion.Drawing.LinearGradientBrush>(table.Brush);
+
+				// A click on the third row opens the combo box over that cell.
+				RectangleF cell = table.GetCellRect(0, 2);
+				PointF click = new PointF(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
+				Mouse(view, "OnMouseDown", click);
+				Mouse(view, "OnMouseUp", click);
+				Assert.True(combo.Visible);
+				Rectangle cellPixels = view.DocToClient(cell);
+				Assert.Equal(cellPixels.Location, combo.Location);
+				Assert.Equal(cellPixels.Width, combo.Width);
+				Assert.Same(table[0, 2], view.EditedItem);
+
+				// Leaving the combo ends the edit and writes the chosen animal into the cell.
+				combo.SelectedItem = "Whale";
+				view.Focus();
+				view.EndEdit(true);
+				Assert.Equal("Whale", table[0, 2].Text);
+				Assert.Equal("", table[0, 1].Text);
+				Assert.False(combo.Visible);
+			}
+		}
+	}
+}

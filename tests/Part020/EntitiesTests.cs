@@ -1,0 +1,158 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using MindFusion.Diagramming.WinForms.Samples.CS.Entities;
+using Xunit;
+
+namespace Tests.Part020
+{
+	public class EntitiesTests
+	{
+		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
+
+		private static void Call(object owner, Type type, string name, params object[] args)
+		{
+			try
+			{
+				type.GetMethod(name, Private).Invoke(owner, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		/// <summary>Clicks Create; once the dialog is up, the answer fills it in and closes it.</summary>
+		private static void Create(MainForm form, Action<AddEntityForm> answer)
+		{
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				AddEntityForm dialog = Application.OpenForms.OfType<AddEntityForm>().FirstOrDefault();
+				if (dialog == null || !dialog.Visible)
+					return;
+				timer.Stop();
+				answer(dialog);
+			};
+			timer.Start();
+			Call(form, typeof(MainForm), "button1_Click", form, EventArgs.Empty);
+			timer.Dispose();
+		}
+
+		/// <summary>Fills the dialog like a user: name, input rows by their check boxes, the output row by its radio button, then Add.</summary>
+		private static Action<AddEntityForm> Answer(string name, string[] inputs, int outputRow, string output)
+		{
+			return dialog =>
+			{
+				Field<TextBox>(dialog, "_nameEdit").Text = name;
+				for (int i = 0; i < 3; i++)
+				{
+					Field<CheckBox>(dialog, "_row" + (i + 1) + "Check").Checked = inputs[i] != null;
+					Field<TextBox>(dialog, "_row" + (i + 1) + "Edit").Text = inputs[i] ?? "";
+				}
+				Field<RadioButton>(dialog, "_row" + (outputRow + 1) + "Radio").Checked = true;
+				Field<TextBox>(dialog, "_row" + (outputRow + 1) + "OEdit").Text = output;
+				Field<Button>(dialog, "_addBtn").PerformClick();
+			};
+		}
+
+		private static void Mouse(DiagramView view, string method, PointF doc)
+		{
+			Point p = view.DocToClient(doc);
+			Call(view, typeof(Control), method, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+		}
+
+		private static void Drag(DiagramView view, PointF from, PointF to)
+		{
+			Mouse(view, "OnMouseDown", from);
+			Mouse(view, "OnMouseMove", to);
+			Mouse(view, "OnMouseUp", to);
+		}
+
+		[Fact]
+		public void CreateBuildsTableRowsFromTheDialogWithAnchorsOnTheSides()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				Diagram diagram = Field<Diagram>(form, "diagram");
+				Create(form, Answer("Customer", new[] { "id", null, "name" }, 1, "orders"));
+
+				TableNode table = diagram.Nodes.OfType<TableNode>().Single();
+				Assert.Equal("Customer", table.Caption);
+				Assert.Equal(3, table.RowCount);
+				Assert.Equal(4, table.ColumnCount);
+				Assert.Equal(new[] { "id", "", "name" }, Enumerable.Range(0, 3).Select(r => table[1, r].Text));
+				Assert.Equal(new[] { "", "orders", "" }, Enumerable.Range(0, 3).Select(r => table[2, r].Text));
+				Assert.Equal(new[] { true, false, true }, Enumerable.Range(0, 3).Select(r => table[0, r].Image != null));
+				Assert.Equal(new[] { false, true, false }, Enumerable.Range(0, 3).Select(r => table[3, r].Image != null));
+				Assert.Equal(StringAlignment.Far, table[2, 1].TextFormat.Alignment);
+				Assert.Equal(StringAlignment.Center, table[2, 0].TextFormat.Alignment);
+
+				// Inputs take links in on the row's left side, the output sends them from its right side.
+				RectangleF b = table.Bounds;
+				AnchorPoint input = table.Rows[0].AnchorPattern.Points.Single();
+				AnchorPoint output = table.Rows[1].AnchorPattern.Points.Single();
+				Assert.Empty(table.Rows[1].AnchorPattern.Points.Where(p => p.AllowIncoming));
+				Assert.True(input.AllowIncoming && !input.AllowOutgoing && output.AllowOutgoing && !output.AllowIncoming);
+				float row0 = b.Y + diagram.TableCaptionHeight + diagram.TableRowHeight / 2;
+				Assert.Equal(new PointF(b.Left, row0), input.GetPosition(table.GetRowRect(0)));
+				Assert.Equal(new PointF(b.Right, row0 + diagram.TableRowHeight), output.GetPosition(table.GetRowRect(1)));
+
+				// The add and delete icons are attached to the table's group.
+				Assert.Equal(2, table.SubordinateGroup.AttachedNodes.Count);
+				Assert.Equal(3, diagram.Nodes.Count);
+			}
+		}
+
+		[Fact]
+		public void EntitiesMoveWithTheirGroupAndLinksSnapToRowAnchors()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				Diagram diagram = Field<Diagram>(form, "diagram");
+				DiagramView view = Field<DiagramView>(form, "diagramView");
+				Create(form, Answer("A", new[] { "x", null, null }, 0, "out"));
+				Create(form, Answer("B", new[] { "p", "q", null }, 2, "r"));
+				TableNode a = (TableNode)diagram.Nodes[0], b = (TableNode)diagram.Nodes[3];
+
+				// Dragging B by its caption moves it and its icons.
+				DiagramNode icon = b.SubordinateGroup.AttachedNodes[0];
+				RectangleF iconBefore = icon.Bounds, before = b.Bounds;
+				Drag(view, new PointF(b.Bounds.X + 10, b.Bounds.Y + 2), new PointF(b.Bounds.X + 90, b.Bounds.Y + 42));
+				float dx = b.Bounds.X - before.X, dy = b.Bounds.Y - before.Y;
+				Assert.InRange(dx, 79, 81);
+				Assert.InRange(dy, 39, 41);
+				Assert.Equal(iconBefore.X + dx, icon.Bounds.X, 3);
+				Assert.Equal(iconBefore.Y + dy, icon.Bounds.Y, 3);
+
+				// A link drawn from A's output row to B's second input row snaps to both anchors.
+				Drag(view, new PointF(a.Bounds.Right - 3, a.GetRowRect(0).Y + 1), new PointF(b.Bounds.X + 3, b.GetRowRect(1).Y + 2));
+				DiagramLink link = diagram.Links.Single();
+				Assert.Same(a, link.Origin);
+				Assert.Same(b, link.Destination);
+				RectangleF out0 = a.GetRowRect(0), in1 = b.GetRowRect(1);
+				Assert.Equal(new PointF(out0.Right, out0.Y + out0.Height / 2), link.StartPoint);
+				Assert.Equal(new PointF(in1.Left, in1.Y + in1.Height / 2), link.EndPoint);
+			}
+		}
+
+		[Fact]
+		public void ClosingTheDialogWithoutAddCreatesNothing()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				Create(form, dialog => dialog.Close());
+				Assert.Empty(Field<Diagram>(form, "diagram").Nodes);
+			}
+		}
+	}
+}
