@@ -51,7 +51,8 @@ namespace Tests.Part016
 				Assert.IsType<MindFusion.Drawing.LinearGradientBrush>(table.Brush);
 
 				// A click on the third row opens the combo box over that cell.
-				RectangleF cell = table.GetCellRect(0, 2);
+				RectangleF b = table.Bounds;
+				var cell = new RectangleF(b.X, b.Y + table.CaptionHeight + 2 * table.RowHeight, b.Width, table.RowHeight);
 				PointF click = new PointF(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
 				Mouse(view, "OnMouseDown", click);
 				Mouse(view, "OnMouseUp", click);
@@ -59,12 +60,11 @@ namespace Tests.Part016
 				Rectangle cellPixels = view.DocToClient(cell);
 				Assert.Equal(cellPixels.Location, combo.Location);
 				Assert.Equal(cellPixels.Width, combo.Width);
-				Assert.Same(table[0, 2], view.EditedItem);
 
-				// Leaving the combo ends the edit and writes the chosen animal into the cell.
+				// Picking an animal and clicking elsewhere in the view ends the edit; the cell shows the animal.
 				combo.SelectedItem = "Whale";
-				view.Focus();
-				view.EndEdit(true);
+				Mouse(view, "OnMouseDown", new PointF(180, 100));
+				Mouse(view, "OnMouseUp", new PointF(180, 100));
 				Assert.Equal("Whale", table[0, 2].Text);
 				Assert.Equal("", table[0, 1].Text);
 				Assert.False(combo.Visible);

@@ -96,14 +96,12 @@ namespace Tests.Part020
 				Assert.Equal(StringAlignment.Center, table[2, 0].TextFormat.Alignment);
 
 				// Inputs take links in on the row's left side, the output sends them from its right side.
-				RectangleF b = table.Bounds;
 				AnchorPoint input = table.Rows[0].AnchorPattern.Points.Single();
 				AnchorPoint output = table.Rows[1].AnchorPattern.Points.Single();
 				Assert.Empty(table.Rows[1].AnchorPattern.Points.Where(p => p.AllowIncoming));
 				Assert.True(input.AllowIncoming && !input.AllowOutgoing && output.AllowOutgoing && !output.AllowIncoming);
-				float row0 = b.Y + diagram.TableCaptionHeight + diagram.TableRowHeight / 2;
-				Assert.Equal(new PointF(b.Left, row0), input.GetPosition(table.GetRowRect(0)));
-				Assert.Equal(new PointF(b.Right, row0 + diagram.TableRowHeight), output.GetPosition(table.GetRowRect(1)));
+				Assert.Equal(new PointF(0, 50), new PointF(input.X, input.Y));
+				Assert.Equal(new PointF(100, 50), new PointF(output.X, output.Y));
 
 				// The add and delete icons are attached to the table's group.
 				Assert.Equal(2, table.SubordinateGroup.AttachedNodes.Count);
@@ -133,14 +131,15 @@ namespace Tests.Part020
 				Assert.Equal(iconBefore.X + dx, icon.Bounds.X, 3);
 				Assert.Equal(iconBefore.Y + dy, icon.Bounds.Y, 3);
 
-				// A link drawn from A's output row to B's second input row snaps to both anchors.
-				Drag(view, new PointF(a.Bounds.Right - 3, a.GetRowRect(0).Y + 1), new PointF(b.Bounds.X + 3, b.GetRowRect(1).Y + 2));
+				// A link drawn from A's output row to B's second input row snaps to both anchors:
+				// the right side of A's first row and the left side of B's second row.
+				float caption = diagram.TableCaptionHeight, row = diagram.TableRowHeight;
+				Drag(view, new PointF(a.Bounds.Right - 3, a.Bounds.Y + caption + 1), new PointF(b.Bounds.X + 3, b.Bounds.Y + caption + row + 2));
 				DiagramLink link = diagram.Links.Single();
 				Assert.Same(a, link.Origin);
 				Assert.Same(b, link.Destination);
-				RectangleF out0 = a.GetRowRect(0), in1 = b.GetRowRect(1);
-				Assert.Equal(new PointF(out0.Right, out0.Y + out0.Height / 2), link.StartPoint);
-				Assert.Equal(new PointF(in1.Left, in1.Y + in1.Height / 2), link.EndPoint);
+				Assert.Equal(new PointF(a.Bounds.Right, a.Bounds.Y + caption + row / 2), link.StartPoint);
+				Assert.Equal(new PointF(b.Bounds.Left, b.Bounds.Y + caption + row * 1.5f), link.EndPoint);
 			}
 		}
 

@@ -265,14 +265,14 @@ namespace MindFusion.Diagramming
 		}
 
 		/// <summary>The row's rectangle in diagram coordinates, as it is shown under the caption.</summary>
-		public RectangleF GetRowRect(int row)
+		internal RectangleF GetRowRect(int row)
 		{
 			RectangleF b = Bounds;
 			return new RectangleF(b.X, b.Y + CaptionHeight + (row - currentScrollRow) * RowHeight, b.Width, RowHeight);
 		}
 
 		/// <summary>The cell's rectangle in diagram coordinates, including the columns it spans.</summary>
-		public RectangleF GetCellRect(int column, int row)
+		internal RectangleF GetCellRect(int column, int row)
 		{
 			float[] widths = GetColumnWidths();
 			float x = Bounds.X;
@@ -287,14 +287,14 @@ namespace MindFusion.Diagramming
 		}
 
 		/// <summary>Whether the point lies in the caption.</summary>
-		public bool HitTestCaption(PointF point)
+		internal bool HitTestCaption(PointF point)
 		{
 			RectangleF b = Bounds;
 			return new RectangleF(b.X, b.Y, b.Width, CaptionHeight).Contains(point);
 		}
 
 		/// <summary>The shown cell under the point as (column, row), or false when there is none.</summary>
-		public bool GetCellAt(PointF point, out int column, out int row)
+		internal bool GetCellAt(PointF point, out int column, out int row)
 		{
 			column = row = -1;
 			RectangleF b = Bounds;

@@ -31,9 +31,6 @@ namespace MindFusion.Diagramming.WinForms
 		/// <summary>Raised when editing ends, before the edit control goes away.</summary>
 		public event EventHandler<InPlaceEditEventArgs> DestroyEditControl;
 
-		/// <summary>The item being edited, or null.</summary>
-		public InplaceEditable EditedItem => editItem;
-
 		/// <summary>Starts editing the item: the application's control if it gives one, else a text box over the edit rectangle.</summary>
 		public void BeginEdit(InplaceEditable item)
 		{
@@ -62,7 +59,7 @@ namespace MindFusion.Diagramming.WinForms
 		}
 
 		/// <summary>Ends editing; an own text box writes its text into the item when accepted.</summary>
-		public void EndEdit(bool accept)
+		internal void EndEdit(bool accept)
 		{
 			if (editItem == null)
 				return;

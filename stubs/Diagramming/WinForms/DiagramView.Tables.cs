@@ -13,10 +13,12 @@ namespace MindFusion.Diagramming.WinForms
 		private MouseButtons tableMouseButton;
 		private DiagramNode anchorHoverNode;
 
-		/// <summary>Called first on a mouse press: remembers it for the cell click, and in the linking
+		/// <summary>Called first on a mouse press: ends an edit, remembers the press for the cell click, and in the linking
 		/// behaviours starts moving a table dragged by its caption. True when it took the press.</summary>
 		private bool TableMouseDown(MouseEventArgs e)
 		{
+			// A press on the view ends an edit, also where taking the focus did not make the edit control leave.
+			EndEdit(true);
 			tableMouseDown = e.Location;
 			tableMouseButton = e.Button;
 			bool linking = Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawLinks ||
