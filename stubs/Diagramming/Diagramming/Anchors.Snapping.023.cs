@@ -1,20 +1,13 @@
-// Stand-in for the diagram library's snapping of links to anchor points and the drawing of anchor marks,
-// written from part 023's calls (minimum for that part; the owner of anchors writes the full set).
+// Stand-in for the diagram library's snapping of a drawn link to anchor points, written from part 023's
+// calls: a node with a pattern may refuse links that find no fitting point.
 using System;
 using System.Drawing;
 using MindFusion.Drawing;
 
 namespace MindFusion.Diagramming
 {
-	public enum SnapToAnchor
-	{
-		OnCreate, OnCreateOrModify
-	}
-
 	public partial class Diagram
 	{
-		public SnapToAnchor SnapToAnchor { get; set; } = SnapToAnchor.OnCreate;
-
 		/// <summary>When false, a link may only join nodes at anchor points of their patterns.</summary>
 		public bool AllowUnanchoredLinks { get; set; } = true;
 
@@ -37,52 +30,7 @@ namespace MindFusion.Diagramming
 
 		private static int NearestAnchor(DiagramNode node, PointF point, bool incoming)
 		{
-			return node.AnchorPattern == null ? -1 : node.AnchorPattern.GetNearest(node.Bounds, point, incoming);
-		}
-	}
-
-	public abstract partial class DiagramNode
-	{
-		/// <summary>Marks the anchor points in diagram coordinates: a small circle in the point's colour.</summary>
-		internal void DrawAnchorMarks(IGraphics graphics)
-		{
-			if (AnchorPattern == null)
-				return;
-			float size = 3 * Geometry.UnitsPerPixel(graphics) * 2;
-			foreach (AnchorPoint anchor in AnchorPattern.Points)
-			{
-				PointF p = anchor.GetPosition(Bounds);
-				using (var pen = new System.Drawing.Pen(anchor.Color, 0))
-					graphics.DrawEllipse(pen, p.X - size / 2, p.Y - size / 2, size, size);
-			}
-		}
-	}
-
-	public partial class DiagramLink
-	{
-		/// <summary>
-		/// Cascading points between two anchored ends: horizontal first when the origin anchor is on a side
-		/// of the node, vertical first otherwise. Returns false when either end is not anchored.
-		/// </summary>
-		private bool SetAnchoredCascadingPoints()
-		{
-			PointF? start = AnchorPosition(Origin, OriginAnchor), end = AnchorPosition(Destination, DestinationAnchor);
-			if (start == null || end == null)
-				return false;
-			PointF s = start.Value, e = end.Value;
-			float ax = Origin.AnchorPattern.Points[OriginAnchor].X;
-			ControlPoints.Clear();
-			if (ax <= 0 || ax >= 100)
-			{
-				float midX = (s.X + e.X) / 2;
-				ControlPoints.AddRange(new[] { s, new PointF(midX, s.Y), new PointF(midX, e.Y), e });
-			}
-			else
-			{
-				float midY = (s.Y + e.Y) / 2;
-				ControlPoints.AddRange(new[] { s, new PointF(s.X, midY), new PointF(e.X, midY), e });
-			}
-			return true;
+			return node.GetNearestAnchor(point, incoming);
 		}
 	}
 }

@@ -39,6 +39,8 @@ namespace MindFusion.Diagramming
 			RectangleF old = bounds;
 			bounds = rect;
 			OnBoundsChanged(old, moveLinks, updateGroups);
+			if (updateGroups)
+				UpdateGroup();
 			Invalidate();
 		}
 
@@ -98,7 +100,6 @@ namespace MindFusion.Diagramming
 			graphics.TranslateTransform(bounds.X, bounds.Y);
 			DrawLocal(graphics, options);
 			graphics.Restore(state);
-			DrawAnchorMarks(graphics);
 		}
 
 		public override void DrawShadow(IGraphics graphics, RenderOptions options)

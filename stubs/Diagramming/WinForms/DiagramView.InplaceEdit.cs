@@ -13,6 +13,9 @@ namespace MindFusion.Diagramming.WinForms
 		private DiagramItem editItem;
 		private bool endingEdit;
 
+		// Whether the edit control is the view's own text box, not one an application handed in.
+		private bool ownEditControl;
+
 		/// <summary>The font of the edit box; the item's font at the current zoom unless set.</summary>
 		public Font InplaceEditFont { get; set; }
 
@@ -50,7 +53,7 @@ namespace MindFusion.Diagramming.WinForms
 			editItem = null;
 			try
 			{
-				if (accept)
+				if (accept && ownEditControl)
 				{
 					string oldText = target.GetTextToEdit();
 					string newText = control.Text;
@@ -59,8 +62,14 @@ namespace MindFusion.Diagramming.WinForms
 						diagram.RaiseTextEdited(item, oldText, newText);
 				}
 				OnDestroyEditControl(target, control);
-				Controls.Remove(control);
-				control.Dispose();
+				control.KeyDown -= OnEditKeyDown;
+				control.LostFocus -= OnEditLostFocus;
+				control.Leave -= OnEditLostFocus;
+				if (ownEditControl)
+				{
+					Controls.Remove(control);
+					control.Dispose();
+				}
 				Focus();
 				Invalidate();
 			}
@@ -91,7 +100,8 @@ namespace MindFusion.Diagramming.WinForms
 			EndEdit(true);
 			Control control = null;
 			OnCreateEditControl(target, ref control);
-			if (control == null)
+			ownEditControl = control == null;
+			if (ownEditControl)
 			{
 				Font font = InplaceEditFont;
 				if (font == null)
@@ -101,25 +111,35 @@ namespace MindFusion.Diagramming.WinForms
 				}
 				var box = new TextBox { Multiline = true, Font = font, BorderStyle = BorderStyle.FixedSingle,
 					TextAlign = HorizontalAlignment.Center, WordWrap = true };
-				box.KeyDown += OnEditKeyDown;
-				box.LostFocus += (s, e) => { if (editControl == s) EndEdit(true); };
 				control = box;
+				control.Text = target.GetTextToEdit() ?? "";
+				Rectangle r = DocToClient(target.GetEditRect(item, point));
+				int minHeight = control.Font.Height + 8;
+				if (r.Width < 60)
+					r = new Rectangle(r.X + r.Width / 2 - 30, r.Y, 60, r.Height);
+				if (r.Height < minHeight)
+					r = new Rectangle(r.X, r.Y + r.Height / 2 - minHeight / 2, r.Width, minHeight);
+				control.Bounds = r;
+				Controls.Add(control);
 			}
-			control.Text = target.GetTextToEdit() ?? "";
-			Rectangle r = DocToClient(target.GetEditRect(item, point));
-			int minHeight = control.Font.Height + 8;
-			if (r.Width < 60)
-				r = new Rectangle(r.X + r.Width / 2 - 30, r.Y, 60, r.Height);
-			if (r.Height < minHeight)
-				r = new Rectangle(r.X, r.Y + r.Height / 2 - minHeight / 2, r.Width, minHeight);
-			control.Bounds = r;
+			control.KeyDown += OnEditKeyDown;
+			// An application's control (a combo box) may hand the focus to its own list, so it ends on Leave.
+			if (ownEditControl)
+				control.LostFocus += OnEditLostFocus;
+			else
+				control.Leave += OnEditLostFocus;
 			editControl = control;
 			editTarget = target;
 			editItem = item;
-			Controls.Add(control);
 			control.Focus();
 			if (control is TextBox textBox)
 				textBox.SelectAll();
+		}
+
+		private void OnEditLostFocus(object sender, EventArgs e)
+		{
+			if (editControl == sender)
+				EndEdit(true);
 		}
 
 		private void OnEditKeyDown(object sender, KeyEventArgs e)

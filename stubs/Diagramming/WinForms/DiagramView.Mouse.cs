@@ -39,6 +39,8 @@ namespace MindFusion.Diagramming.WinForms
 			if (EndEditOnPress(e.Location))
 				return;
 			Focus();
+			if (TableMouseDown(e))
+				return;
 			pressLocation = e.Location;
 			pressButton = e.Button;
 			pressDragged = false;
@@ -154,6 +156,7 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
+			TrackAnchorHover(e.Location);
 			if (Math.Abs(e.X - pressLocation.X) > SystemInformation.DragSize.Width / 2 ||
 				Math.Abs(e.Y - pressLocation.Y) > SystemInformation.DragSize.Height / 2)
 				pressDragged = true;
@@ -224,6 +227,7 @@ namespace MindFusion.Diagramming.WinForms
 				CustomBehavior.OnMouseUp(p, e.Button);
 				return;
 			}
+			TableMouseUp(e);
 			if (drag == Drag.None)
 				return;
 			Drag kind = drag;
@@ -247,7 +251,7 @@ namespace MindFusion.Diagramming.WinForms
 					{
 						DiagramNode node = null;
 						CreateBehaviorNode(r, ref node);
-						node = node ?? new ShapeNode(diagram) { Bounds = r };
+						node = node ?? (Behavior == Behavior.DrawTables ? new TableNode(diagram) { Bounds = r } : (DiagramNode)new ShapeNode(diagram) { Bounds = r });
 						AddCreatedNode(node);
 					}
 					break;

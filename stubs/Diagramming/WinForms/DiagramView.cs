@@ -167,6 +167,7 @@ namespace MindFusion.Diagramming.WinForms
 			var graphics = new GdiGraphics(g);
 			DrawDiagram(graphics, new RenderOptions());
 			DrawSelection(graphics);
+			DrawAnchors(graphics);
 			DrawInteraction(graphics);
 		}
 
