@@ -10,7 +10,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Odbc;
 using System.Data.SqlTypes;
 using MindFusion.Diagramming;
 using Microsoft.VisualBasic.CompilerServices;
@@ -50,24 +50,24 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		private void InitializeComponent()
 		{
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(MainForm));
-			this.dbConn = new OleDbConnection();
-			this.OleDbUpdateCommand1 = new OleDbCommand();
-			this.OleDbSelectCommand1 = new OleDbCommand();
+			this.dbConn = new OdbcConnection();
+			this.OleDbUpdateCommand1 = new OdbcCommand();
+			this.OleDbSelectCommand1 = new OdbcCommand();
 			this.localView = new DiagramView();
 			this.localDiagram = new MindFusion.Diagramming.Diagram();
-			this.OleDbInsertCommand1 = new OleDbCommand();
+			this.OleDbInsertCommand1 = new OdbcCommand();
 			this.Splitter1 = new Splitter();
 			this.view = new DiagramView();
 			this.diagram = new MindFusion.Diagramming.Diagram();
-			this.OleDbDeleteCommand1 = new OleDbCommand();
+			this.OleDbDeleteCommand1 = new OdbcCommand();
 			this.MenuItem2 = new MenuItem();
-			this.dbPersonAdapter = new OleDbDataAdapter();
+			this.dbPersonAdapter = new OdbcDataAdapter();
 			this.MenuItem1 = new MenuItem();
-			this.dbChartAdapter = new OleDbDataAdapter();
-			this.OleDbDeleteCommand2 = new OleDbCommand();
-			this.OleDbInsertCommand2 = new OleDbCommand();
-			this.OleDbSelectCommand2 = new OleDbCommand();
-			this.OleDbUpdateCommand2 = new OleDbCommand();
+			this.dbChartAdapter = new OdbcDataAdapter();
+			this.OleDbDeleteCommand2 = new OdbcCommand();
+			this.OleDbInsertCommand2 = new OdbcCommand();
+			this.OleDbSelectCommand2 = new OdbcCommand();
+			this.OleDbUpdateCommand2 = new OdbcCommand();
 			this.cmBox = new ContextMenu();
 			this.chartSet = new ChartSet();
 			this.personSet = new PersonDataSet();
@@ -83,7 +83,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			// 
 			this.OleDbUpdateCommand1.CommandText = resources.GetString("OleDbUpdateCommand1.CommandText");
 			this.OleDbUpdateCommand1.Connection = this.dbConn;
-			this.OleDbUpdateCommand1.Parameters.AddRange(new OleDbParameter[] { new OleDbParameter("BirthDate", OleDbType.DBDate, 0, "BirthDate"), new OleDbParameter("Male", OleDbType.Boolean, 2, "Male"), new OleDbParameter("Name", OleDbType.VarWChar, 100, "Name"), new OleDbParameter("Parent1", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent1", DataRowVersion.Current, null), new OleDbParameter("Parent2", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent2", DataRowVersion.Current, null), new OleDbParameter("Photo", OleDbType.VarBinary, 0, "Photo"), new OleDbParameter("Original_ID", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "ID", DataRowVersion.Original, null), new OleDbParameter("Original_BirthDate", OleDbType.DBDate, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OleDbParameter("Original_BirthDate1", OleDbType.DBDate, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OleDbParameter("Original_Male", OleDbType.Boolean, 2, ParameterDirection.Input, false, (byte)0, (byte)0, "Male", DataRowVersion.Original, null), new OleDbParameter("Original_Name", OleDbType.VarWChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OleDbParameter("Original_Name1", OleDbType.VarWChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OleDbParameter("Original_Photo", OleDbType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null), new OleDbParameter("Original_Photo1", OleDbType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null) });
+			this.OleDbUpdateCommand1.Parameters.AddRange(new OdbcParameter[] { new OdbcParameter("BirthDate", OdbcType.Date, 0, "BirthDate"), new OdbcParameter("Male", OdbcType.Bit, 2, "Male"), new OdbcParameter("Name", OdbcType.NVarChar, 100, "Name"), new OdbcParameter("Parent1", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent1", DataRowVersion.Current, null), new OdbcParameter("Parent2", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent2", DataRowVersion.Current, null), new OdbcParameter("Photo", OdbcType.VarBinary, 0, "Photo"), new OdbcParameter("Original_ID", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "ID", DataRowVersion.Original, null), new OdbcParameter("Original_BirthDate", OdbcType.Date, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OdbcParameter("Original_BirthDate1", OdbcType.Date, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OdbcParameter("Original_Male", OdbcType.Bit, 2, ParameterDirection.Input, false, (byte)0, (byte)0, "Male", DataRowVersion.Original, null), new OdbcParameter("Original_Name", OdbcType.NVarChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OdbcParameter("Original_Name1", OdbcType.NVarChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OdbcParameter("Original_Photo", OdbcType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null), new OdbcParameter("Original_Photo1", OdbcType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null) });
 			// 
 			// OleDbSelectCommand1
 			// 
@@ -115,7 +115,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			this.OleDbInsertCommand1.CommandText = "INSERT INTO Person(BirthDate, Male, Name, Parent1, Parent2, Photo) VALUES (?, ?," +
 	" ?, ?, ?, ?)";
 			this.OleDbInsertCommand1.Connection = this.dbConn;
-			this.OleDbInsertCommand1.Parameters.AddRange(new OleDbParameter[] { new OleDbParameter("BirthDate", OleDbType.DBDate, 0, "BirthDate"), new OleDbParameter("Male", OleDbType.Boolean, 2, "Male"), new OleDbParameter("Name", OleDbType.VarWChar, 100, "Name"), new OleDbParameter("Parent1", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent1", DataRowVersion.Current, null), new OleDbParameter("Parent2", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent2", DataRowVersion.Current, null), new OleDbParameter("Photo", OleDbType.VarBinary, 0, "Photo") });
+			this.OleDbInsertCommand1.Parameters.AddRange(new OdbcParameter[] { new OdbcParameter("BirthDate", OdbcType.Date, 0, "BirthDate"), new OdbcParameter("Male", OdbcType.Bit, 2, "Male"), new OdbcParameter("Name", OdbcType.NVarChar, 100, "Name"), new OdbcParameter("Parent1", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent1", DataRowVersion.Current, null), new OdbcParameter("Parent2", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "Parent2", DataRowVersion.Current, null), new OdbcParameter("Photo", OdbcType.VarBinary, 0, "Photo") });
 			// 
 			// Splitter1
 			// 
@@ -148,7 +148,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			// 
 			this.OleDbDeleteCommand1.CommandText = "DELETE FROM Person WHERE (ID = ?) AND (BirthDate = ? OR ? IS NULL AND BirthDate IS NULL) AND (Male = ?) AND (Name = ? OR ? IS NULL AND Name IS NULL) AND (Photo = ? OR ? IS NULL AND Photo IS NULL)";
 			this.OleDbDeleteCommand1.Connection = this.dbConn;
-			this.OleDbDeleteCommand1.Parameters.AddRange(new OleDbParameter[] { new OleDbParameter("Original_ID", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "ID", DataRowVersion.Original, null), new OleDbParameter("Original_BirthDate", OleDbType.DBDate, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OleDbParameter("Original_BirthDate1", OleDbType.DBDate, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OleDbParameter("Original_Male", OleDbType.Boolean, 2, ParameterDirection.Input, false, (byte)0, (byte)0, "Male", DataRowVersion.Original, null), new OleDbParameter("Original_Name", OleDbType.VarWChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OleDbParameter("Original_Name1", OleDbType.VarWChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OleDbParameter("Original_Photo", OleDbType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null), new OleDbParameter("Original_Photo1", OleDbType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null) });
+			this.OleDbDeleteCommand1.Parameters.AddRange(new OdbcParameter[] { new OdbcParameter("Original_ID", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "ID", DataRowVersion.Original, null), new OdbcParameter("Original_BirthDate", OdbcType.Date, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OdbcParameter("Original_BirthDate1", OdbcType.Date, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "BirthDate", DataRowVersion.Original, null), new OdbcParameter("Original_Male", OdbcType.Bit, 2, ParameterDirection.Input, false, (byte)0, (byte)0, "Male", DataRowVersion.Original, null), new OdbcParameter("Original_Name", OdbcType.NVarChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OdbcParameter("Original_Name1", OdbcType.NVarChar, 100, ParameterDirection.Input, false, (byte)0, (byte)0, "Name", DataRowVersion.Original, null), new OdbcParameter("Original_Photo", OdbcType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null), new OdbcParameter("Original_Photo1", OdbcType.VarBinary, 0, ParameterDirection.Input, false, (byte)0, (byte)0, "Photo", DataRowVersion.Original, null) });
 			// 
 			// MenuItem2
 			// 
@@ -185,7 +185,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			// 
 			this.OleDbInsertCommand2.CommandText = "INSERT INTO FlowChart(FlowChart) VALUES (?)";
 			this.OleDbInsertCommand2.Connection = this.dbConn;
-			this.OleDbInsertCommand2.Parameters.AddRange(new OleDbParameter[] { new OleDbParameter("FlowChart", OleDbType.VarWChar, 50, "FlowChart") });
+			this.OleDbInsertCommand2.Parameters.AddRange(new OdbcParameter[] { new OdbcParameter("FlowChart", OdbcType.NVarChar, 50, "FlowChart") });
 			// 
 			// OleDbSelectCommand2
 			// 
@@ -196,7 +196,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			// 
 			this.OleDbUpdateCommand2.CommandText = "UPDATE FlowChart SET FlowChart = ? WHERE (ID = ?) AND (FlowChart = ? OR ? IS NUL" + "L AND FlowChart IS NULL)";
 			this.OleDbUpdateCommand2.Connection = this.dbConn;
-			this.OleDbUpdateCommand2.Parameters.AddRange(new OleDbParameter[] { new OleDbParameter("FlowChart", OleDbType.VarWChar, 50, "FlowChart"), new OleDbParameter("Original_ID", OleDbType.Integer, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "ID", DataRowVersion.Original, null), new OleDbParameter("Original_FlowChart", OleDbType.VarWChar, 50, ParameterDirection.Input, false, (byte)0, (byte)0, "FlowChart", DataRowVersion.Original, null), new OleDbParameter("Original_FlowChart1", OleDbType.VarWChar, 50, ParameterDirection.Input, false, (byte)0, (byte)0, "FlowChart", DataRowVersion.Original, null) });
+			this.OleDbUpdateCommand2.Parameters.AddRange(new OdbcParameter[] { new OdbcParameter("FlowChart", OdbcType.NVarChar, 50, "FlowChart"), new OdbcParameter("Original_ID", OdbcType.Int, 0, ParameterDirection.Input, false, (byte)10, (byte)0, "ID", DataRowVersion.Original, null), new OdbcParameter("Original_FlowChart", OdbcType.NVarChar, 50, ParameterDirection.Input, false, (byte)0, (byte)0, "FlowChart", DataRowVersion.Original, null), new OdbcParameter("Original_FlowChart1", OdbcType.NVarChar, 50, ParameterDirection.Input, false, (byte)0, (byte)0, "FlowChart", DataRowVersion.Original, null) });
 			// 
 			// cmBox
 			// 
@@ -240,9 +240,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		private DiagramView _view;
 
 		[AccessedThroughProperty("dbConn")]
-		private OleDbConnection _dbConn;
+		private OdbcConnection _dbConn;
 
-		private OleDbConnection dbConn {
+		private OdbcConnection dbConn {
 			get { return this._dbConn; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -251,9 +251,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		}
 
 		[AccessedThroughProperty("OleDbUpdateCommand1")]
-		private OleDbCommand _OleDbUpdateCommand1;
+		private OdbcCommand _OleDbUpdateCommand1;
 
-		private OleDbCommand OleDbUpdateCommand1 {
+		private OdbcCommand OleDbUpdateCommand1 {
 			get { return this._OleDbUpdateCommand1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -262,9 +262,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		}
 
 		[AccessedThroughProperty("OleDbSelectCommand1")]
-		private OleDbCommand _OleDbSelectCommand1;
+		private OdbcCommand _OleDbSelectCommand1;
 
-		private OleDbCommand OleDbSelectCommand1 {
+		private OdbcCommand OleDbSelectCommand1 {
 			get { return this._OleDbSelectCommand1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -316,9 +316,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			}
 
 		[AccessedThroughProperty("OleDbInsertCommand1")]
-		private OleDbCommand _OleDbInsertCommand1;
+		private OdbcCommand _OleDbInsertCommand1;
 
-		private OleDbCommand OleDbInsertCommand1 {
+		private OdbcCommand OleDbInsertCommand1 {
 			get { return this._OleDbInsertCommand1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -373,9 +373,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			}
 
 		[AccessedThroughProperty("OleDbDeleteCommand1")]
-		private OleDbCommand _OleDbDeleteCommand1;
+		private OdbcCommand _OleDbDeleteCommand1;
 
-		private OleDbCommand OleDbDeleteCommand1 {
+		private OdbcCommand OleDbDeleteCommand1 {
 			get { return this._OleDbDeleteCommand1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -404,14 +404,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			}
 
 		[AccessedThroughProperty("dbPersonAdapter")]
-		private OleDbDataAdapter _dbPersonAdapter;
+		private OdbcDataAdapter _dbPersonAdapter;
 
-		private OleDbDataAdapter dbPersonAdapter {
+		private OdbcDataAdapter dbPersonAdapter {
 			get { return this._dbPersonAdapter; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
-				OleDbRowUpdatedEventHandler __handlerRowUpdated = this.dbPersonAdapter_RowUpdated;
-				OleDbDataAdapter tmp = this._dbPersonAdapter;
+				OdbcRowUpdatedEventHandler __handlerRowUpdated = this.dbPersonAdapter_RowUpdated;
+				OdbcDataAdapter tmp = this._dbPersonAdapter;
 				if (tmp != null) {
 					tmp.RowUpdated -= __handlerRowUpdated;
 				}
@@ -444,9 +444,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			}
 
 		[AccessedThroughProperty("dbChartAdapter")]
-		private OleDbDataAdapter _dbChartAdapter;
+		private OdbcDataAdapter _dbChartAdapter;
 
-		private OleDbDataAdapter dbChartAdapter {
+		private OdbcDataAdapter dbChartAdapter {
 			get { return this._dbChartAdapter; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -455,9 +455,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		}
 
 		[AccessedThroughProperty("OleDbDeleteCommand2")]
-		private OleDbCommand _OleDbDeleteCommand2;
+		private OdbcCommand _OleDbDeleteCommand2;
 
-		private OleDbCommand OleDbDeleteCommand2 {
+		private OdbcCommand OleDbDeleteCommand2 {
 			get { return this._OleDbDeleteCommand2; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -466,9 +466,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		}
 
 		[AccessedThroughProperty("OleDbInsertCommand2")]
-		private OleDbCommand _OleDbInsertCommand2;
+		private OdbcCommand _OleDbInsertCommand2;
 
-		private OleDbCommand OleDbInsertCommand2 {
+		private OdbcCommand OleDbInsertCommand2 {
 			get { return this._OleDbInsertCommand2; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -477,9 +477,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		}
 
 		[AccessedThroughProperty("OleDbSelectCommand2")]
-		private OleDbCommand _OleDbSelectCommand2;
+		private OdbcCommand _OleDbSelectCommand2;
 
-		private OleDbCommand OleDbSelectCommand2 {
+		private OdbcCommand OleDbSelectCommand2 {
 			get { return this._OleDbSelectCommand2; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -488,9 +488,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		}
 
 		[AccessedThroughProperty("OleDbUpdateCommand2")]
-		private OleDbCommand _OleDbUpdateCommand2;
+		private OdbcCommand _OleDbUpdateCommand2;
 
-		private OleDbCommand OleDbUpdateCommand2 {
+		private OdbcCommand OleDbUpdateCommand2 {
 			get { return this._OleDbUpdateCommand2; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
@@ -606,7 +606,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			if (p.Photo != null) {
 				System.IO.MemoryStream ms = new System.IO.MemoryStream();
 				p.Photo.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-				photoBytes = ms.GetBuffer();
+				photoBytes = ms.ToArray();
 			}
 
 			//add to the data set and commit
@@ -637,10 +637,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			dbConn.Close();
 		}
 
-		private void dbPersonAdapter_RowUpdated(object sender, System.Data.OleDb.OleDbRowUpdatedEventArgs e)
+		private void dbPersonAdapter_RowUpdated(object sender, System.Data.Odbc.OdbcRowUpdatedEventArgs e)
 		{
 			if (e.StatementType == System.Data.StatementType.Insert) {
-				int newID = System.Convert.ToInt32((new System.Data.OleDb.OleDbCommand("select @@IDENTITY", dbConn)).ExecuteScalar());
+				int newID = System.Convert.ToInt32((new System.Data.Odbc.OdbcCommand("select @@IDENTITY", dbConn)).ExecuteScalar());
 				e.Row["ID"] = newID;
 			}
 		}
@@ -673,7 +673,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			if (p.Photo != null) {
 				System.IO.MemoryStream ms = new System.IO.MemoryStream();
 				p.Photo.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-				photoBytes = ms.GetBuffer();
+				photoBytes = ms.ToArray();
 			}
 
 

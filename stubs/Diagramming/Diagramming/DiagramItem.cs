@@ -27,9 +27,13 @@ namespace MindFusion.Diagramming
 		public bool Visible { get; set; } = true;
 		public int ZIndex { get; set; }
 
-		public virtual string Text { get; set; } = "";
-		public virtual MindFusion.Drawing.Pen Pen { get; set; }
-		public virtual MindFusion.Drawing.Brush Brush { get; set; }
+		// Text, pen and brush changes repaint the views.
+		private string text = "";
+		private MindFusion.Drawing.Pen pen;
+		private MindFusion.Drawing.Brush brush;
+		public virtual string Text { get { return text; } set { text = value; Invalidate(); } }
+		public virtual MindFusion.Drawing.Pen Pen { get { return pen; } set { pen = value; Invalidate(); } }
+		public virtual MindFusion.Drawing.Brush Brush { get { return brush; } set { brush = value; Invalidate(); } }
 		public MindFusion.Drawing.Brush TextBrush { get; set; }
 		public Font Font { get; set; }
 

@@ -20,7 +20,8 @@ namespace MindFusion.Diagramming
 		}
 
 		public Shape Shape { get; set; } = Shapes.Rectangle;
-		public Image Image { get; set; }
+		private Image image;
+		public Image Image { get { return image; } set { image = value; Invalidate(); } }
 		public ImageAlign ImageAlign { get; set; } = ImageAlign.Center;
 		public StringFormat TextFormat { get; set; } = new StringFormat
 			{ Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center };

@@ -1,0 +1,15 @@
+-- Part 021: the genealogy database (persons and the saved family tree).
+CREATE TABLE IF NOT EXISTS Person (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(100),
+  BirthDate DATE,
+  Male BOOL NOT NULL DEFAULT TRUE,
+  Parent1 INT,
+  Parent2 INT,
+  Photo LONGBLOB
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS FlowChart (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  FlowChart LONGTEXT
+) DEFAULT CHARSET = utf8mb4;
