@@ -1,11 +1,13 @@
 #!/bin/bash
-# Creates part 021's database and user on this machine (MariaDB must be running); safe to run again.
+# Creates part 021's database (genealogy), the tests' database (genealogy_test) and their user on this
+# machine; MariaDB must be running. Safe to run again.
 set -e
 cd "$(dirname "$0")"
-mysql -uroot <<SQL
-CREATE DATABASE IF NOT EXISTS genealogy;
+for db in genealogy genealogy_test; do
+  mysql -uroot <<SQL
+CREATE DATABASE IF NOT EXISTS $db;
 CREATE USER IF NOT EXISTS 'genealogy'@'localhost' IDENTIFIED BY 'genealogy';
-GRANT ALL PRIVILEGES ON genealogy.* TO 'genealogy'@'localhost';
-FLUSH PRIVILEGES;
+GRANT ALL PRIVILEGES ON $db.* TO 'genealogy'@'localhost';
 SQL
-mysql -uroot genealogy < schema.sql
+  mysql -uroot $db < schema.sql
+done

@@ -1,0 +1,183 @@
+using System;
+using System.Data.Odbc;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using MindFusion.Diagramming.WinForms.Samples.VB.Genealogy;
+using Xunit;
+
+namespace Tests.Part021
+{
+	// Runs against the MariaDB database genealogy_test that 021_…/db/setup.sh creates.
+	public class GenealogyTests
+	{
+		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+		private const string TestDb = "Driver={MariaDB Unicode};Server=localhost;Database=genealogy_test;User=genealogy;Password=genealogy;";
+
+		private static T Get<T>(object form, string field) => (T)form.GetType().GetField(field, Private).GetValue(form);
+
+		private static void Call(object form, string method, params object[] args) =>
+			form.GetType().GetMethod(method, Private).Invoke(form, args);
+
+		private static object Query(string sql)
+		{
+			using (var conn = new OdbcConnection(TestDb))
+			{
+				conn.Open();
+				return new OdbcCommand(sql, conn).ExecuteScalar();
+			}
+		}
+
+		// A main form on the emptied test database, shown (so loaded) when asked.
+		private static MainForm Open(bool empty)
+		{
+			if (empty)
+			{
+				Query("DELETE FROM Person");
+				Query("DELETE FROM FlowChart");
+			}
+			var form = new MainForm();
+			Get<OdbcConnection>(form, "_dbConn").ConnectionString = TestDb;
+			form.Show();
+			return form;
+		}
+
+		// Fills in the next dialog of the type when it shows and presses OK.
+		private static void Answer<T>(Action<T> fill) where T : Form
+		{
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+				if (dialog == null)
+					return;
+				timer.Dispose();
+				fill(dialog);
+				dialog.DialogResult = DialogResult.OK;
+			};
+			timer.Start();
+		}
+
+		private static void Person(PersonPropsForm dialog, string name, bool male, Image photo)
+		{
+			dialog.Controls["nameBox"].Text = name;
+			((RadioButton)dialog.Controls[male ? "maleButton" : "femaleButton"]).Checked = true;
+			((PictureBox)dialog.Controls["photoBox"]).Image = photo;
+		}
+
+		private static ShapeNode AddPerson(MainForm form, string name, bool male, Image photo)
+		{
+			var diagram = Get<Diagram>(form, "_diagram");
+			ShapeNode node = diagram.Factory.CreateShapeNode(new RectangleF(10 + diagram.Nodes.Count * 40, 10, 30, 25));
+			Answer<PersonPropsForm>(d => Person(d, name, male, photo));
+			Call(form, "diagram_NodeCreated", diagram, new NodeEventArgs(node));
+			return node;
+		}
+
+		[Fact]
+		public void DrawingANodeStoresThePersonAndItsId()
+		{
+			using (MainForm form = Open(true))
+			{
+				ShapeNode node = AddPerson(form, "Ada", false, null);
+
+				var person = (Person)node.Tag;
+				Assert.True(person.Id > 0);
+				Assert.Equal("Ada", Query("SELECT Name FROM Person WHERE ID = " + person.Id));
+				Assert.Equal(0, Convert.ToInt32(Query("SELECT Male FROM Person WHERE ID = " + person.Id)));
+				Assert.Equal("Ada", node.Text);
+				Assert.Equal(Color.Pink.ToArgb(), node.Brush.MainColor.ToArgb());
+			}
+		}
+
+		[Fact]
+		public void ClosingSavesTheTreeAndTheNextStartShowsItWithPhotos()
+		{
+			int adam, eve;
+			using (MainForm form = Open(true))
+			{
+				ShapeNode a = AddPerson(form, "Adam", true, null);
+				ShapeNode e = AddPerson(form, "Eve", false, new Bitmap(20, 30));
+				var diagram = Get<Diagram>(form, "_diagram");
+				DiagramLink link = diagram.Factory.CreateDiagramLink(a, e);
+				Answer<RelationPropsForm>(d => ((RadioButton)d.Controls["parentButton"]).Checked = true);
+				Call(form, "diagram_LinkCreated", diagram, new LinkEventArgs(link));
+				adam = ((Person)a.Tag).Id;
+				eve = ((Person)e.Tag).Id;
+				form.Close();
+			}
+			Assert.Equal(1, Convert.ToInt32(Query("SELECT COUNT(*) FROM FlowChart")));
+
+			using (MainForm form = Open(false))
+			{
+				var diagram = Get<Diagram>(form, "_diagram");
+				Assert.Equal(new[] { adam, eve }, diagram.Nodes.Select(n => ((Person)n.Tag).Id));
+				var e = (ShapeNode)diagram.Nodes[1];
+				Assert.Equal("Eve", e.Text);
+				Assert.Equal(new Size(20, 30), e.Image.Size);
+				DiagramLink link = Assert.Single(diagram.Links);
+				Assert.Equal(Color.Green.ToArgb(), link.Pen.Color.ToArgb());
+				Assert.Same(ArrowHeads.PointerArrow, link.HeadShape);
+			}
+		}
+
+		[Fact]
+		public void PropertiesUpdateThePersonInTheDatabase()
+		{
+			using (MainForm form = Open(true))
+			{
+				ShapeNode node = AddPerson(form, "Bob", true, new Bitmap(8, 8));
+				form.GetType().GetField("pointedBox", Private).SetValue(form, node);
+				Answer<PersonPropsForm>(d => Person(d, "Bea", false, null));
+				Call(form, "MenuItem1_Click", form, EventArgs.Empty);
+
+				int id = ((Person)node.Tag).Id;
+				Assert.Equal("Bea", Query("SELECT Name FROM Person WHERE ID = " + id));
+				Assert.Equal(DBNull.Value, Query("SELECT Photo FROM Person WHERE ID = " + id));
+				Assert.Equal("Bea", node.Text);
+			}
+		}
+
+		[Fact]
+		public void ShowRelativesCopiesNeighboursAndMovingACopyMovesTheMainNode()
+		{
+			using (var form = new MainForm())
+			{
+				var diagram = Get<Diagram>(form, "_diagram");
+				var local = Get<Diagram>(form, "_localDiagram");
+				ShapeNode a = diagram.Factory.CreateShapeNode(new RectangleF(10, 10, 30, 25));
+				ShapeNode b = diagram.Factory.CreateShapeNode(new RectangleF(10, 60, 30, 25));
+				diagram.Factory.CreateShapeNode(new RectangleF(60, 60, 30, 25)).Tag = new Person { Id = 3 };
+				a.Tag = new Person { Id = 1 };
+				b.Tag = new Person { Id = 2 };
+				diagram.Factory.CreateDiagramLink(a, b);
+				form.GetType().GetField("pointedBox", Private).SetValue(form, b);
+				Call(form, "MenuItem2_Click", form, EventArgs.Empty);
+
+				Assert.Equal(new object[] { b.Tag, a.Tag }, local.Nodes.Select(n => n.Tag));
+				Assert.Single(local.Links);
+				DiagramNode copy = local.FindNode(b.Tag);
+				copy.Bounds = new RectangleF(50, 100, 30, 25);
+				Call(form, "localDiagram_NodeModified", local, new NodeEventArgs(copy));
+				Assert.Equal(new RectangleF(50, 100, 30, 25), b.Bounds);
+			}
+		}
+
+		[Fact]
+		public void DeletingIsRefused()
+		{
+			using (var form = new MainForm())
+			{
+				var view = Get<DiagramView>(form, "_view");
+				ShapeNode node = view.Diagram.Factory.CreateShapeNode(new RectangleF(10, 10, 30, 25));
+				node.Selected = true;
+				var key = new object[] { new Message(), Keys.Delete };
+				typeof(DiagramView).GetMethod("ProcessCmdKey", Private).Invoke(view, key);
+				Assert.Single(view.Diagram.Nodes);
+			}
+		}
+	}
+}
