@@ -11,7 +11,14 @@ using Xunit;
 
 namespace Tests.Part021
 {
+	// Modal dialogs and the shared test database: run alone, not beside other classes' forms.
+	[CollectionDefinition("Part021", DisableParallelization = true)]
+	public class Part021Collection
+	{
+	}
+
 	// Runs against the MariaDB database genealogy_test that 021_…/db/setup.sh creates.
+	[Collection("Part021")]
 	public class GenealogyTests
 	{
 		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
