@@ -29,7 +29,9 @@ namespace MindFusion.Diagramming
 		protected virtual void DrawItem(IGraphics graphics, DiagramItem item, RenderOptions options)
 		{
 			var state = graphics.Save();
+			(graphics as Export.IItemGroups)?.BeginItem(item);
 			item.Draw(graphics, options);
+			(graphics as Export.IItemGroups)?.EndItem();
 			graphics.Restore(state);
 		}
 

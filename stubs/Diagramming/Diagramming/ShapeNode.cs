@@ -72,6 +72,11 @@ namespace MindFusion.Diagramming
 
 		protected void DrawText(IGraphics graphics, RectangleF rect)
 		{
+			if (EnableStyledText)
+			{
+				StyledText.Draw(graphics, Text, EffectiveFont, TextColor, rect, TextFormat);
+				return;
+			}
 			using (var brush = new System.Drawing.SolidBrush(TextColor))
 				graphics.DrawString(Text, EffectiveFont, brush, rect, TextFormat);
 		}

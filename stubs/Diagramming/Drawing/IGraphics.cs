@@ -111,6 +111,8 @@ namespace MindFusion.Drawing
 		private Font UnitFont(Font font)
 		{
 			float k = PixelsPerUnit(pageUnit);
+			if (font.Unit == GraphicsUnit.World)
+				return new Font(font.FontFamily, font.Size, font.Style, GraphicsUnit.Pixel); // its size is in the virtual unit already
 			return k == 1 ? font : new Font(font.FontFamily, font.SizeInPoints / k, font.Style, GraphicsUnit.Point);
 		}
 
