@@ -120,7 +120,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Reflections
 			int Width = image.Width;
 			int Height = image.Height;
 			Rectangle lockBits = new Rectangle(0, 0, Width, Height);
-			BitmapData bitmapData = image.LockBits(lockBits, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			BitmapData bitmapData = image.LockBits(lockBits, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
 			//for 32bit images the stride is the number of bytes in 1 row; for a pixelFormat of 4-bytes-per-pixel this is 4x wide.
 			//Stride is >= 4xWidth dependent on padding

@@ -18,6 +18,8 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			DrawMode = DrawMode.OwnerDrawFixed;
 			ItemHeight = 40;
+			// Until Shapes is set, the list holds every registered shape: the stock ones and any made so far.
+			Shapes = System.Linq.Enumerable.ToArray(Shape.All);
 		}
 
 		/// <summary>The colour the shapes' icons are filled with.</summary>
