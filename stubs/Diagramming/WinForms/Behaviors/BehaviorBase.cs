@@ -136,7 +136,13 @@ namespace MindFusion.Diagramming.WinForms.Behaviors
 			DiagramItem item = state.CurrentItem;
 			if (state.Action == Action.Create)
 			{
-				if (item.DoAllowCreate(point, state))
+				// A click without a drag draws nothing; on a node it selects the node, as the default behaviours do.
+				if (Geometry.Distance(state.StartPoint, point) <= DiagramView.HandleSize)
+				{
+					if (item is DiagramLink clicked && clicked.Origin != null)
+						Diagram.Selection.Change(clicked.Origin);
+				}
+				else if (item.DoAllowCreate(point, state))
 				{
 					item.DoCompleteCreate(point);
 					CompleteCreation(item);
