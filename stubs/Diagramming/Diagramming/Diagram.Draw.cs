@@ -12,6 +12,7 @@ namespace MindFusion.Diagramming
 			if (options.EnableBackground && BackBrush != null)
 				using (System.Drawing.Brush brush = BackBrush.CreateGdiBrush(Bounds))
 					graphics.FillRectangle(brush, Bounds);
+			DrawGrid(graphics);
 			DrawBackgroundOverlay(graphics, clip);
 			if (options.EnableShadows)
 				foreach (DiagramNode node in Nodes)

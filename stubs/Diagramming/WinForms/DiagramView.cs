@@ -27,6 +27,7 @@ namespace MindFusion.Diagramming.WinForms
 			AutoScroll = true;
 			BackColor = Color.White;
 			Diagram = new Diagram();
+			AttachNodeDrop();
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
