@@ -50,11 +50,8 @@ namespace MindFusion.Diagramming.WinForms
 				size = new SizeF(size.Width * k, size.Height * k);
 			}
 			node.Bounds = new RectangleF(point.X - size.Width / 2, point.Y - size.Height / 2, size.Width, size.Height);
-			if (!diagram.ValidateNodeCreating(node))
+			if (!AddCreatedNode(node))
 				return null;
-			diagram.Nodes.Add(node);
-			diagram.RaiseNodeCreated(node);
-			diagram.Selection.Change(node);
 			Focus();
 			return node;
 		}
