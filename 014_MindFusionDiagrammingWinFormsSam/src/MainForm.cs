@@ -357,7 +357,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Telephony
 			else
 			{
 				diagram.Selection.Clear();
-				contextMenu1.Show(this, diagramView.DocToClient(e.MousePosition));
+				contextMenu1.Show(diagramView, diagramView.DocToClient(e.MousePosition));
 			}
 		}
 

@@ -53,6 +53,7 @@ namespace MindFusion.Diagramming
 				HeadShape = parent.LinkHeadShape;
 				HeadShapeSize = parent.LinkHeadShapeSize;
 				BaseShape = parent.LinkBaseShape;
+				BaseShapeSize = parent.LinkBaseShapeSize;
 			}
 		}
 
@@ -221,9 +222,9 @@ namespace MindFusion.Diagramming
 					graphics.DrawLines(pen, points);
 			}
 			MindFusion.Drawing.Pen headPen = HeadPen ?? EffectivePen;
-			DrawHead(graphics, HeadShape, points[points.Length - 2], points[points.Length - 1], headPen, HeadShapeSize);
-			DrawHead(graphics, BaseShape, points[1], points[0], headPen, BaseShapeSize);
-			if (options.EnableText && !string.IsNullOrEmpty(Text))
+			DrawHead(graphics, HeadShape, HeadDirectionFrom(points, points.Length - 1, -1), points[points.Length - 1], headPen, HeadShapeSize);
+			DrawHead(graphics, BaseShape, HeadDirectionFrom(points, 0, 1), points[0], headPen, BaseShapeSize);
+			if (options.EnableText && !string.IsNullOrEmpty(Text) && !DrawFollowingText(graphics, points))
 			{
 				int i = (points.Length - 1) / 2;
 				var mid = new PointF((points[i].X + points[i + 1].X) / 2, (points[i].Y + points[i + 1].Y) / 2);

@@ -33,7 +33,7 @@ using System.Xml;
 
 namespace MindFusion.Diagramming
 {
-	internal static class DiagramXmlFormat
+	internal static partial class DiagramXmlFormat
 	{
 		private const string Version = "1";
 		private static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
@@ -56,6 +56,7 @@ namespace MindFusion.Diagramming
 			XmlElement links = Child(root, "Links");
 			foreach (DiagramLink link in diagram.Links)
 				links.AppendChild(WriteItem(link, "Link", ids, context));
+			WriteGroups(root, diagram, ids);
 			return root;
 		}
 
@@ -84,6 +85,7 @@ namespace MindFusion.Diagramming
 				e.SetAttribute("Obstacle", Bool(node.Obstacle));
 				e.SetAttribute("AllowIncomingLinks", Bool(node.AllowIncomingLinks));
 				e.SetAttribute("AllowOutgoingLinks", Bool(node.AllowOutgoingLinks));
+				e.SetAttribute("EnabledHandles", node.EnabledHandles.ToString());
 				WriteRect(Child(e, "Bounds"), node.Bounds);
 				WriteAnchorPattern(e, node.AnchorPattern);
 			}
@@ -357,6 +359,7 @@ namespace MindFusion.Diagramming
 				diagram.Nodes.Add(node);
 			foreach (DiagramLink link in links)
 				diagram.Links.Add(link);
+			ReadGroups(root, byId);
 			diagram.Invalidate();
 		}
 
@@ -426,6 +429,7 @@ namespace MindFusion.Diagramming
 				node.Obstacle = Flag(e, "Obstacle", node.Obstacle);
 				node.AllowIncomingLinks = Flag(e, "AllowIncomingLinks", node.AllowIncomingLinks);
 				node.AllowOutgoingLinks = Flag(e, "AllowOutgoingLinks", node.AllowOutgoingLinks);
+				node.EnabledHandles = Enum(e, "EnabledHandles", node.EnabledHandles);
 				if (e["Bounds"] != null)
 					node.SetBounds(ReadRect(e["Bounds"]), false, false);
 				if (e["AnchorPattern"] != null)

@@ -13,7 +13,7 @@ namespace MindFusion.Diagramming
 	}
 
 	/// <summary>A master node and the nodes attached to it, each kept at its offset from a corner of the master.</summary>
-	public class Group
+	public partial class Group
 	{
 		private readonly Dictionary<DiagramNode, KeyValuePair<int, SizeF>> attachments =
 			new Dictionary<DiagramNode, KeyValuePair<int, SizeF>>();

@@ -82,6 +82,10 @@ namespace MindFusion.Diagramming.WinForms
 		/// <summary>The user's double-click: asks the TextEditing handlers, then opens the box at the point.</summary>
 		private void StartEdit(DiagramItem item, PointF point)
 		{
+			bool handled = false;
+			StartCellEdit(item, point, ref handled);
+			if (handled)
+				return;
 			if (!diagram.ConfirmTextEditing(item))
 				return;
 			OpenEdit(item as InplaceEditable ?? new ItemText(item), item, point);
@@ -155,6 +159,9 @@ namespace MindFusion.Diagramming.WinForms
 				EndEdit(true);
 			}
 		}
+
+		/// <summary>Lets a double-click on a table cell edit the cell (DiagramView.CellEdit.014.cs).</summary>
+		partial void StartCellEdit(DiagramItem item, PointF point, ref bool handled);
 
 		/// <summary>Lets other pieces (table cells...) supply their own edit control.</summary>
 		partial void OnCreateEditControl(InplaceEditable item, ref Control control);
