@@ -52,6 +52,15 @@ namespace MindFusion.Diagramming.WinForms.Behaviors
 			return null;
 		}
 
+		/// <summary>The behaviour's cursor for the point; where it starts no interaction there, the
+		/// selected item's handle under the point (the press modifies that item, StartDraw decides otherwise).</summary>
+		private InteractionState HandleIfNotStarting(PointF point, out CursorHint hint)
+		{
+			bool start;
+			hint = SetMouseCursor(point, out start);
+			return start ? null : HandleAt(point);
+		}
+
 		internal static CursorHint CursorFor(AdjustmentHandle handle)
 		{
 			switch (handle?.Kind ?? AdjustmentHandles.None)
@@ -70,9 +79,8 @@ namespace MindFusion.Diagramming.WinForms.Behaviors
 			current = null;
 			if (button != MouseButtons.Left)
 				return;
-			bool start;
-			SetMouseCursor(point, out start);
-			InteractionState state = start ? StartDraw(point) : null;
+			CursorHint hint;
+			InteractionState state = HandleIfNotStarting(point, out hint) ?? StartDraw(point);
 			DiagramItem item = state?.CurrentItem;
 			if (state == null || state.Action == Action.None || item == null)
 			{
@@ -109,8 +117,9 @@ namespace MindFusion.Diagramming.WinForms.Behaviors
 		{
 			if (current == null)
 			{
-				bool start;
-				DiagramView.Cursor = DiagramView.CursorOf(SetMouseCursor(point, out start));
+				CursorHint hint;
+				InteractionState own = HandleIfNotStarting(point, out hint);
+				DiagramView.Cursor = DiagramView.CursorOf(own != null ? CursorFor(own.AdjustmentHandle) : hint);
 				return;
 			}
 			DiagramItem item = current.CurrentItem;
