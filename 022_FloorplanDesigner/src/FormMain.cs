@@ -183,15 +183,16 @@ namespace FloorplanDesigner
             _backgroundImage = null;
             string file = _diagram.BackgroundImageFile;
             if (file.Length > 0) {
-                if (File.Exists(file)) {
+                try {
                     Image image = Image.FromFile(file);
                     _backgroundImage = ImageUtilities.ResizeImage(image, _diagram.BackgroundScaling / 100f, _diagram.BackgroundOpacity / 100f);
                     if (_backgroundImage != image) {
                         image.Dispose();
                     }
                 }
-                else {
-                    ShowMessageBoxError("Background image file does not exist: " + file);
+                catch (Exception exception) when (exception is IOException || exception is OutOfMemoryException || exception is ArgumentException) {
+                    // A missing file, or one that is no image (GDI+ reports that as out of memory).
+                    ShowMessageBoxError("Cannot read the background image file: " + file);
                 }
             }
 
