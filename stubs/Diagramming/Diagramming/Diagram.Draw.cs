@@ -31,7 +31,11 @@ namespace MindFusion.Diagramming
 			var state = graphics.Save();
 			item.Draw(graphics, options);
 			graphics.Restore(state);
+			DrawItemOverlay(graphics, item);
 		}
+
+		/// <summary>What parts paint over an item after it is drawn.</summary>
+		partial void DrawItemOverlay(IGraphics graphics, DiagramItem item);
 
 		/// <summary>What parts paint on the background after the brush.</summary>
 		partial void DrawBackgroundOverlay(IGraphics graphics, RectangleF clip);

@@ -113,7 +113,8 @@ namespace MindFusion.Diagramming
 			PointF c1 = Origin.GetCenter(), c2 = Destination.GetCenter();
 			if (Shape == LinkShape.Cascading)
 			{
-				SetCascadingPoints(c1, c2);
+				if (!SetAnchoredCascadingPoints())
+					SetCascadingPoints(c1, c2);
 				return;
 			}
 			PointF start = AnchorPosition(Origin, OriginAnchor) ?? Origin.GetIntersection(c2);

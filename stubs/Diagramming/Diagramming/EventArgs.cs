@@ -81,6 +81,9 @@ namespace MindFusion.Diagramming
 		{
 		}
 
+		public DiagramNode Origin => Link.Origin;
+		public DiagramNode Destination => Link.Destination;
+
 		public bool Cancel { get; set; }
 	}
 }

@@ -34,6 +34,7 @@ namespace MindFusion.Drawing
 		public Color Color { get; set; }
 		public float Width { get; set; }
 		public DashStyle DashStyle { get; set; }
+		public PenAlignment Alignment { get; set; } = PenAlignment.Center;
 
 		public System.Drawing.Pen CreateGdiPen()
 		{

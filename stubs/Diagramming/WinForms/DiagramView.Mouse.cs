@@ -158,9 +158,12 @@ namespace MindFusion.Diagramming.WinForms
 					DiagramNode target = diagram.GetNodeAt(p);
 					if (target != null && target.AllowIncomingLinks && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
 					{
-						DiagramLink link = diagram.Factory.CreateDiagramLink(dragNode, target);
-						diagram.RaiseLinkCreated(link);
-						diagram.Selection.Change(link);
+						DiagramLink link = CreateLinkByMouse(dragNode, target, dragStart, p);
+						if (link != null)
+						{
+							diagram.RaiseLinkCreated(link);
+							diagram.Selection.Change(link);
+						}
 					}
 					else if (Geometry.Distance(dragStart, p) * Scale <= 4)
 					{

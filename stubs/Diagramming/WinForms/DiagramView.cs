@@ -7,12 +7,17 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using MindFusion.Drawing;
 
-namespace MindFusion.Diagramming.WinForms
+namespace MindFusion.Diagramming
 {
+	// The parts write MindFusion.Diagramming.Behavior.
 	public enum Behavior
 	{
 		LinkShapes, DrawShapes, DrawLinks, Modify, DrawTables, LinkTables, Link, DoNothing, Pan, Custom
 	}
+}
+
+namespace MindFusion.Diagramming.WinForms
+{
 
 	public enum MouseWheelAction
 	{
@@ -88,6 +93,7 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			AutoScrollPosition = new Point((int)((x - diagram.Bounds.X) * Scale), (int)((y - diagram.Bounds.Y) * Scale));
 			Invalidate();
+			OnScrollChanged();
 		}
 
 		/// <summary>Screen pixels per diagram unit at the current zoom.</summary>
@@ -235,6 +241,7 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			base.OnScroll(se);
 			Invalidate();
+			OnScrollChanged();
 		}
 
 		protected override void OnMouseWheel(MouseEventArgs e)
@@ -252,6 +259,7 @@ namespace MindFusion.Diagramming.WinForms
 			}
 			base.OnMouseWheel(e);
 			Invalidate();
+			OnScrollChanged();
 		}
 	}
 }
