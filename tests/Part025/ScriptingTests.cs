@@ -39,7 +39,9 @@ namespace Tests.Part025
 			var timer = new Timer { Interval = 20 };
 			timer.Tick += (s, e) =>
 			{
-				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToArray())
+				// Only this thread's prompts and message boxes: other test classes run in parallel.
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.InvokeRequired &&
+					(f is PromptDialog || f.GetType().Name == "MessageBoxForm")).ToArray())
 				{
 					if (dialog is PromptDialog prompt)
 					{
