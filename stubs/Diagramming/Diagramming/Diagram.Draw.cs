@@ -34,7 +34,11 @@ namespace MindFusion.Diagramming
 			item.Draw(graphics, options);
 			(graphics as Export.IItemGroups)?.EndItem();
 			graphics.Restore(state);
+			DrawItemOverlay(graphics, item);
 		}
+
+		/// <summary>What parts paint over an item after it is drawn.</summary>
+		partial void DrawItemOverlay(IGraphics graphics, DiagramItem item);
 
 		/// <summary>What parts paint on the background after the brush.</summary>
 		partial void DrawBackgroundOverlay(IGraphics graphics, RectangleF clip);

@@ -14,7 +14,11 @@ namespace MindFusion.Diagramming
 		Auto,
 		/// <summary>Only the points that links are connected to.</summary>
 		Connected,
-		Never
+		Never,
+		/// <summary>On every node.</summary>
+		Always,
+		/// <summary>On selected nodes.</summary>
+		Selected
 	}
 
 	/// <summary>When link ends snap to the nearest anchor point.</summary>

@@ -34,6 +34,7 @@ namespace MindFusion.Drawing
 		public Color Color { get; set; }
 		public float Width { get; set; }
 		public DashStyle DashStyle { get; set; }
+		public PenAlignment Alignment { get; set; } = PenAlignment.Center;
 
 		/// <summary>Bands across the pen's width (0 to 1) drawn as parallel lines, e.g. {0, .2, .8, 1} for a double line.</summary>
 		public float[] CompoundArray { get; set; }

@@ -83,6 +83,12 @@ namespace MindFusion.Diagramming.WinForms
 						if (node.Visible)
 							node.DrawAnchors(graphics, size, true);
 					break;
+				case ShowAnchors.Always:
+				case ShowAnchors.Selected:
+					foreach (DiagramNode node in diagram.Nodes)
+						if (node.Visible && (diagram.ShowAnchors == ShowAnchors.Always || node.Selected))
+							node.DrawAnchors(graphics, size, false);
+					break;
 				case ShowAnchors.Auto:
 					foreach (DiagramNode node in diagram.Nodes)
 					{

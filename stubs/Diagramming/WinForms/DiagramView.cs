@@ -79,6 +79,7 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			AutoScrollPosition = new Point((int)((x - diagram.Bounds.X) * Scale), (int)((y - diagram.Bounds.Y) * Scale));
 			Invalidate();
+			OnScrollChanged();
 		}
 
 		/// <summary>Screen pixels per diagram unit at the current zoom.</summary>
@@ -220,6 +221,7 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			base.OnScroll(se);
 			Invalidate();
+			OnScrollChanged();
 		}
 
 		protected override void OnMouseWheel(MouseEventArgs e)
@@ -237,6 +239,7 @@ namespace MindFusion.Diagramming.WinForms
 			}
 			base.OnMouseWheel(e);
 			Invalidate();
+			OnScrollChanged();
 		}
 	}
 }
