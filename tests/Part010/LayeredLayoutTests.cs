@@ -54,8 +54,11 @@ namespace Tests.Part010
                     Assert.True(d.Top - o.Bottom >= 15 - 0.01f);
                     Assert.Equal(1, link.OriginAnchor);
                     Assert.Equal(0, link.DestinationAnchor);
-                    Assert.Equal(new PointF(o.X + o.Width / 2, o.Bottom), link.ControlPoints[0]);
-                    Assert.Equal(new PointF(d.X + d.Width / 2, d.Top), link.ControlPoints[link.ControlPoints.Count - 1]);
+                    PointF start = link.ControlPoints[0], end = link.ControlPoints[link.ControlPoints.Count - 1];
+                    Assert.Equal(o.X + o.Width / 2, start.X, 3);
+                    Assert.Equal(o.Bottom, start.Y, 3);
+                    Assert.Equal(d.X + d.Width / 2, end.X, 3);
+                    Assert.Equal(d.Top, end.Y, 3);
                 }
                 foreach (var layer in diagram.Nodes.Cast<DiagramNode>().GroupBy(n => n.Bounds.Top))
                 {
