@@ -106,13 +106,16 @@ namespace MindFusion.Diagramming
 	public partial class Selection
 	{
 		private readonly Diagram diagram;
+		private readonly SelectionItemList items;
 
 		internal Selection(Diagram diagram)
 		{
 			this.diagram = diagram;
+			items = new SelectionItemList(this);
 		}
 
-		public DiagramItemCollection Items { get; } = new DiagramItemCollection();
+		/// <summary>Adding an item here selects it, removing deselects it.</summary>
+		public DiagramItemCollection Items => items;
 
 		public DiagramNodeCollection Nodes => new DiagramNodeCollection(Items.OfType<DiagramNode>());
 
@@ -124,7 +127,7 @@ namespace MindFusion.Diagramming
 		{
 			if (Items.Contains(item))
 				return;
-			Items.Add(item);
+			items.AddSelected(item);
 			ActiveItem = item;
 			item.SetSelected(true);
 			diagram.RaiseSelected(item);
@@ -132,7 +135,7 @@ namespace MindFusion.Diagramming
 
 		public void RemoveItem(DiagramItem item)
 		{
-			if (!Items.Remove(item))
+			if (!items.RemoveSelected(item))
 				return;
 			if (ActiveItem == item)
 				ActiveItem = Items.Count > 0 ? Items[Items.Count - 1] : null;

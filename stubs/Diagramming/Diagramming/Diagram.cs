@@ -16,11 +16,13 @@ namespace MindFusion.Diagramming
 			Links = new DiagramLinkCollection(this);
 			Selection = new Selection(this);
 			Factory = new Factory(this);
+			Items = new DiagramItemList(this);
 		}
 
 		public DiagramNodeCollection Nodes { get; }
 		public DiagramLinkCollection Links { get; }
-		public DiagramItemCollection Items { get; } = new DiagramItemCollection();
+		/// <summary>Every node and link; adding or removing here adds to or removes from the diagram.</summary>
+		public DiagramItemCollection Items { get; }
 		public Selection Selection { get; }
 		public Factory Factory { get; }
 
@@ -82,7 +84,8 @@ namespace MindFusion.Diagramming
 		internal virtual void OnItemAdded(DiagramItem item)
 		{
 			item.Parent = this;
-			Items.Add(item);
+			if (!Items.Contains(item))
+				Items.Add(item);
 			if (item is DiagramLink link)
 			{
 				link.Origin?.OutgoingLinks.Add(link);

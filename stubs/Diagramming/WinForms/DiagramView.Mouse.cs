@@ -175,8 +175,8 @@ namespace MindFusion.Diagramming.WinForms
 					}
 					else if (Geometry.Distance(dragStart, p) * Scale <= 4)
 					{
-						// A click without a drag selects the node.
-						diagram.Selection.Change(dragNode);
+						// A click without a drag selects the node; with Ctrl it joins the selection.
+						SelectOnClick(dragNode);
 					}
 					else
 						EndLinkAway(dragNode, p);

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using MindFusion.Diagramming.WinForms.Samples.VB.CopyPaste;
+using Xunit;
+
+namespace Tests.Part013
+{
+    public class CopyPasteTests
+    {
+        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        private static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, Private).GetValue(form);
+
+        /// <summary>The form shown, so its Load handler has run as at start-up.</summary>
+        private static MainForm Start()
+        {
+            var form = new MainForm();
+            form.Show();
+            return form;
+        }
+
+        private static void Press(MainForm form, string button) => Field<Button>(form, button).PerformClick();
+
+        /// <summary>Two linked actors and a third node, all of them selected but the third.</summary>
+        private static Diagram Draw(MainForm form, out DiagramNode a, out DiagramNode b, out DiagramLink link)
+        {
+            Diagram diagram = Field<Diagram>(form, "_diagram");
+            a = diagram.Factory.CreateShapeNode(10, 10, 20, 30);
+            b = diagram.Factory.CreateShapeNode(60, 10, 20, 30);
+            diagram.Factory.CreateShapeNode(10, 80, 20, 30);
+            link = diagram.Factory.CreateDiagramLink(a, b);
+            diagram.Selection.Clear();
+            a.Selected = true;
+            b.Selected = true;
+            link.Selected = true;
+            return diagram;
+        }
+
+        /// <summary>Runs the action; each dialog it opens is answered by its accept button or closed, and returned.</summary>
+        private static List<Form> Dialogs(Action action)
+        {
+            var seen = new List<Form>();
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            var timer = new Timer { Interval = 500 };
+            timer.Tick += delegate
+            {
+                // A dialog not ready for the press yet stays open and is pressed again at the next tick.
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (before.Contains(open) || !open.Visible)
+                        continue;
+                    if (!seen.Contains(open))
+                    {
+                        // A file dialog pressed at once can lock up under Mono while it still lists the folder.
+                        seen.Add(open);
+                        continue;
+                    }
+                    // Answered after the tick, so that a dialog the answer opens gets ticks too.
+                    Form dialog = open;
+                    dialog.BeginInvoke((Action)(() =>
+                    {
+                        if (dialog.AcceptButton != null)
+                            dialog.AcceptButton.PerformClick();
+                        else
+                            dialog.Close();
+                    }));
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return seen;
+        }
+
+        /// <summary>Chooses the file in the file dialog as a user would, then presses the button.</summary>
+        private static List<Form> PressWithFile(MainForm form, string button, string dialog, string file)
+        {
+            // The dialog lists the file's own folder, which holds no pictures: under Mono, pressing Open
+            // while it makes thumbnails of a folder's pictures can lock up.
+            Field<FileDialog>(form, dialog).InitialDirectory = Path.GetDirectoryName(file);
+            Field<FileDialog>(form, dialog).FileName = file;
+            return Dialogs(() => Press(form, button));
+        }
+
+        /// <summary>A file name in a new folder of its own.</summary>
+        private static string TempFile() =>
+            Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part013-" + Guid.NewGuid().ToString("N"))).FullName, "selection.fxd");
+
+        private static string MessageOf(Form dialog) => dialog.GetType().GetField("msgbox_text", Private)?.GetValue(dialog) as string;
+
+        [Fact]
+        public void ANodeDrawnWithTheMouseIsAGradientActor()
+        {
+            MainForm form = Start();
+            DiagramView view = Field<DiagramView>(form, "_diagramView");
+            MethodInfo down = typeof(Control).GetMethod("OnMouseDown", Private), move = typeof(Control).GetMethod("OnMouseMove", Private),
+                up = typeof(Control).GetMethod("OnMouseUp", Private);
+            down.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0) });
+            move.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 120, 150, 0) });
+            up.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 120, 150, 0) });
+
+            ShapeNode node = Assert.IsType<ShapeNode>(Assert.Single(Field<Diagram>(form, "_diagram").Nodes));
+            Assert.Same(Shape.FromId("Actor"), node.Shape);
+            Assert.IsType<MindFusion.Drawing.LinearGradientBrush>(Field<Diagram>(form, "_diagram").ShapeNodeStyle.Brush);
+            Assert.Equal(System.Drawing.Drawing2D.SmoothingMode.AntiAlias, view.SmoothingMode);
+        }
+
+        [Fact]
+        public void CopyThenPasteAddsGreenCopiesOfTheSelectionTenFurtherEachTime()
+        {
+            MainForm form = Start();
+            Diagram diagram = Draw(form, out DiagramNode a, out DiagramNode b, out DiagramLink link);
+
+            Press(form, "_btnCopy");
+            Press(form, "_btnPaste");
+
+            Assert.Equal(5, diagram.Nodes.Count);
+            Assert.Equal(2, diagram.Links.Count);
+            DiagramNode[] pasted = diagram.Selection.Items.OfType<DiagramNode>().ToArray();
+            Assert.Equal(new[] { new RectangleF(20, 20, 20, 30), new RectangleF(70, 20, 20, 30) }, pasted.Select(n => n.Bounds));
+            Assert.All(pasted, n => Assert.Equal(Color.ForestGreen.ToArgb(), n.Pen.Color.ToArgb()));
+            DiagramLink copy = Assert.Single(diagram.Selection.Items.OfType<DiagramLink>());
+            Assert.Equal(new[] { pasted[0], pasted[1] }, new[] { copy.Origin, copy.Destination });
+            Assert.Null(a.Pen);
+
+            Press(form, "_btnPaste");
+            Assert.Equal(7, diagram.Nodes.Count);
+            Assert.Equal(new PointF(30, 30), diagram.Selection.Items.OfType<DiagramNode>().First().Bounds.Location);
+        }
+
+        [Fact]
+        public void CutTakesTheSelectionAwayAndAnotherDiagramPastesItInPlace()
+        {
+            MainForm form = Start(), other = Start();
+            Diagram diagram = Draw(form, out DiagramNode a, out DiagramNode b, out DiagramLink link);
+
+            Press(form, "_btnCut");
+            Assert.Equal(1, diagram.Nodes.Count);
+            Assert.Empty(diagram.Links);
+
+            Press(other, "_btnPaste");
+            Diagram target = Field<Diagram>(other, "_diagram");
+            Assert.Equal(new[] { a.Bounds, b.Bounds }, target.Nodes.Select(n => n.Bounds));
+            Assert.Equal(target.Nodes[1], Assert.Single(target.Links).Destination);
+        }
+
+        [Fact]
+        public void ExportThenImportBringsBackTheSelectedNodesAndTheirLink()
+        {
+            string file = TempFile();
+            try
+            {
+                MainForm form = Start(), other = Start();
+                Draw(form, out DiagramNode a, out DiagramNode b, out DiagramLink link);
+
+                PressWithFile(form, "_btnExport", "_sfd", file);
+                PressWithFile(other, "_btnImport", "_ofd", file);
+
+                // Export puts the copies 10 off, import another 10.
+                Diagram target = Field<Diagram>(other, "_diagram");
+                Assert.Equal(new[] { new RectangleF(30, 30, 20, 30), new RectangleF(80, 30, 20, 30) }, target.Nodes.Select(n => n.Bounds));
+                DiagramLink imported = Assert.Single(target.Links);
+                Assert.Equal(target.Nodes.ToArray(), new[] { imported.Origin, imported.Destination });
+                Assert.Equal(3, target.Selection.Items.Count);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        }
+
+        [Fact]
+        public void ExportWithNothingSelectedAsksForASelection()
+        {
+            MainForm form = Start();
+            List<Form> dialogs = Dialogs(() => Press(form, "_btnExport"));
+            Assert.Equal("Select items to export", MessageOf(Assert.Single(dialogs)));
+        }
+
+        [Fact]
+        public void ImportOfABrokenFileShowsItsErrorAndAddsNothing()
+        {
+            string file = TempFile();
+            try
+            {
+                File.WriteAllText(file, "<Diagram><Nodes><Node Class=\"NoSuchNode\"/></Nodes></Diagram>");
+                MainForm form = Start();
+                List<Form> dialogs = PressWithFile(form, "_btnImport", "_ofd", file);
+                Assert.Contains("is not a diagram", dialogs.Select(MessageOf).Single(m => m != null));
+                Assert.Empty(Field<Diagram>(form, "_diagram").Nodes);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        }
+    }
+}
