@@ -48,29 +48,18 @@ namespace Tests.Part013
         {
             var seen = new List<Form>();
             var before = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new Timer { Interval = 500 };
+            var timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
-                // A dialog not ready for the press yet stays open and is pressed again at the next tick.
                 foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
                 {
-                    if (before.Contains(open) || !open.Visible)
+                    if (before.Contains(open) || !open.Visible || seen.Contains(open))
                         continue;
-                    if (!seen.Contains(open))
-                    {
-                        // A file dialog pressed at once can lock up under Mono while it still lists the folder.
-                        seen.Add(open);
-                        continue;
-                    }
-                    // Answered after the tick, so that a dialog the answer opens gets ticks too.
-                    Form dialog = open;
-                    dialog.BeginInvoke((Action)(() =>
-                    {
-                        if (dialog.AcceptButton != null)
-                            dialog.AcceptButton.PerformClick();
-                        else
-                            dialog.Close();
-                    }));
+                    seen.Add(open);
+                    if (open.AcceptButton != null)
+                        open.AcceptButton.PerformClick();
+                    else
+                        open.Close();
                 }
             };
             timer.Start();
