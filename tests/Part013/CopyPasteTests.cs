@@ -44,7 +44,7 @@ namespace Tests.Part013
         }
 
         /// <summary>Runs the action; each dialog it opens is answered by its accept button or closed, and returned.</summary>
-        private static List<Form> Dialogs(Action action)
+        private static List<Form> Dialogs(System.Action action)
         {
             var seen = new List<Form>();
             var before = Application.OpenForms.Cast<Form>().ToList();
