@@ -189,7 +189,7 @@ namespace LogicModel
             //// Sixth table node
             TableNode tableNode6 = new TableNode();
             tableNode6.RowHeight = 20;
-            tableNode6.RedimTable(2, 5);
+            tableNode6.RedimTable(2, 6);
             tableNode6.Caption = "Teachers";
             tableNode6.Pen = new Pen(Color.FromArgb(192, 192, 192));
             tableNode6.CaptionHeight = 25.0f;
@@ -200,7 +200,7 @@ namespace LogicModel
             tableNode6[1, 2].Text = "Organizational Skills";
             tableNode6[1, 3].Text = "Extra Income";
             tableNode6[1, 4].Text = "Connections";
-            tableNode6[1, 4].Text = "Community Work";
+            tableNode6[1, 5].Text = "Community Work";
             tableNode6.Tag = images[3];
             for (int i = 0; i < tableNode6.Rows.Count; i++)
             {

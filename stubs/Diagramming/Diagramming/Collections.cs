@@ -7,7 +7,7 @@ using System.Linq;
 namespace MindFusion.Diagramming
 {
 	/// <summary>A list of items; the diagram's own lists add and remove the items from the diagram.</summary>
-	public class ItemCollection<T> : Collection<T> where T : DiagramItem
+	public partial class ItemCollection<T> : Collection<T> where T : DiagramItem
 	{
 		private readonly Diagram owner;
 

@@ -17,11 +17,15 @@ namespace MindFusion.Diagramming
 				foreach (DiagramNode node in Nodes)
 					if (node.Visible)
 						node.DrawShadow(graphics, options);
+			// Containers lie under the links between the nodes they hold.
+			foreach (DiagramNode node in Nodes)
+				if (node.Visible && node is ContainerNode)
+					DrawItem(graphics, node, options);
 			foreach (DiagramLink link in Links)
 				if (link.Visible)
 					DrawItem(graphics, link, options);
 			foreach (DiagramNode node in Nodes)
-				if (node.Visible)
+				if (node.Visible && !(node is ContainerNode))
 					DrawItem(graphics, node, options);
 		}
 

@@ -53,6 +53,7 @@ namespace MindFusion.Diagramming
 				HeadShape = parent.LinkHeadShape;
 				HeadShapeSize = parent.LinkHeadShapeSize;
 				BaseShape = parent.LinkBaseShape;
+				CascadeOrientation = parent.LinkCascadeOrientation;
 			}
 		}
 
@@ -152,7 +153,8 @@ namespace MindFusion.Diagramming
 		{
 			RectangleF o = Origin.Bounds, d = Destination.Bounds;
 			ControlPoints.Clear();
-			bool vertical = Math.Abs(c2.Y - c1.Y) >= Math.Abs(c2.X - c1.X);
+			bool vertical = CascadeOrientation == Orientation.Auto ? Math.Abs(c2.Y - c1.Y) >= Math.Abs(c2.X - c1.X)
+				: CascadeOrientation == Orientation.Vertical;
 			PointF? a1 = AnchorPosition(Origin, OriginAnchor), a2 = AnchorPosition(Destination, DestinationAnchor);
 			if (a1 != null || a2 != null)
 			{
@@ -244,7 +246,7 @@ namespace MindFusion.Diagramming
 			graphics.RotateTransform(angle);
 			using (GraphicsPath path = shape.CreatePath(new RectangleF(-size / 2, 0, size, size)))
 			using (System.Drawing.Pen gdiPen = pen.CreateGdiPen(graphics))
-			using (var fill = new System.Drawing.SolidBrush(pen.Color))
+			using (System.Drawing.Brush fill = HeadFill(path.GetBounds(), pen.Color))
 			{
 				graphics.FillPath(fill, path);
 				graphics.DrawPath(gdiPen, path);

@@ -3,6 +3,6 @@ namespace MindFusion.Diagramming
 {
 	public enum Orientation
 	{
-		Horizontal, Vertical
+		Horizontal, Vertical, Auto
 	}
 }

@@ -46,11 +46,17 @@ namespace MindFusion.Diagramming
 			bool horizontal = Math.Abs(a.Y - b.Y) < 0.001f;
 			if (route.Count == 2)
 			{
-				// A straight route gets a joint so that it stays orthogonal.
-				var joint = horizontal ? new PointF(b.X, point.Y) : new PointF(point.X, b.Y);
-				route.Insert(Math.Max(end, next), joint);
-				if (end > next)
-					end++;
+				// A straight route gets a step in its middle, when the point is off its line, so that it stays
+				// orthogonal and off the nodes' edges.
+				if (horizontal ? Math.Abs(point.Y - a.Y) > 0.001f : Math.Abs(point.X - a.X) > 0.001f)
+				{
+					float mx = (a.X + b.X) / 2, my = (a.Y + b.Y) / 2;
+					var nearOther = horizontal ? new PointF(mx, b.Y) : new PointF(b.X, my);
+					var nearEnd = horizontal ? new PointF(mx, point.Y) : new PointF(point.X, my);
+					route.InsertRange(1, end > next ? new[] { nearOther, nearEnd } : new[] { nearEnd, nearOther });
+					if (end > next)
+						end = 3;
+				}
 			}
 			else
 			{

@@ -215,9 +215,11 @@ namespace MindFusion.Diagramming
 		public void ResizeToFitText(bool fitWidth)
 		{
 			using (var bitmap = new Bitmap(1, 1))
-			using (Graphics g = Graphics.FromImage(bitmap))
+			using (Graphics gdi = Graphics.FromImage(bitmap))
 			{
-				g.PageUnit = MeasureUnit.GraphicsUnit;
+				// Measured through IGraphics: libgdiplus measures text in pixels whatever the page unit.
+				gdi.PageUnit = MeasureUnit.GraphicsUnit;
+				IGraphics g = new GdiGraphics(gdi);
 				float width = 0;
 				for (int c = 0; c < ColumnCount; c++)
 				{

@@ -11,14 +11,14 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnDragEnter(DragEventArgs e)
 		{
 			base.OnDragEnter(e);
-			if (e.Data != null && e.Data.GetDataPresent(typeof(Shape)))
+			if (e.Data != null && (e.Data.GetDataPresent(typeof(Shape)) || e.Data.GetDataPresent(typeof(DiagramNode))))
 				e.Effect = DragDropEffects.Copy;
 		}
 
 		protected override void OnDragOver(DragEventArgs e)
 		{
 			base.OnDragOver(e);
-			if (e.Data != null && e.Data.GetDataPresent(typeof(Shape)))
+			if (e.Data != null && (e.Data.GetDataPresent(typeof(Shape)) || e.Data.GetDataPresent(typeof(DiagramNode))))
 				e.Effect = DragDropEffects.Copy;
 		}
 
@@ -26,9 +26,15 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			base.OnDragDrop(e);
 			var shape = e.Data?.GetData(typeof(Shape)) as Shape;
-			if (shape == null || Behavior == Behavior.DoNothing)
+			var template = e.Data?.GetData(typeof(DiagramNode)) as DiagramNode;
+			if ((shape == null && template == null) || Behavior == Behavior.DoNothing)
 				return;
 			PointF p = ClientToDoc(PointToClient(new Point(e.X, e.Y)));
+			if (template != null)
+			{
+				DropNode(template, p);
+				return;
+			}
 			DropShape(shape, p);
 		}
 

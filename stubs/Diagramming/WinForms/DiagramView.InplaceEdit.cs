@@ -84,7 +84,7 @@ namespace MindFusion.Diagramming.WinForms
 		{
 			if (!diagram.ConfirmTextEditing(item))
 				return;
-			OpenEdit(item as InplaceEditable ?? new ItemText(item), item, point);
+			OpenEdit(item as InplaceEditable ?? TablePartAt(item, point) ?? new ItemText(item), item, point);
 		}
 
 		/// <summary>A press outside the edit box accepts the text; the press then goes on as usual.</summary>

@@ -1,0 +1,215 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LogicModel;
+using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
+using Xunit;
+
+namespace Tests.Part004
+{
+	public class LogicModelTests
+	{
+		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
+
+		private static void Call(object owner, Type type, string name, params object[] args)
+		{
+			try
+			{
+				type.GetMethod(name, Private).Invoke(owner, args);
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+
+		private static void Mouse(DiagramView view, string method, PointF doc, MouseButtons button = MouseButtons.Left, int clicks = 1)
+		{
+			Point p = view.DocToClient(doc);
+			Call(view, typeof(Control), method, new MouseEventArgs(button, clicks, p.X, p.Y, 0));
+		}
+
+		/// <summary>Drops the palette's template (by caption) on the view at the point, as a drag from the palette does.</summary>
+		private static TableNode Drop(Form1 form, string caption, PointF doc)
+		{
+			DiagramView view = Field<DiagramView>(form, "diagramView1");
+			NodeListView palette = Field<NodeListView>(form, "nodeListView1");
+			object entry = palette.Items.Cast<object>().First(i => i.ToString() == caption);
+			var template = (DiagramNode)entry.GetType().GetProperty("Node").GetValue(entry);
+			Point screen = view.PointToScreen(view.DocToClient(doc));
+			var data = new DataObject(typeof(DiagramNode).FullName, template);
+			Call(view, typeof(Control), "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			return (TableNode)Field<Diagram>(form, "diagram1").Nodes.Last();
+		}
+
+		private static ContainerNode Column(Form1 form, int tag) =>
+			Field<Diagram>(form, "diagram1").Nodes.OfType<ContainerNode>().Single(c => (int)c.Tag == tag);
+
+		private static PointF Inside(RectangleF r, float fx, float fy) => new PointF(r.X + r.Width * fx, r.Y + r.Height * fy);
+
+		/// <summary>Answers the next message box with the button, while the action runs.</summary>
+		private static void Answering(string button, System.Action action)
+		{
+			var timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				Button b = Application.OpenForms.Cast<Form>().ToList().SelectMany(f => f.Controls.OfType<Button>())
+					.FirstOrDefault(c => c.Text == button);
+				if (b == null)
+					return;
+				timer.Stop();
+				b.PerformClick();
+			};
+			timer.Start();
+			action();
+			timer.Dispose();
+		}
+
+		private static PointF CellCentre(TableNode table, int row)
+		{
+			RectangleF b = table.Bounds;
+			return new PointF(b.Right - 5, b.Y + table.CaptionHeight + (row + 0.5f) * table.RowHeight);
+		}
+
+		[Fact]
+		public void StartShowsSixTemplatesAndThreeContainersSideBySide()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				NodeListView palette = Field<NodeListView>(form, "nodeListView1");
+				Assert.Equal(new[] { "Investment", "Resources", "Activities", "Participants", "Students", "Teachers" },
+					palette.Items.Cast<object>().Select(i => i.ToString()));
+				ContainerNode[] columns = { Column(form, 0), Column(form, 1), Column(form, 2) };
+				Assert.Equal(new[] { "Input", "Output", "Outcomes" }, columns.Select(c => c.Caption));
+				Assert.True(columns[0].Bounds.Right < columns[1].Bounds.Left && columns[1].Bounds.Right < columns[2].Bounds.Left);
+				RectangleF visible = Field<DiagramView>(form, "diagramView1").ClientToDoc(Field<DiagramView>(form, "diagramView1").ClientRectangle);
+				Assert.All(columns, c => Assert.True(visible.Contains(c.Bounds)));
+			}
+		}
+
+		[Fact]
+		public void TemplateDroppedIntoAContainerLandsInsideItAndOneDroppedBetweenStaysFree()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				PointF corner = Inside(Column(form, 0).Bounds, 0.1f, 0.2f);
+				TableNode table = Drop(form, "Investment", corner);
+				Assert.Same(Column(form, 0), table.Container);
+				DiagramView view = Field<DiagramView>(form, "diagramView1");
+				Assert.Equal(view.DocToClient(corner), view.DocToClient(table.Bounds.Location));
+				// Sized to its text: the caption over four rows, narrower than the template.
+				Assert.Equal(25 + 4 * 20, table.Bounds.Height, 3);
+				Assert.True(table.Bounds.Width < 50 && table.Bounds.Width > 10);
+				Assert.Equal(new object[] { 0, 1, 2, 3 }, Enumerable.Range(0, 4).Select(r => table[1, r].Tag));
+
+				RectangleF input = Column(form, 0).Bounds, output = Column(form, 1).Bounds;
+				TableNode free = Drop(form, "Students", new PointF((input.Right + output.Left) / 2, input.Y + 20));
+				Assert.Null(free.Container);
+			}
+		}
+
+		[Fact]
+		public void LinkDrawnBetweenTablesGetsThreeHorizontalCascadingSegments()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				DiagramView view = Field<DiagramView>(form, "diagramView1");
+				TableNode a = Drop(form, "Investment", Inside(Column(form, 0).Bounds, 0.1f, 0.2f));
+				TableNode b = Drop(form, "Activities", Inside(Column(form, 1).Bounds, 0.2f, 0.3f));
+				Mouse(view, "OnMouseDown", CellCentre(a, 1));
+				Mouse(view, "OnMouseMove", CellCentre(b, 2));
+				Mouse(view, "OnMouseUp", CellCentre(b, 2));
+				DiagramLink link = Field<Diagram>(form, "diagram1").Links.Single();
+				Assert.Same(a, link.Origin);
+				Assert.Same(b, link.Destination);
+				Assert.Equal(3, link.SegmentCount);
+				Assert.Equal(4, link.ControlPoints.Count);
+				Assert.Equal(link.ControlPoints[0].Y, link.ControlPoints[1].Y);
+			}
+		}
+
+		[Fact]
+		public void AddAndDeleteRowChangeTheTablesRowsAndRenumberTheTags()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				DiagramView view = Field<DiagramView>(form, "diagramView1");
+				var menu = Field<ContextMenuStrip>(form, "cMenu");
+				TableNode table = Drop(form, "Investment", Inside(Column(form, 0).Bounds, 0.1f, 0.2f));
+				System.Action<int, int> choose = (row, item) =>
+				{
+					Mouse(view, "OnMouseDown", CellCentre(table, row), MouseButtons.Right);
+					Mouse(view, "OnMouseUp", CellCentre(table, row), MouseButtons.Right);
+					Call(form, typeof(Form1), "cMenu_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[item]));
+				};
+
+				choose(0, 0);
+				Assert.Equal(5, table.RowCount);
+				Assert.Equal("[edit text]", table[1, 4].Text);
+				Assert.Same(table.Tag, table[0, 4].Image);
+				Assert.Equal(4, table[1, 4].Tag);
+
+				Answering("No", () => choose(1, 1));
+				Assert.Equal(5, table.RowCount);
+				Answering("Yes", () => choose(1, 1));
+				Assert.Equal(new[] { "People", "Technology", "Space", "[edit text]" }, Enumerable.Range(0, 4).Select(r => table[1, r].Text));
+				Assert.Equal(new object[] { 0, 1, 2, 3 }, Enumerable.Range(0, 4).Select(r => table[1, r].Tag));
+			}
+		}
+
+		[Fact]
+		public void ResizingTheWindowMovesTheContainersWithTheirTablesAndRoutesTheLinks()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				DiagramView view = Field<DiagramView>(form, "diagramView1");
+				TableNode a = Drop(form, "Investment", Inside(Column(form, 0).Bounds, 0.1f, 0.2f));
+				TableNode b = Drop(form, "Activities", Inside(Column(form, 1).Bounds, 0.2f, 0.3f));
+				Mouse(view, "OnMouseDown", CellCentre(a, 1));
+				Mouse(view, "OnMouseUp", CellCentre(b, 2));
+				RectangleF before = Column(form, 1).Bounds, tableBefore = b.Bounds;
+
+				form.Size = new Size(1200, 800);
+				RectangleF visible = view.ClientToDoc(view.ClientRectangle);
+				RectangleF after = Column(form, 1).Bounds;
+				Assert.Equal(visible.Width * 0.27f, after.Width, 3);
+				Assert.Equal(visible.Left + visible.Width * 0.36f, after.Left, 3);
+				Assert.Equal(tableBefore.X + after.X - before.X, b.Bounds.X, 3);
+				// The routed link runs from the origin's right side to the destination's left side in
+				// horizontal and vertical steps.
+				PointF[] points = Field<Diagram>(form, "diagram1").Links.Single().ControlPoints.ToArray();
+				Assert.Equal(a.Bounds.Right, points.First().X, 3);
+				Assert.Equal(b.Bounds.Left, points.Last().X, 3);
+				Assert.Equal(points[points.Length - 2].Y, points.Last().Y, 3);
+				Assert.All(points.Zip(points.Skip(1), (p, q) => p.X == q.X || p.Y == q.Y), Assert.True);
+			}
+		}
+
+		[Fact]
+		public void DoubleClickOnACellEditsItsText()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				DiagramView view = Field<DiagramView>(form, "diagramView1");
+				TableNode table = Drop(form, "Investment", Inside(Column(form, 0).Bounds, 0.1f, 0.2f));
+				Mouse(view, "OnMouseDoubleClick", CellCentre(table, 2), MouseButtons.Left, 2);
+				TextBox box = view.Controls.OfType<TextBox>().Single();
+				Assert.Equal("Technology", box.Text);
+				box.Text = "Tools";
+				view.EndEdit(true);
+				Assert.Equal("Tools", table[1, 2].Text);
+			}
+		}
+	}
+}
