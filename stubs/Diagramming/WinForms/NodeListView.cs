@@ -39,9 +39,10 @@ namespace MindFusion.Diagramming.WinForms
 			set { iconSize = value; UpdateLayout(); }
 		}
 
+		/// <summary>Adds the node labelled with its text, a table with its caption.</summary>
 		public void AddNode(DiagramNode node)
 		{
-			AddNode(node, node.Text);
+			AddNode(node, node is TableNode table ? table.Caption : node.Text);
 		}
 
 		public void AddNode(DiagramNode node, string label)
