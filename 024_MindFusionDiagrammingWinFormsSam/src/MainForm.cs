@@ -397,6 +397,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                         if (DefaultComparer.Compare(n.Text, part) > 0)
                         {
                             insertAt = i;
+                            break;
                         }
                     }
 
@@ -571,7 +572,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                 TreeNode node = new TreeNode(name, imageId, imageId);
                                 node.Tag = mi;
-                                parent.Nodes.Add(node);
+                                ret.Nodes.Add(node);
 
                                 int methodColumn = 2;
 
@@ -689,7 +690,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                 TreeNode node = new TreeNode(mi.Name, imageId, imageId);
                                 node.Tag = mi;
-                                parent.Nodes.Add(node);
+                                ret.Nodes.Add(node);
 
                                 int methodColumn = 2;
 
@@ -783,7 +784,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                             {
                                 TreeNode node = new TreeNode(mi.Name, ImageEvent, ImageEvent);
                                 node.Tag = mi;
-                                parent.Nodes.Add(node);
+                                ret.Nodes.Add(node);
 
                                 int methodColumn = 2;
 
@@ -856,7 +857,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                     TreeNode node = new TreeNode(mi.Name, imageId, imageId);
                                     node.Tag = mi;
-                                    parent.Nodes.Add(node);
+                                    ret.Nodes.Add(node);
 
                                     int methodColumn = 2;
 
@@ -917,7 +918,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                             // Skip value__ field
                             TreeNode node = new TreeNode(mi.Name, ImageEnumField, ImageEnumField);
                             node.Tag = mi;
-                            parent.Nodes.Add(node);
+                            ret.Nodes.Add(node);
 
                             int newRow = table.AddRow();
 
@@ -953,7 +954,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
             for (int i = 0; i < t.RowCount; i++)
             {
-                if (!colapsed)
+                if (!colapsed || t.Rows[i].Header)
                 {
                     ret++;
                 }

@@ -39,6 +39,13 @@ namespace MindFusion.Diagramming
 				Add(item);
 		}
 
+		/// <summary>Moves a listed item to the end (drawn last, hit first) without removing it from the diagram.</summary>
+		internal void MoveToEnd(T item)
+		{
+			if (Items.Remove(item))
+				Items.Add(item);
+		}
+
 		protected override void InsertItem(int index, T item)
 		{
 			base.InsertItem(index, item);

@@ -31,11 +31,15 @@ namespace MindFusion.Diagramming
 			var state = graphics.Save();
 			(graphics as Export.IItemGroups)?.BeginItem(item);
 			item.Draw(graphics, options);
+			DrawItemOverlay(graphics, item);
 			(graphics as Export.IItemGroups)?.EndItem();
 			graphics.Restore(state);
 		}
 
 		/// <summary>What parts paint on the background after the brush.</summary>
 		partial void DrawBackgroundOverlay(IGraphics graphics, RectangleF clip);
+
+		/// <summary>What parts paint over an item after it drew itself.</summary>
+		partial void DrawItemOverlay(IGraphics graphics, DiagramItem item);
 	}
 }

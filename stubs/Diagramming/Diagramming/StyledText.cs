@@ -89,10 +89,13 @@ namespace MindFusion.Diagramming
 				var lines = new List<List<Run>>();
 				var line = new List<Run>();
 				float lineWidth = 0;
+				float lineHeight = graphics.MeasureString("Ag", FontOf(font.Style), new SizeF(float.MaxValue, float.MaxValue), measure).Height;
+				// A rectangle one line tall (or a NoWrap format) keeps the text on one line, cut at the edge.
+				bool wrap = (format.FormatFlags & StringFormatFlags.NoWrap) == 0 && rect.Height >= 2 * lineHeight;
 				foreach (Run run in Parse(text, font.Style, color))
 				{
 					run.Width = graphics.MeasureString(run.Text, FontOf(run.Style), new SizeF(float.MaxValue, float.MaxValue), measure).Width;
-					if (line.Count > 0 && lineWidth + Trimmed(graphics, run, FontOf(run.Style), measure) > rect.Width)
+					if (wrap && line.Count > 0 && lineWidth + Trimmed(graphics, run, FontOf(run.Style), measure) > rect.Width)
 					{
 						lines.Add(line);
 						line = new List<Run>();
@@ -102,7 +105,6 @@ namespace MindFusion.Diagramming
 					lineWidth += run.Width;
 				}
 				lines.Add(line);
-				float lineHeight = graphics.MeasureString("Ag", FontOf(font.Style), new SizeF(float.MaxValue, float.MaxValue), measure).Height;
 				float height = lines.Count * lineHeight;
 				float y = format.LineAlignment == StringAlignment.Center ? rect.Y + (rect.Height - height) / 2 :
 					format.LineAlignment == StringAlignment.Far ? rect.Bottom - height : rect.Y;
@@ -113,6 +115,9 @@ namespace MindFusion.Diagramming
 						width += i == l.Count - 1 ? Trimmed(graphics, l[i], FontOf(l[i].Style), measure) : l[i].Width;
 					float x = format.Alignment == StringAlignment.Center ? rect.X + (rect.Width - width) / 2 :
 						format.Alignment == StringAlignment.Far ? rect.Right - width : rect.X;
+					if (width > rect.Width)
+						x = rect.X; // a line too long for the rectangle keeps its start in sight
+
 					foreach (Run run in l)
 					{
 						using (var brush = new System.Drawing.SolidBrush(run.Color))

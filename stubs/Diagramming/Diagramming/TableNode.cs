@@ -53,6 +53,7 @@ namespace MindFusion.Diagramming
 				CellFrameStyle = parent.CellFrameStyle;
 				Scrollable = parent.TablesScrollable;
 				Shape = parent.TableShape;
+				HandlesStyle = parent.TableHandlesStyle;
 				TextFormat = (StringFormat)parent.TextFormat.Clone();
 				RedimTable(parent.TableColumnCount, parent.TableRowCount);
 			}
@@ -261,6 +262,9 @@ namespace MindFusion.Diagramming
 			for (int c = 0; c < ColumnCount; c++)
 				if (Columns[c].ColumnStyle == ColumnStyle.AutoWidth)
 					widths[c] = share;
+			// Without auto-width columns the last column takes the width the others leave.
+			if (autoColumns == 0 && ColumnCount > 0)
+				widths[ColumnCount - 1] += Math.Max(0, Bounds.Width - fixedWidth);
 			return widths;
 		}
 
@@ -268,20 +272,25 @@ namespace MindFusion.Diagramming
 		internal RectangleF GetRowRect(int row)
 		{
 			RectangleF b = Bounds;
-			return new RectangleF(b.X, b.Y + CaptionHeight + (row - currentScrollRow) * RowHeight, b.Width, RowHeight);
+			// Rows under a folded header are not shown; they lie above the caption like rows scrolled away.
+			if (!IsRowShown(row))
+				return new RectangleF(b.X, b.Y - RowHeight, b.Width, RowHeight);
+			return new RectangleF(b.X, b.Y + CaptionHeight + (ShownIndex(row) - currentScrollRow) * RowHeight, b.Width, RowHeight);
 		}
 
 		/// <summary>The cell's rectangle in diagram coordinates, including the columns it spans.</summary>
 		internal RectangleF GetCellRect(int column, int row)
 		{
 			float[] widths = GetColumnWidths();
-			float x = Bounds.X;
+			float x = Bounds.X + RowIndent(row);
 			for (int c = 0; c < column; c++)
 				x += widths[c];
 			float w = 0;
 			int span = Math.Max(1, this[column, row].ColumnSpan);
 			for (int c = column; c < Math.Min(ColumnCount, column + span); c++)
 				w += widths[c];
+			if (column + span >= ColumnCount)
+				w = Math.Max(0, w - RowIndent(row));
 			RectangleF rowRect = GetRowRect(row);
 			return new RectangleF(x, rowRect.Y, w, rowRect.Height);
 		}
@@ -300,11 +309,11 @@ namespace MindFusion.Diagramming
 			RectangleF b = Bounds;
 			if (!b.Contains(point) || point.Y < b.Y + CaptionHeight)
 				return false;
-			int r = currentScrollRow + (int)Math.Floor((point.Y - b.Y - CaptionHeight) / RowHeight);
+			int r = RowAtShownIndex(currentScrollRow + (int)Math.Floor((point.Y - b.Y - CaptionHeight) / RowHeight));
 			if (r < 0 || r >= RowCount)
 				return false;
 			float[] widths = GetColumnWidths();
-			float x = b.X;
+			float x = b.X + RowIndent(r);
 			for (int c = 0; c < ColumnCount; x += widths[c], c++)
 			{
 				if (point.X < x || point.X >= x + widths[c])
@@ -348,7 +357,7 @@ namespace MindFusion.Diagramming
 		private GraphicsPath CreateOutline(RectangleF rect)
 		{
 			var path = new GraphicsPath();
-			float r = Math.Min(Math.Min(rect.Width, rect.Height) / 2, 3);
+			float r = Math.Min(Math.Min(rect.Width, rect.Height) / 2, 3 * (Parent != null ? Parent.RoundRectFactor : 1));
 			if (Shape == SimpleShape.RoundedRectangle && r > 0)
 			{
 				path.AddArc(rect.X, rect.Y, 2 * r, 2 * r, 180, 90);
@@ -388,13 +397,14 @@ namespace MindFusion.Diagramming
 				if (options.EnableText && !string.IsNullOrEmpty(Caption) && CaptionHeight > 0)
 				{
 					Color color = CaptionBrush?.MainColor ?? TextColor;
-					using (var brush = new System.Drawing.SolidBrush(color))
 					using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
-						graphics.DrawString(Caption, EffectiveFont, brush, caption, format);
+						DrawText(graphics, Caption, color, caption, format);
 				}
 				graphics.IntersectClip(new RectangleF(0, CaptionHeight, rect.Width, Math.Max(0, rect.Height - CaptionHeight)));
-				for (int r = currentScrollRow; r < RowCount; r++)
+				for (int r = 0; r < RowCount; r++)
 				{
+					if (!IsRowShown(r) || ShownIndex(r) < currentScrollRow)
+						continue;
 					RectangleF rowRect = GetRowRect(r);
 					if (rowRect.Y - b.Y >= rect.Height)
 						break;
@@ -406,6 +416,8 @@ namespace MindFusion.Diagramming
 						cellRect.Offset(-b.X, -b.Y);
 						this[c, r].Draw(graphics, cellRect, options);
 					}
+					if (Rows[r].Header)
+						DrawHeaderButton(graphics, rowRect.Y - b.Y, Rows[r].Expanded);
 				}
 				graphics.Restore(state);
 				using (System.Drawing.Pen pen = EffectivePen.CreateGdiPen(graphics))
@@ -478,8 +490,7 @@ namespace MindFusion.Diagramming
 				if (options.EnableText && !string.IsNullOrEmpty(Text))
 				{
 					Color color = (TextBrush ?? Table.CellTextBrush)?.MainColor ?? Table.TextColor;
-					using (var brush = new System.Drawing.SolidBrush(color))
-						graphics.DrawString(Text, Table.EffectiveFont, brush, rect, TextFormat);
+					Table.DrawText(graphics, Text, color, rect, TextFormat);
 				}
 				DrawFrame(graphics, rect);
 			}

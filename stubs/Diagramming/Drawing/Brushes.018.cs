@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 namespace MindFusion.Drawing
 {
 	/// <summary>A two-colour hatch pattern.</summary>
-	public class HatchBrush : Brush
+	public partial class HatchBrush : Brush
 	{
 		public HatchBrush(HatchStyle hatchStyle, Color foreColor, Color backColor)
 		{

@@ -63,7 +63,7 @@ namespace MindFusion.Diagramming.WinForms
 				else if (movable && node.Constraints.MoveDirection == DirectionConstraint.Horizontal)
 					Cursor = Cursors.SizeWE;
 				else if (movable)
-					Cursor = Cursors.SizeAll;
+					Cursor = MoveCursor;
 				else
 					Cursor = LinkingBehavior && node.AllowOutgoingLinks && !node.Locked ? Cursors.Hand : Cursors.Default;
 			}

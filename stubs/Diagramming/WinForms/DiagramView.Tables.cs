@@ -43,7 +43,10 @@ namespace MindFusion.Diagramming.WinForms
 			PointF p = ClientToDoc(e.Location);
 			int column, row;
 			if (diagram.GetNodeAt(p) is TableNode table && table.GetCellAt(p, out column, out row))
+			{
+				table.ClickHeader(p);
 				diagram.RaiseCellClicked(table, column, row, p, e.Button);
+			}
 		}
 
 		/// <summary>The node that a drag on empty space draws: a table with DrawTables, else a shape.</summary>
