@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using MindFusion.Drawing;
 
@@ -83,7 +84,6 @@ namespace MindFusion.Diagramming
 			var measure = (StringFormat)StringFormat.GenericTypographic.Clone();
 			measure.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
 			var state = graphics.Save();
-			graphics.IntersectClip(rect);
 			try
 			{
 				var lines = new List<List<Run>>();
@@ -106,6 +106,9 @@ namespace MindFusion.Diagramming
 				}
 				lines.Add(line);
 				float height = lines.Count * lineHeight;
+				// Only text that does not fit is clipped (libgdiplus misplaces some nested clips).
+				if (height > rect.Height || lines.Exists(l => l.Sum(r => r.Width) > rect.Width))
+					graphics.IntersectClip(rect);
 				float y = format.LineAlignment == StringAlignment.Center ? rect.Y + (rect.Height - height) / 2 :
 					format.LineAlignment == StringAlignment.Far ? rect.Bottom - height : rect.Y;
 				foreach (List<Run> l in lines)
