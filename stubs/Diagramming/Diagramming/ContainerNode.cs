@@ -152,16 +152,6 @@ namespace MindFusion.Diagramming
 		public bool ContainsPoint(PointF point) => HitTest(point);
 	}
 
-	public partial class ItemCollection<T>
-	{
-		/// <summary>Puts the item last (drawn on top) without removing it from the diagram.</summary>
-		internal void MoveToEnd(T item)
-		{
-			if (Items.Remove(item))
-				Items.Add(item);
-		}
-	}
-
 	public partial class Factory
 	{
 		public ContainerNode CreateContainerNode(float x, float y, float width, float height)

@@ -7,11 +7,6 @@ using MindFusion.Drawing;
 namespace MindFusion.Diagramming
 {
 	/// <summary>Whether the DrawNode event draws over a node's standard look.</summary>
-	public enum CustomDraw
-	{
-		None, Additional
-	}
-
 	/// <summary>How links attach to tables: to the whole table, or also to rows.</summary>
 	public enum TableConnectionStyle
 	{
@@ -54,8 +49,6 @@ namespace MindFusion.Diagramming
 		/// <summary>Whether node and cell texts are read as markup (&lt;b&gt;, &lt;i&gt;, &lt;u&gt;, &lt;color=#rrggbb&gt;).</summary>
 		public bool EnableStyledText { get; set; }
 
-		public float GridSizeX { get; set; } = 4;
-		public float GridSizeY { get; set; } = 4;
 
 		/// <summary>Scales the corner radius of rounded outlines.</summary>
 		public float RoundRectFactor { get; set; } = 1;
@@ -67,11 +60,5 @@ namespace MindFusion.Diagramming
 
 		/// <summary>Raised after a node whose CustomDraw is Additional has drawn itself.</summary>
 		public event EventHandler<DrawNodeEventArgs> DrawNode;
-
-		partial void DrawItemOverlay(IGraphics graphics, DiagramItem item)
-		{
-			if (item is DiagramNode node && node.CustomDraw == CustomDraw.Additional)
-				DrawNode?.Invoke(this, new DrawNodeEventArgs(node, graphics, node.Bounds));
-		}
 	}
 }

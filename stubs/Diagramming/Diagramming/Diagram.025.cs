@@ -87,6 +87,8 @@ namespace MindFusion.Diagramming
 		/// <summary>Custom drawing after each item, in diagram coordinates.</summary>
 		partial void DrawItemOverlay(IGraphics graphics, DiagramItem item)
 		{
+			if (item is DiagramNode drawn && drawn.CustomDraw == CustomDraw.Additional)
+				DrawNode?.Invoke(this, new DrawNodeEventArgs(drawn, graphics, drawn.Bounds));
 			Graphics g = (graphics as GdiGraphics)?.Graphics;
 			if (g == null)
 				return;

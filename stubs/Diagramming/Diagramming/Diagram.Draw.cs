@@ -39,7 +39,6 @@ namespace MindFusion.Diagramming
 			DrawItemOverlay(graphics, item);
 			(graphics as Export.IItemGroups)?.EndItem();
 			graphics.Restore(state);
-			DrawItemOverlay(graphics, item);
 		}
 
 		/// <summary>What parts paint over an item after it is drawn.</summary>
@@ -47,8 +46,5 @@ namespace MindFusion.Diagramming
 
 		/// <summary>What parts paint on the background after the brush.</summary>
 		partial void DrawBackgroundOverlay(IGraphics graphics, RectangleF clip);
-
-		/// <summary>What parts paint over an item after it drew itself.</summary>
-		partial void DrawItemOverlay(IGraphics graphics, DiagramItem item);
 	}
 }
