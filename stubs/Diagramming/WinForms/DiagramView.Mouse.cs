@@ -95,7 +95,8 @@ namespace MindFusion.Diagramming.WinForms
 				}
 			}
 
-			DiagramItem hit = diagram.GetItemAt(p, false);
+			// Locked items take no part in a drag: it starts on what lies under them, or on empty space.
+			DiagramItem hit = diagram.GetItemAt(p, true);
 			if (hit is DiagramNode node)
 			{
 				// With AutoHandles an unselected node moves at once, but a linking behaviour keeps its inside
