@@ -76,12 +76,6 @@ namespace MindFusion.Pack.WinForms.Samples.CS.DiagramComponents
 			// Draw the chart.
 			chart.Draw(context);
 
-			// Draw the chart.
-			chart.Draw(new RenderContext(
-				new RectD(Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height),
-				theme)
-			{ Graphics = graphics });
-
 			// Restore graphics state
 			graphics.Restore(save);
 		}

@@ -44,7 +44,7 @@ namespace MindFusion.Diagramming
 	public enum CursorHint
 	{
 		Default, Pointer, Move, SizeNWSE, SizeNESW, SizeNS, SizeWE, Rotate, AllowLink, DisallowLink,
-		ArrowCrossed, Hand, Pan, Counter
+		ArrowCrossed, Hand, Pan, Counter, IBeam
 	}
 
 	/// <summary>Limits the user's moving and resizing of a node.</summary>

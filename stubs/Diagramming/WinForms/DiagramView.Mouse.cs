@@ -98,6 +98,8 @@ namespace MindFusion.Diagramming.WinForms
 			DiagramItem hit = diagram.GetItemAt(p, false);
 			if (hit is DiagramNode node)
 			{
+				if (ComponentMouseDown(node, p))
+					return;
 				// With AutoHandles an unselected node moves at once, but a linking behaviour keeps its inside
 				// for drawing links and moves it by its frame.
 				bool moveNow = node.Selected || (ModificationStart == ModificationStart.AutoHandles && node.CanMove &&
@@ -165,6 +167,8 @@ namespace MindFusion.Diagramming.WinForms
 				CustomBehavior.OnMouseMove(ClientToDoc(e.Location), e.Button);
 				return;
 			}
+			if (ComponentMouseMove(ClientToDoc(e.Location)))
+				return;
 			if (drag == Drag.None)
 			{
 				if (e.Button == MouseButtons.None)
@@ -227,6 +231,8 @@ namespace MindFusion.Diagramming.WinForms
 				CustomBehavior.OnMouseUp(p, e.Button);
 				return;
 			}
+			if (ComponentMouseUp(p))
+				return;
 			TableMouseUp(e);
 			if (drag == Drag.None)
 				return;
@@ -333,6 +339,10 @@ namespace MindFusion.Diagramming.WinForms
 				else if (drag == Drag.Link)
 				{
 					DrawLinkPreview(graphics, pen);
+				}
+				else if (drag == Drag.Move)
+				{
+					DrawAlignmentGuides(graphics, dragNode);
 				}
 			}
 		}

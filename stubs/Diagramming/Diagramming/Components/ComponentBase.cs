@@ -9,11 +9,6 @@ using MindFusion.Drawing;
 
 namespace MindFusion.Diagramming.Components
 {
-	public enum CursorHint
-	{
-		Default, Pointer, Hand, IBeam, Move
-	}
-
 	/// <summary>Space around a component's content: left, top, right, bottom.</summary>
 	public struct Thickness
 	{

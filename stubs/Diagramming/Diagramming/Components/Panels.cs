@@ -53,8 +53,9 @@ namespace MindFusion.Diagramming.Components
 		}
 	}
 
-	/// <summary>Gives every child the whole space; its size is the largest child's.</summary>
-	public class SimplePanel : ContainerComponent
+	/// <summary>Gives every child the whole space; its size is the largest child's. Internal (the XmlLoader
+	/// finds it by name): part 003 imports the chart library's public SimplePanel beside this namespace.</summary>
+	internal class SimplePanel : ContainerComponent
 	{
 		public override SizeF GetDesiredSize(SizeF availableSize, IGraphics graphics)
 		{
