@@ -188,15 +188,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.VisioStencils
 			dlg.InitialDirectory = StencilFolder;
 			if (dlg.ShowDialog(this) == DialogResult.OK)
 			{
-				// A file that cannot be read as a stencil leaves the palette as it was.
-				try
-				{
-					LoadStencil(dlg.FileName);
-				}
-				catch (System.IO.IOException ex)
-				{
-					MessageBox.Show(this, ex.Message, "Open stencil", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				}
+				LoadStencil(dlg.FileName);
 			}
 		}
 
