@@ -1,67 +1,45 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram;
 using MindFusion.Drawing;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part002
 {
     /// <summary>Part 002's jobs, done through its MainForm as the view does them: drops, mouse drags, double-clicks.</summary>
     public class SequenceDiagramTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         private readonly MainForm form = new MainForm();
 
         public void Dispose() => form.Dispose();
 
-        private T Field<T>(string name) => (T)typeof(MainForm).GetField(name, Any).GetValue(form);
-        private DiagramView View => Field<DiagramView>("diagramView1");
-        private Diagram Diagram => Field<Diagram>("diagram1");
-        private Shape ToolboxShape(string name) => Field<ShapeListBox>("shapeListBox1").Shapes.Single(s => s.DisplayName == name);
-
-        private static void Call(object target, string method, params object[] args)
-        {
-            MethodInfo m = target.GetType().GetMethods(Any).Single(x => x.Name == method && x.GetParameters().Length == args.Length);
-            try { m.Invoke(target, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
-        }
+        private DiagramView View => Field<DiagramView>(form, "diagramView1");
+        private Diagram Diagram => Field<Diagram>(form, "diagram1");
+        private Shape ToolboxShape(string name) => Field<ShapeListBox>(form, "shapeListBox1").Shapes.Single(s => s.DisplayName == name);
 
         /// <summary>Drops the toolbox shape at the diagram point, as the view does on a drag from the ShapeListBox.</summary>
         private ShapeNode Drop(string name, float x, float y)
         {
-            MethodInfo drop = typeof(DiagramView).GetMethod("DropShape", Any);
-            var node = (ShapeNode)drop.Invoke(View, new object[] { ToolboxShape(name), new PointF(x, y) });
+            var node = (ShapeNode)Call(View, "DropShape", ToolboxShape(name), new PointF(x, y));
             View.EndEdit(true);
             return node;
         }
 
-        private MouseEventArgs Mouse(MouseButtons button, float x, float y, int clicks = 1)
-        {
-            Point p = View.DocToClient(new PointF(x, y));
-            return new MouseEventArgs(button, clicks, p.X, p.Y, 0);
-        }
-
-        /// <summary>Presses the left button at one diagram point, moves to the other and lets go.</summary>
-        private void DragMouse(PointF from, PointF to)
-        {
-            Call(View, "OnMouseDown", Mouse(MouseButtons.Left, from.X, from.Y));
-            Call(View, "OnMouseMove", Mouse(MouseButtons.Left, (from.X + to.X) / 2, (from.Y + to.Y) / 2));
-            Call(View, "OnMouseMove", Mouse(MouseButtons.Left, to.X, to.Y));
-            Call(View, "OnMouseUp", Mouse(MouseButtons.Left, to.X, to.Y));
-        }
+        /// <summary>Presses the left button at one diagram point, moves to the other through the middle and lets go.</summary>
+        private void DragMouse(PointF from, PointF to) => Drag(View, from, new PointF((from.X + to.X) / 2, (from.Y + to.Y) / 2), to);
 
         private static PointF Center(DiagramNode node) => node.GetCenter();
 
         [Fact]
         public void StartFillsToolboxAndPlacesTwoObjects()
         {
-            Assert.Equal(new[] { "Object", "Message" }, Field<ShapeListBox>("shapeListBox1").Shapes.Select(s => s.DisplayName));
-            Assert.Equal(new[] { "SequenceObject", "SequenceMessage" }, Field<ShapeListBox>("shapeListBox1").Shapes.Select(s => s.Id));
+            Assert.Equal(new[] { "Object", "Message" }, Field<ShapeListBox>(form, "shapeListBox1").Shapes.Select(s => s.DisplayName));
+            Assert.Equal(new[] { "SequenceObject", "SequenceMessage" }, Field<ShapeListBox>(form, "shapeListBox1").Shapes.Select(s => s.Id));
             Assert.Equal(new[] { new RectangleF(10, 10, 24, 24), new RectangleF(54, 10, 24, 24) }, Diagram.Nodes.Select(n => n.Bounds));
             Assert.All(Diagram.Nodes.Cast<ShapeNode>(), n => Assert.Equal("SequenceObject", n.Shape.Id));
             Assert.IsType<GlassEffect>(Diagram.NodeEffects.Single());
@@ -70,8 +48,7 @@ namespace Tests.Part002
         [Fact]
         public void DroppedObjectTakesTheNextSlotAndOpensTextEditing()
         {
-            MethodInfo drop = typeof(DiagramView).GetMethod("DropShape", Any);
-            var node = (ShapeNode)drop.Invoke(View, new object[] { ToolboxShape("Object"), new PointF(150, 80) });
+            var node = (ShapeNode)Call(View, "DropShape", ToolboxShape("Object"), new PointF(150, 80));
 
             Assert.Equal(new RectangleF(98, 10, 24, 24), node.Bounds);
             Assert.False(node.AllowIncomingLinks || node.AllowOutgoingLinks);
@@ -161,7 +138,7 @@ namespace Tests.Part002
         {
             ShapeNode obj = (ShapeNode)Diagram.Nodes[0];
 
-            Call(View, "OnMouseDoubleClick", Mouse(MouseButtons.Left, Center(obj).X, Center(obj).Y, 2));
+            Mouse(View, "OnMouseDoubleClick", Center(obj), clicks: 2);
             TextBox box = View.Controls.OfType<TextBox>().Single();
             box.Text = "Client";
             Call(View, "OnEditKeyDown", box, new KeyEventArgs(Keys.Enter));

@@ -2,39 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using LogicModel;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part004
 {
 	public class LogicModelTests
 	{
-		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
-		private static void Call(object owner, Type type, string name, params object[] args)
-		{
-			try
-			{
-				type.GetMethod(name, Private).Invoke(owner, args);
-			}
-			catch (TargetInvocationException e)
-			{
-				throw e.InnerException;
-			}
-		}
-
-		private static void Mouse(DiagramView view, string method, PointF doc, MouseButtons button = MouseButtons.Left, int clicks = 1)
-		{
-			Point p = view.DocToClient(doc);
-			Call(view, typeof(Control), method, new MouseEventArgs(button, clicks, p.X, p.Y, 0));
-		}
-
 		/// <summary>Drops the palette's template (by caption) on the view at the point, as a drag from the palette does.</summary>
 		private static TableNode Drop(Form1 form, string caption, PointF doc)
 		{
@@ -45,7 +23,7 @@ namespace Tests.Part004
 			doc = new PointF(doc.X + template.Bounds.Width / 2, doc.Y + template.Bounds.Height / 2);
 			Point screen = view.PointToScreen(view.DocToClient(doc));
 			var data = new DataObject(typeof(DiagramNode).FullName, template);
-			Call(view, typeof(Control), "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			Call(view, "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
 			return (TableNode)Field<Diagram>(form, "diagram1").Nodes.Last();
 		}
 
@@ -54,23 +32,8 @@ namespace Tests.Part004
 
 		private static PointF Inside(RectangleF r, float fx, float fy) => new PointF(r.X + r.Width * fx, r.Y + r.Height * fy);
 
-		/// <summary>Answers the next message box with the button, while the action runs.</summary>
-		private static void Answering(string button, System.Action action)
-		{
-			var timer = new Timer { Interval = 50 };
-			timer.Tick += (s, e) =>
-			{
-				Button b = Application.OpenForms.Cast<Form>().ToList().SelectMany(f => f.Controls.OfType<Button>())
-					.FirstOrDefault(c => c.Text == button);
-				if (b == null)
-					return;
-				timer.Stop();
-				b.PerformClick();
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
-		}
+		/// <summary>Answers a message box with the button.</summary>
+		private static Action<Form> Press(string button) => box => box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
 
 		private static PointF CellCentre(TableNode table, int row)
 		{
@@ -127,9 +90,7 @@ namespace Tests.Part004
 				DiagramView view = Field<DiagramView>(form, "diagramView1");
 				TableNode a = Drop(form, "Investment", Inside(Column(form, 0).Bounds, 0.1f, 0.2f));
 				TableNode b = Drop(form, "Activities", Inside(Column(form, 1).Bounds, 0.2f, 0.3f));
-				Mouse(view, "OnMouseDown", CellCentre(a, 1));
-				Mouse(view, "OnMouseMove", CellCentre(b, 2));
-				Mouse(view, "OnMouseUp", CellCentre(b, 2));
+				Drag(view, CellCentre(a, 1), CellCentre(b, 2));
 				DiagramLink link = Field<Diagram>(form, "diagram1").Links.Single();
 				Assert.Same(a, link.Origin);
 				Assert.Same(b, link.Destination);
@@ -152,7 +113,7 @@ namespace Tests.Part004
 				{
 					Mouse(view, "OnMouseDown", CellCentre(table, row), MouseButtons.Right);
 					Mouse(view, "OnMouseUp", CellCentre(table, row), MouseButtons.Right);
-					Call(form, typeof(Form1), "cMenu_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[item]));
+					Call(form, "cMenu_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[item]));
 				};
 
 				choose(0, 0);
@@ -161,9 +122,9 @@ namespace Tests.Part004
 				Assert.Same(table.Tag, table[0, 4].Image);
 				Assert.Equal(4, table[1, 4].Tag);
 
-				Answering("No", () => choose(1, 1));
+				Dialogs(() => choose(1, 1), Press("No"));
 				Assert.Equal(5, table.RowCount);
-				Answering("Yes", () => choose(1, 1));
+				Dialogs(() => choose(1, 1), Press("Yes"));
 				Assert.Equal(new[] { "People", "Technology", "Space", "[edit text]" }, Enumerable.Range(0, 4).Select(r => table[1, r].Text));
 				Assert.Equal(new object[] { 0, 1, 2, 3 }, Enumerable.Range(0, 4).Select(r => table[1, r].Tag));
 			}

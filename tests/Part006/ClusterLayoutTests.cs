@@ -2,19 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.ClusterLayout;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part006
 {
     public class ClusterLayoutTests
     {
-        private static T Field<T>(MainForm form, string name) =>
-            (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         [Fact]
         public void StartSetsEllipsesPointerArrowsNoShadowsAndWheelScrollOrZoom()
         {
@@ -36,8 +33,7 @@ namespace Tests.Part006
             using (var form = new MainForm())
             {
                 Diagram diagram = Field<Diagram>(form, "diagram1");
-                typeof(MainForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form, new object[] { null, EventArgs.Empty });
+                Call(form, "button1_Click", null, EventArgs.Empty);
 
                 // The clusters as RandomGraph made them: runs of nodes, each linked to all before it in the run.
                 var clusters = new List<List<DiagramNode>>();

@@ -3,36 +3,22 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.VisioStencils;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part009
 {
     public class VisioStencilsTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
         // The runner's own folder is not below the stencil folder, so the tests load the shipped file by path.
         private static readonly string Countries =
             Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Redistributable", "VisioStencils", "Countries.vsx");
 
-        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
-        private static void LoadStencil(MainForm form, string file)
-        {
-            try
-            {
-                typeof(MainForm).GetMethod("LoadStencil", Private).Invoke(form, new object[] { file });
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
+        private static void LoadStencil(MainForm form, string file) => Call(form, "LoadStencil", file);
 
         private static List<string> PaletteLabels(MainForm form) => Field<List<string>>(Field<NodeListView>(form, "nodeListView"), "labels");
 
@@ -65,8 +51,7 @@ namespace Tests.Part009
 
             Point screen = view.PointToScreen(new Point(200, 150));
             var data = new DataObject(typeof(DiagramNode).FullName, italy);
-            typeof(Control).GetMethod("OnDragDrop", Private).Invoke(view,
-                new object[] { new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy) });
+            Call(view, "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
 
             var node = Assert.IsType<VisioNode>(Assert.Single(diagram.Nodes));
             Assert.Equal(new[] { node }, created);
@@ -134,7 +119,7 @@ namespace Tests.Part009
         {
             var form = new MainForm();
             form.Show();
-            typeof(MainForm).GetMethod("menuItemExit_Click", Private).Invoke(form, new object[] { form, EventArgs.Empty });
+            Raise(form, "menuItemExit_Click");
             Assert.True(form.IsDisposed);
         }
     }

@@ -1,19 +1,16 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.LayeredLayout;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part010
 {
     public class LayeredLayoutTests
     {
-        private static T Field<T>(MainForm form, string name) =>
-            (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
         [Fact]
         public void StartSetsFourStopGradientAndStrokesOnAnEmptyDiagram()
         {
@@ -39,10 +36,9 @@ namespace Tests.Part010
             {
                 Diagram diagram = Field<Diagram>(form, "diagram1");
                 DiagramView view = Field<DiagramView>(form, "diagramView1");
-                MethodInfo click = typeof(MainForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-                click.Invoke(form, new object[] { null, EventArgs.Empty });
+                Call(form, "button1_Click", null, EventArgs.Empty);
                 DiagramNode[] first = diagram.Nodes.Cast<DiagramNode>().ToArray();
-                click.Invoke(form, new object[] { null, EventArgs.Empty });
+                Call(form, "button1_Click", null, EventArgs.Empty);
 
                 // A new graph of 30 chains of 2..16 nodes replaced the first one.
                 Assert.InRange(diagram.Nodes.Count, 60, 480);

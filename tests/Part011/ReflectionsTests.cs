@@ -2,43 +2,26 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.Reflections;
 using MindFusion.Drawing;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part011
 {
     /// <summary>Part 011's jobs through its MainForm: the starting diagram, mouse drags, drops, and the reflections drawn.</summary>
     public class ReflectionsTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         private static readonly Type Reflective = typeof(MainForm).Assembly.GetType(typeof(MainForm).Namespace + ".ReflectiveNode");
         private readonly MainForm form = new MainForm();
 
         public void Dispose() => form.Dispose();
 
-        private T Field<T>(string name) => (T)typeof(MainForm).GetField(name, Any).GetValue(form);
-        private DiagramView View => Field<DiagramView>("diagramView");
-        private Diagram Diagram => Field<Diagram>("diagram");
+        private DiagramView View => Field<DiagramView>(form, "diagramView");
+        private Diagram Diagram => Field<Diagram>(form, "diagram");
         private ShapeNode NodeWithText(string text) => Diagram.Nodes.Cast<ShapeNode>().Single(n => n.Text == text);
-
-        private void Mouse(string handler, PointF p)
-        {
-            Point c = View.DocToClient(p);
-            MethodInfo m = typeof(DiagramView).GetMethod(handler, Any, null, new[] { typeof(MouseEventArgs) }, null);
-            m.Invoke(View, new object[] { new MouseEventArgs(MouseButtons.Left, 1, c.X, c.Y, 0) });
-        }
-
-        private void DragMouse(PointF from, PointF to)
-        {
-            Mouse("OnMouseDown", from);
-            Mouse("OnMouseMove", to);
-            Mouse("OnMouseUp", to);
-        }
 
         [Fact]
         public void StartLoadsTheResourceIntoReflectiveNodes()
@@ -86,7 +69,7 @@ namespace Tests.Part011
         [Fact]
         public void DragOnEmptyCanvasCreatesAReflectiveNode()
         {
-            DragMouse(new PointF(60, 150), new PointF(90, 170));
+            Drag(View, new PointF(60, 150), new PointF(90, 170));
 
             DiagramNode created = Diagram.Nodes.Last();
             Assert.IsType(Reflective, created);
@@ -99,7 +82,7 @@ namespace Tests.Part011
         public void DragFromNodeToNodeDrawsALink()
         {
             ShapeNode start = NodeWithText("Start"), end = NodeWithText("End");
-            DragMouse(start.GetCenter(), end.GetCenter());
+            Drag(View, start.GetCenter(), end.GetCenter());
 
             DiagramLink link = Diagram.Links.Last();
             Assert.Equal(5, Diagram.Links.Count);
@@ -111,7 +94,7 @@ namespace Tests.Part011
         public void ClickOnANodeSelectsItWithoutALink()
         {
             ShapeNode start = NodeWithText("Start");
-            DragMouse(start.GetCenter(), start.GetCenter());
+            Drag(View, start.GetCenter(), start.GetCenter());
 
             Assert.Equal(4, Diagram.Links.Count);
             Assert.True(start.Selected);
@@ -120,8 +103,7 @@ namespace Tests.Part011
         [Fact]
         public void DroppedShapeIsReplacedByAReflectiveNode()
         {
-            MethodInfo drop = typeof(DiagramView).GetMethod("DropShape", Any);
-            var plain = (ShapeNode)drop.Invoke(View, new object[] { Shapes.Triangle, new PointF(120, 160) });
+            var plain = (ShapeNode)Call(View, "DropShape", Shapes.Triangle, new PointF(120, 160));
 
             Assert.DoesNotContain(plain, Diagram.Nodes.Cast<DiagramNode>());
             var node = (ShapeNode)Diagram.Nodes.Last();

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms.Samples.CS.Tutorial1;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part012
 {
@@ -22,15 +22,8 @@ namespace Tests.Part012
             try
             {
                 var form = new Form1();
-                var diagram = (Diagram)typeof(Form1).GetField("diagram", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                try
-                {
-                    typeof(Form1).GetMethod("OnLoad", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
-                }
-                catch (TargetInvocationException e)
-                {
-                    throw e.InnerException;
-                }
+                var diagram = Field<Diagram>(form, "diagram");
+                Call(form, "OnLoad", EventArgs.Empty);
                 return diagram;
             }
             finally

@@ -3,28 +3,18 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.VB.CopyPaste;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part013
 {
     public class CopyPasteTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, Private).GetValue(form);
-
-        /// <summary>The form shown, so its Load handler has run as at start-up.</summary>
-        private static MainForm Start()
-        {
-            var form = new MainForm();
-            form.Show();
-            return form;
-        }
+        private static MainForm Start() => Shown(new MainForm());
 
         private static void Press(MainForm form, string button) => Field<Button>(form, button).PerformClick();
 
@@ -43,36 +33,14 @@ namespace Tests.Part013
             return diagram;
         }
 
-        /// <summary>Runs the action; each dialog it opens is answered by its accept button or closed, and returned.</summary>
-        private static List<Form> Dialogs(System.Action action)
+        /// <summary>Presses the button; each dialog it opens is answered by its accept button or closed, and returned.</summary>
+        private static List<Form> Answering(MainForm form, string button) => Dialogs(() => Press(form, button), open =>
         {
-            var seen = new List<Form>();
-            var before = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += delegate
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (before.Contains(open) || !open.Visible || seen.Contains(open))
-                        continue;
-                    seen.Add(open);
-                    if (open.AcceptButton != null)
-                        open.AcceptButton.PerformClick();
-                    else
-                        open.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-            }
-            return seen;
-        }
+            if (open.AcceptButton != null)
+                open.AcceptButton.PerformClick();
+            else
+                open.Close();
+        });
 
         /// <summary>Chooses the file in the file dialog as a user would, then presses the button.</summary>
         private static List<Form> PressWithFile(MainForm form, string button, string dialog, string file)
@@ -81,25 +49,21 @@ namespace Tests.Part013
             // while it makes thumbnails of a folder's pictures can lock up.
             Field<FileDialog>(form, dialog).InitialDirectory = Path.GetDirectoryName(file);
             Field<FileDialog>(form, dialog).FileName = file;
-            return Dialogs(() => Press(form, button));
+            return Answering(form, button);
         }
 
         /// <summary>A file name in a new folder of its own.</summary>
         private static string TempFile() =>
             Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part013-" + Guid.NewGuid().ToString("N"))).FullName, "selection.fxd");
 
-        private static string MessageOf(Form dialog) => dialog.GetType().GetField("msgbox_text", Private)?.GetValue(dialog) as string;
-
         [Fact]
         public void ANodeDrawnWithTheMouseIsAGradientActor()
         {
             MainForm form = Start();
             DiagramView view = Field<DiagramView>(form, "_diagramView");
-            MethodInfo down = typeof(Control).GetMethod("OnMouseDown", Private), move = typeof(Control).GetMethod("OnMouseMove", Private),
-                up = typeof(Control).GetMethod("OnMouseUp", Private);
-            down.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0) });
-            move.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 120, 150, 0) });
-            up.Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 120, 150, 0) });
+            Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
+            Call(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 120, 150, 0));
+            Call(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 120, 150, 0));
 
             ShapeNode node = Assert.IsType<ShapeNode>(Assert.Single(Field<Diagram>(form, "_diagram").Nodes));
             Assert.Same(Shape.FromId("Actor"), node.Shape);
@@ -175,7 +139,7 @@ namespace Tests.Part013
         public void ExportWithNothingSelectedAsksForASelection()
         {
             MainForm form = Start();
-            List<Form> dialogs = Dialogs(() => Press(form, "_btnExport"));
+            List<Form> dialogs = Answering(form, "_btnExport");
             Assert.Equal("Select items to export", MessageOf(Assert.Single(dialogs)));
         }
 

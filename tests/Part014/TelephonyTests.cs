@@ -2,72 +2,34 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.Telephony;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part014
 {
 	public class TelephonyTests
 	{
-		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
-		private static void Call(object owner, Type type, string name, params object[] args)
-		{
-			try
-			{
-				type.GetMethod(name, Private, null, args.Select(a => a.GetType()).ToArray(), null).Invoke(owner, args);
-			}
-			catch (TargetInvocationException e)
-			{
-				throw e.InnerException;
-			}
-		}
-
-		private static void Mouse(DiagramView view, string method, PointF doc, int clicks = 1)
-		{
-			Point p = view.DocToClient(doc);
-			Call(view, typeof(DiagramView), method, new MouseEventArgs(MouseButtons.Left, clicks, p.X, p.Y, 0));
-		}
-
-		/// <summary>A click as the view gets it: press and release at one place.</summary>
-		private static void Click(DiagramView view, PointF doc)
-		{
-			Mouse(view, "OnMouseDown", doc);
-			Mouse(view, "OnMouseUp", doc);
-		}
-
 		private static void DoubleClick(DiagramView view, PointF doc)
 		{
 			Click(view, doc);
-			Mouse(view, "OnMouseDown", doc, 2);
-			Mouse(view, "OnMouseDoubleClick", doc, 2);
-			Mouse(view, "OnMouseUp", doc, 2);
+			foreach (string method in new[] { "OnMouseDown", "OnMouseDoubleClick", "OnMouseUp" })
+				Mouse(view, method, doc, clicks: 2);
 		}
 
-		/// <summary>Runs the action; when the TextForm it opens is up, types the text and presses OK.</summary>
+		/// <summary>Runs the action; when the TextForm it opens is up, types the text and presses OK. Returns its title.</summary>
 		private static string AnswerTextForm(string text, System.Action action)
 		{
 			string title = null;
-			var timer = new Timer { Interval = 50 };
-			timer.Tick += (s, e) =>
+			Dialogs(action, dialog =>
 			{
-				TextForm dialog = Application.OpenForms.OfType<TextForm>().FirstOrDefault(f => f.Visible);
-				if (dialog == null)
-					return;
-				timer.Stop();
 				title = dialog.Text;
-				dialog.TheText = text;
+				((TextForm)dialog).TheText = text;
 				dialog.AcceptButton.PerformClick();
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
+			});
 			return title;
 		}
 
@@ -120,7 +82,7 @@ namespace Tests.Part014
 				ShapeNode start = CreateStep(form, 0, new PointF(100, 300));
 
 				Click(view, new PointF(101, 108));
-				Call(view, typeof(DiagramView), "OnKeyDown", new KeyEventArgs(Keys.Delete));
+				Call(view, "OnKeyDown", new KeyEventArgs(Keys.Delete));
 
 				Assert.Same(start, diagram.Nodes.Single());
 			}
@@ -165,7 +127,7 @@ namespace Tests.Part014
 				}));
 
 				diagram.SaveToFile(file, true);
-				Call(form, typeof(MainForm), "menuItem2_Click", form, EventArgs.Empty);
+				Raise(form, "menuItem2_Click");
 				Assert.Empty(diagram.Nodes);
 				diagram.LoadFromFile(file);
 				File.Delete(file);

@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.Ternary;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part015
 {
@@ -19,28 +19,9 @@ namespace Tests.Part015
         /// <summary>Creates the form and runs its Load handler: two linked ellipses and the hint node.</summary>
         public TernaryTests()
         {
-            diagram = (Diagram)Field("diagram");
-            view = (DiagramView)Field("diagramView");
-            typeof(MainForm).GetMethod("MainForm_Load", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { form, EventArgs.Empty });
-        }
-
-        private object Field(string name) =>
-            typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
-        /// <summary>Sends the view a left-button press, moves and a release at the diagram points.</summary>
-        private void Mouse(string name, PointF p, MouseButtons button = MouseButtons.Left)
-        {
-            Point c = view.DocToClient(p);
-            typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(view, new object[] { new MouseEventArgs(button, 1, c.X, c.Y, 0) });
-        }
-
-        private void Drag(PointF from, PointF to)
-        {
-            Mouse("OnMouseDown", from);
-            Mouse("OnMouseMove", to);
-            Mouse("OnMouseUp", to);
+            diagram = Field<Diagram>(form, "diagram");
+            view = Field<DiagramView>(form, "diagramView");
+            Raise(form, "MainForm_Load");
         }
 
         private DiagramNode Hint => diagram.Nodes[2];
@@ -58,7 +39,7 @@ namespace Tests.Part015
             DiagramNode left = diagram.Nodes[0], right = diagram.Nodes[1];
             PointF middle = LinkMiddle();
 
-            Drag(Hint.GetCenter(), middle);
+            Drag(view, Hint.GetCenter(), middle);
 
             ShapeNode hub = diagram.Nodes.OfType<ShapeNode>().Single(n => n.Shape == Shapes.Decision);
             // Centred on the release point, which the view takes to the nearest pixel.
@@ -76,7 +57,7 @@ namespace Tests.Part015
             bool dummy = false;
             diagram.LinkCreated += (s, e) => dummy = e.Link.Destination is DummyNode;
 
-            Drag(Hint.GetCenter(), new PointF(150, 100));
+            Drag(view, Hint.GetCenter(), new PointF(150, 100));
 
             Assert.True(dummy);
             Assert.Equal(4, diagram.Nodes.Count + diagram.Links.Count);
@@ -85,7 +66,7 @@ namespace Tests.Part015
         [Fact]
         public void LinkDroppedOnNodeStaysAsDrawn()
         {
-            Drag(Hint.GetCenter(), diagram.Nodes[1].GetCenter());
+            Drag(view, Hint.GetCenter(), diagram.Nodes[1].GetCenter());
 
             Assert.Equal(2, diagram.Links.Count);
             Assert.Same(Hint, diagram.Links[1].Origin);
@@ -95,12 +76,12 @@ namespace Tests.Part015
         [Fact]
         public void CursorShowsHandOnlyOverALinkWhileDrawing()
         {
-            Mouse("OnMouseDown", Hint.GetCenter());
-            Mouse("OnMouseMove", LinkMiddle());
+            Mouse(view, "OnMouseDown", Hint.GetCenter());
+            Mouse(view, "OnMouseMove", LinkMiddle());
             Assert.Same(Cursors.Hand, view.Cursor);
-            Mouse("OnMouseMove", new PointF(150, 100));
+            Mouse(view, "OnMouseMove", new PointF(150, 100));
             Assert.Same(Cursors.No, view.Cursor);
-            Mouse("OnMouseUp", new PointF(150, 100));
+            Mouse(view, "OnMouseUp", new PointF(150, 100));
             // After the release the cursor is the view's own again, no longer the link cursor.
             Assert.NotSame(Cursors.No, view.Cursor);
         }

@@ -1,34 +1,16 @@
-using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.InteractiveTable;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part016
 {
 	public class InteractiveTableTests
 	{
-		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
-		private static void Mouse(DiagramView view, string method, PointF doc)
-		{
-			Point p = view.DocToClient(doc);
-			try
-			{
-				typeof(Control).GetMethod(method, Private).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
-			}
-			catch (TargetInvocationException e)
-			{
-				throw e.InnerException;
-			}
-		}
-
 		[Fact]
 		public void DrawnTableIsStyledAndTheComboEditWritesTheChosenAnimalIntoTheCell()
 		{
@@ -41,9 +23,7 @@ namespace Tests.Part016
 				Assert.True(((ShapeNode)diagram.Nodes.Single()).Locked);
 
 				// Drawing on empty space makes a one-column table that NodeCreated styles.
-				Mouse(view, "OnMouseDown", new PointF(100, 20));
-				Mouse(view, "OnMouseMove", new PointF(140, 60));
-				Mouse(view, "OnMouseUp", new PointF(140, 60));
+				Drag(view, new PointF(100, 20), new PointF(140, 60));
 				TableNode table = diagram.Nodes.OfType<TableNode>().Single();
 				Assert.Equal(1, table.ColumnCount);
 				Assert.Equal(MindFusion.Diagramming.ColumnStyle.AutoWidth, table.Columns[0].ColumnStyle);
@@ -54,8 +34,7 @@ namespace Tests.Part016
 				RectangleF b = table.Bounds;
 				var cell = new RectangleF(b.X, b.Y + table.CaptionHeight + 2 * table.RowHeight, b.Width, table.RowHeight);
 				PointF click = new PointF(cell.X + cell.Width / 2, cell.Y + cell.Height / 2);
-				Mouse(view, "OnMouseDown", click);
-				Mouse(view, "OnMouseUp", click);
+				Click(view, click);
 				Assert.True(combo.Visible);
 				Rectangle cellPixels = view.DocToClient(cell);
 				Assert.Equal(cellPixels.Location, combo.Location);
@@ -63,8 +42,7 @@ namespace Tests.Part016
 
 				// Picking an animal and clicking elsewhere in the view ends the edit; the cell shows the animal.
 				combo.SelectedItem = "Whale";
-				Mouse(view, "OnMouseDown", new PointF(180, 100));
-				Mouse(view, "OnMouseUp", new PointF(180, 100));
+				Click(view, new PointF(180, 100));
 				Assert.Equal("Whale", table[0, 2].Text);
 				Assert.Equal("", table[0, 1].Text);
 				Assert.False(combo.Visible);

@@ -2,22 +2,16 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms.Samples.CS.DecisionLayout;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part017
 {
     public class DecisionLayoutTests
     {
-        private static Diagram DiagramOf(MainForm form) =>
-            (Diagram)typeof(MainForm).GetField("diagram1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
-        private static void Click(MainForm form, string handler) =>
-            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-
         /// <summary>The start node is on top, every link leads to a lower node and ends on its top, no nodes overlap.</summary>
         private static void AssertFlowchart(Diagram diagram)
         {
@@ -41,13 +35,13 @@ namespace Tests.Part017
         public void LayoutArrangesTheShippedSampleTopDownWithSidewaysBranches()
         {
             var form = new MainForm();
-            Diagram diagram = DiagramOf(form);
+            Diagram diagram = Field<Diagram>(form, "diagram1");
             // Load Sample reads this file beside the program; the runner's own folder is elsewhere.
             diagram.LoadFromXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "flowchart.xml"));
             Assert.InRange(diagram.Nodes.Count(n => n.Tag is bool), 3, 6);
             Assert.True(diagram.Nodes.Count >= 12);
 
-            Click(form, "layoutButton_Click");
+            Raise(form, "layoutButton_Click");
 
             AssertFlowchart(diagram);
             DiagramNode decision = diagram.Nodes.First(n => ((ShapeNode)n).Text == "In stock?");
@@ -61,9 +55,9 @@ namespace Tests.Part017
         public void LayoutRandomDiagramBuildsAndArrangesAFlowchart()
         {
             var form = new MainForm();
-            Diagram diagram = DiagramOf(form);
+            Diagram diagram = Field<Diagram>(form, "diagram1");
 
-            Click(form, "createRandomButton_Click");
+            Raise(form, "createRandomButton_Click");
 
             Assert.True(diagram.Nodes.Count >= 12);
             AssertFlowchart(diagram);

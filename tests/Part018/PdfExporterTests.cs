@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using MindFusion.Diagramming;
@@ -11,53 +10,23 @@ using MindFusion.Diagramming.WinForms.Samples.CS.PdfExporter;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part018
 {
     public class PdfExporterTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Private).GetValue(target);
-
         /// <summary>The form shown, so its Load handler has built the demo diagram.</summary>
-        private static MainForm Start()
-        {
-            var form = new MainForm();
-            form.Show();
-            return form;
-        }
+        private static MainForm Start() => Shown(new MainForm());
 
         /// <summary>Clicks the export button's handler and answers the save dialog with the file (or cancels it when null).</summary>
-        private static void Export(MainForm form, string handler, string file)
+        private static void Export(MainForm form, string handler, string file) => Dialogs(() => Raise(form, handler), dialog =>
         {
-            var before = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += delegate
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
-                if (dialog == null)
-                    return;
-                timer.Stop();
-                Control[] all = Descendants(dialog).ToArray();
-                if (file == null)
-                {
-                    all.OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
-                    return;
-                }
+            Control[] all = Descendants(dialog).ToArray();
+            if (file != null)
                 all.OfType<ComboBox>().First(c => c.Name == "fileNameComboBox" || c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                all.OfType<Button>().First(b => b.Text == "Save").PerformClick();
-            };
-            timer.Start();
-            try
-            {
-                typeof(MainForm).GetMethod(handler, Private).Invoke(form, new object[] { form, EventArgs.Empty });
-            }
-            finally
-            {
-                timer.Stop();
-            }
-        }
+            all.OfType<Button>().First(b => b.Text == (file == null ? "Cancel" : "Save")).PerformClick();
+        });
 
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
@@ -149,7 +118,7 @@ namespace Tests.Part018
             using (MainForm form = Start())
             {
                 DiagramView view = Field<DiagramView>(form, "diagramView1");
-                typeof(DiagramView).GetMethod("OnMouseWheel", Private).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.None, 0, 100, 100, 120) });
+                Call(view, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 100, 100, 120));
                 Assert.True(view.ZoomFactor > 100);
             }
         }

@@ -1,28 +1,20 @@
-using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using MindFusion.Spreadsheet;
 using MindFusion.Spreadsheet.Charts;
 using SpecialtyCharts;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part019
 {
     public class SpecialtyChartsTests
     {
-        private static T Field<T>(MainForm form, string name) =>
-            (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
-        private static void RaiseLoad(MainForm form) =>
-            typeof(MainForm).GetMethod("MainForm_Load", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { form, EventArgs.Empty });
-
         private static Workbook Loaded()
         {
             using (var form = new MainForm())
             {
-                RaiseLoad(form);
+                Raise(form, "MainForm_Load");
                 return Field<Workbook>(form, "workbook");
             }
         }
@@ -34,7 +26,7 @@ namespace Tests.Part019
         {
             using (var form = new MainForm())
             {
-                RaiseLoad(form);
+                Raise(form, "MainForm_Load");
                 Workbook workbook = Field<Workbook>(form, "workbook");
                 Assert.Equal(new[] { "Heatmap", "Funnel", "Tower" }, workbook.Worksheets.Select(s => s.Name));
                 Assert.Same(workbook.Worksheets[0], Field<WorkbookView>(form, "workbookView").ActiveWorksheet);
@@ -60,7 +52,7 @@ namespace Tests.Part019
             {
                 Workbook workbook = Field<Workbook>(form, "workbook");
                 workbook.Worksheets[0].Name = "Data";
-                RaiseLoad(form);
+                Raise(form, "MainForm_Load");
                 Assert.Equal(new[] { "Data", "Heatmap", "Funnel", "Tower" }, workbook.Worksheets.Select(s => s.Name));
                 Assert.Equal("Data", Field<WorkbookView>(form, "workbookView").ActiveWorksheet.Name);
             }

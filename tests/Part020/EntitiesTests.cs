@@ -1,52 +1,22 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.Entities;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part020
 {
 	public class EntitiesTests
 	{
-		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-		private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
-		private static void Call(object owner, Type type, string name, params object[] args)
-		{
-			try
-			{
-				type.GetMethod(name, Private).Invoke(owner, args);
-			}
-			catch (TargetInvocationException e)
-			{
-				throw e.InnerException;
-			}
-		}
-
 		/// <summary>Clicks Create; once the dialog is up, the answer fills it in and closes it.</summary>
-		private static void Create(MainForm form, Action<AddEntityForm> answer)
-		{
-			var timer = new Timer { Interval = 50 };
-			timer.Tick += (s, e) =>
-			{
-				AddEntityForm dialog = Application.OpenForms.OfType<AddEntityForm>().FirstOrDefault();
-				if (dialog == null || !dialog.Visible)
-					return;
-				timer.Stop();
-				answer(dialog);
-			};
-			timer.Start();
-			Call(form, typeof(MainForm), "button1_Click", form, EventArgs.Empty);
-			timer.Dispose();
-		}
+		private static void Create(MainForm form, Action<Form> answer) => Dialogs(() => Raise(form, "button1_Click"), answer);
 
 		/// <summary>Fills the dialog like a user: name, input rows by their check boxes, the output row by its radio button, then Add.</summary>
-		private static Action<AddEntityForm> Answer(string name, string[] inputs, int outputRow, string output)
+		private static Action<Form> Answer(string name, string[] inputs, int outputRow, string output)
 		{
 			return dialog =>
 			{
@@ -60,19 +30,6 @@ namespace Tests.Part020
 				Field<TextBox>(dialog, "_row" + (outputRow + 1) + "OEdit").Text = output;
 				Field<Button>(dialog, "_addBtn").PerformClick();
 			};
-		}
-
-		private static void Mouse(DiagramView view, string method, PointF doc)
-		{
-			Point p = view.DocToClient(doc);
-			Call(view, typeof(Control), method, new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
-		}
-
-		private static void Drag(DiagramView view, PointF from, PointF to)
-		{
-			Mouse(view, "OnMouseDown", from);
-			Mouse(view, "OnMouseMove", to);
-			Mouse(view, "OnMouseUp", to);
 		}
 
 		[Fact]

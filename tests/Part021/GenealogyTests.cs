@@ -2,12 +2,12 @@ using System;
 using System.Data.Odbc;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.VB.Genealogy;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part021
 {
@@ -21,13 +21,7 @@ namespace Tests.Part021
 	[Collection("Part021")]
 	public class GenealogyTests
 	{
-		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 		private const string TestDb = "Driver={MariaDB Unicode};Server=localhost;Database=genealogy_test;User=genealogy;Password=genealogy;";
-
-		private static T Get<T>(object form, string field) => (T)form.GetType().GetField(field, Private).GetValue(form);
-
-		private static void Call(object form, string method, params object[] args) =>
-			form.GetType().GetMethod(method, Private).Invoke(form, args);
 
 		private static object Query(string sql)
 		{
@@ -47,40 +41,25 @@ namespace Tests.Part021
 				Query("DELETE FROM FlowChart");
 			}
 			var form = new MainForm();
-			Get<OdbcConnection>(form, "_dbConn").ConnectionString = TestDb;
+			Field<OdbcConnection>(form, "_dbConn").ConnectionString = TestDb;
 			form.Show();
 			return form;
 		}
 
-		// Fills in the next dialog of the type when it shows and presses OK.
-		private static void Answer<T>(Action<T> fill) where T : Form
-		{
-			var timer = new Timer { Interval = 50 };
-			timer.Tick += (s, e) =>
-			{
-				T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-				if (dialog == null)
-					return;
-				timer.Dispose();
-				fill(dialog);
-				dialog.DialogResult = DialogResult.OK;
-			};
-			timer.Start();
-		}
-
-		private static void Person(PersonPropsForm dialog, string name, bool male, Image photo)
+		// Fills in the person dialog and presses OK.
+		private static void Person(Form dialog, string name, bool male, Image photo)
 		{
 			dialog.Controls["nameBox"].Text = name;
 			((RadioButton)dialog.Controls[male ? "maleButton" : "femaleButton"]).Checked = true;
 			((PictureBox)dialog.Controls["photoBox"]).Image = photo;
+			dialog.DialogResult = DialogResult.OK;
 		}
 
 		private static ShapeNode AddPerson(MainForm form, string name, bool male, Image photo)
 		{
-			var diagram = Get<Diagram>(form, "_diagram");
+			var diagram = Field<Diagram>(form, "_diagram");
 			ShapeNode node = diagram.Factory.CreateShapeNode(new RectangleF(10 + diagram.Nodes.Count * 40, 10, 30, 25));
-			Answer<PersonPropsForm>(d => Person(d, name, male, photo));
-			Call(form, "diagram_NodeCreated", diagram, new NodeEventArgs(node));
+			Dialogs(() => Call(form, "diagram_NodeCreated", diagram, new NodeEventArgs(node)), d => Person(d, name, male, photo));
 			return node;
 		}
 
@@ -108,10 +87,13 @@ namespace Tests.Part021
 			{
 				ShapeNode a = AddPerson(form, "Adam", true, null);
 				ShapeNode e = AddPerson(form, "Eve", false, new Bitmap(20, 30));
-				var diagram = Get<Diagram>(form, "_diagram");
+				var diagram = Field<Diagram>(form, "_diagram");
 				DiagramLink link = diagram.Factory.CreateDiagramLink(a, e);
-				Answer<RelationPropsForm>(d => ((RadioButton)d.Controls["parentButton"]).Checked = true);
-				Call(form, "diagram_LinkCreated", diagram, new LinkEventArgs(link));
+				Dialogs(() => Call(form, "diagram_LinkCreated", diagram, new LinkEventArgs(link)), d =>
+				{
+					((RadioButton)d.Controls["parentButton"]).Checked = true;
+					d.DialogResult = DialogResult.OK;
+				});
 				adam = ((Person)a.Tag).Id;
 				eve = ((Person)e.Tag).Id;
 				form.Close();
@@ -120,7 +102,7 @@ namespace Tests.Part021
 
 			using (MainForm form = Open(false))
 			{
-				var diagram = Get<Diagram>(form, "_diagram");
+				var diagram = Field<Diagram>(form, "_diagram");
 				Assert.Equal(new[] { adam, eve }, diagram.Nodes.Select(n => ((Person)n.Tag).Id));
 				var e = (ShapeNode)diagram.Nodes[1];
 				Assert.Equal("Eve", e.Text);
@@ -137,9 +119,8 @@ namespace Tests.Part021
 			using (MainForm form = Open(true))
 			{
 				ShapeNode node = AddPerson(form, "Bob", true, new Bitmap(8, 8));
-				form.GetType().GetField("pointedBox", Private).SetValue(form, node);
-				Answer<PersonPropsForm>(d => Person(d, "Bea", false, null));
-				Call(form, "MenuItem1_Click", form, EventArgs.Empty);
+				SetField(form, "pointedBox", node);
+				Dialogs(() => Raise(form, "MenuItem1_Click"), d => Person(d, "Bea", false, null));
 
 				int id = ((Person)node.Tag).Id;
 				Assert.Equal("Bea", Query("SELECT Name FROM Person WHERE ID = " + id));
@@ -153,16 +134,16 @@ namespace Tests.Part021
 		{
 			using (var form = new MainForm())
 			{
-				var diagram = Get<Diagram>(form, "_diagram");
-				var local = Get<Diagram>(form, "_localDiagram");
+				var diagram = Field<Diagram>(form, "_diagram");
+				var local = Field<Diagram>(form, "_localDiagram");
 				ShapeNode a = diagram.Factory.CreateShapeNode(new RectangleF(10, 10, 30, 25));
 				ShapeNode b = diagram.Factory.CreateShapeNode(new RectangleF(10, 60, 30, 25));
 				diagram.Factory.CreateShapeNode(new RectangleF(60, 60, 30, 25)).Tag = new Person { Id = 3 };
 				a.Tag = new Person { Id = 1 };
 				b.Tag = new Person { Id = 2 };
 				diagram.Factory.CreateDiagramLink(a, b);
-				form.GetType().GetField("pointedBox", Private).SetValue(form, b);
-				Call(form, "MenuItem2_Click", form, EventArgs.Empty);
+				SetField(form, "pointedBox", b);
+				Raise(form, "MenuItem2_Click");
 
 				Assert.Equal(new object[] { b.Tag, a.Tag }, local.Nodes.Select(n => n.Tag));
 				Assert.Single(local.Links);
@@ -178,11 +159,10 @@ namespace Tests.Part021
 		{
 			using (var form = new MainForm())
 			{
-				var view = Get<DiagramView>(form, "_view");
+				var view = Field<DiagramView>(form, "_view");
 				ShapeNode node = view.Diagram.Factory.CreateShapeNode(new RectangleF(10, 10, 30, 25));
 				node.Selected = true;
-				var key = new object[] { new Message(), Keys.Delete };
-				typeof(DiagramView).GetMethod("ProcessCmdKey", Private).Invoke(view, key);
+				Call(view, "ProcessCmdKey", new Message(), Keys.Delete);
 				Assert.Single(view.Diagram.Nodes);
 			}
 		}

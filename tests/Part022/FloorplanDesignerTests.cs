@@ -3,19 +3,18 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using FloorplanDesigner;
 using MindFusion.Diagramming.WinForms;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part022
 {
     /// <summary>Part 022's jobs through its FormMain, with the mouse handed to the view as Windows Forms does.</summary>
     public class FloorplanDesignerTests : IDisposable
     {
-        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         private readonly FormMain form = new FormMain();
 
         public FloorplanDesignerTests()
@@ -25,70 +24,30 @@ namespace Tests.Part022
 
         public void Dispose() => form.Dispose();
 
-        private DiagramView View => (DiagramView)typeof(FormMain).GetField("_diagramView", Any).GetValue(form);
+        private DiagramView View => Field<DiagramView>(form, "_diagramView");
         private FloorplanDiagram Diagram => (FloorplanDiagram)View.Diagram;
         private List<T> Nodes<T>() => Diagram.Nodes.OfType<T>().ToList();
 
-        private static void Call(object target, string method, params object[] args)
-        {
-            MethodInfo m = target.GetType().GetMethods(Any).Single(x => x.Name == method && x.GetParameters().Length == args.Length);
-            try { m.Invoke(target, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
-        }
+        private void Button(string text) =>
+            Field<ToolStrip>(form, "_toolStrip").Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
 
-        private void Button(string text)
-        {
-            var toolStrip = (ToolStrip)typeof(FormMain).GetField("_toolStrip", Any).GetValue(form);
-            toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
-        }
+        private void Mouse(string method, float x, float y, MouseButtons button = MouseButtons.Left) =>
+            Support.Mouse(View, method, new PointF(x, y), button);
 
-        private void Mouse(string method, float x, float y, MouseButtons button = MouseButtons.Left)
-        {
-            Point p = View.DocToClient(new PointF(x, y));
-            Call(View, method, new MouseEventArgs(button, 1, p.X, p.Y, 0));
-        }
+        private void Drag(float x1, float y1, float x2, float y2) =>
+            Support.Drag(View, new PointF(x1, y1), new PointF((x1 + x2) / 2, (y1 + y2) / 2), new PointF(x2, y2));
 
-        private void Drag(float x1, float y1, float x2, float y2)
-        {
-            Mouse("OnMouseDown", x1, y1);
-            Mouse("OnMouseMove", (x1 + x2) / 2, (y1 + y2) / 2);
-            Mouse("OnMouseMove", x2, y2);
-            Mouse("OnMouseUp", x2, y2);
-        }
-
-        private void Click(float x, float y)
-        {
-            Mouse("OnMouseDown", x, y);
-            Mouse("OnMouseUp", x, y);
-        }
-
-        /// <summary>Runs the action and closes the message boxes it shows; returns how many there were.</summary>
-        private static int ClosingMessageBoxes(System.Action action)
-        {
-            int shown = 0;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) => {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Floorplan Designer").ToList()) {
-                    shown++;
-                    box.Close();
-                }
-            };
-            timer.Start();
-            try { action(); }
-            finally { timer.Dispose(); }
-            return shown;
-        }
+        private void Click(float x, float y) => Support.Click(View, new PointF(x, y));
 
         [Fact]
         public void FeetToMetersConvertsTheScalingAndOkWritesTheNewPlanSettings()
         {
             var diagram = new FloorplanDiagram(form) { RealWorldUnits = ERealWorldUnits.eFeet, ScalingFactor = 32 };
             using (var settings = new FormSettings(diagram, true)) {
-                T Control<T>(string name) => (T)typeof(FormSettings).GetField(name, Any).GetValue(settings);
-                Control<RadioButton>("rbMeters").Checked = true;
-                Assert.Equal("100", Control<TextBox>("tbScalingFactor").Text);
-                Control<TextBox>("tbSizeX").Text = "12";
-                Control<TextBox>("tbSizeY").Text = "9";
+                Field<RadioButton>(settings, "rbMeters").Checked = true;
+                Assert.Equal("100", Field<TextBox>(settings, "tbScalingFactor").Text);
+                Field<TextBox>(settings, "tbSizeX").Text = "12";
+                Field<TextBox>(settings, "tbSizeY").Text = "9";
                 Call(settings, "Ok_Click", null, EventArgs.Empty);
             }
             Assert.Equal(ERealWorldUnits.eMeters, diagram.RealWorldUnits);
@@ -145,7 +104,7 @@ namespace Tests.Part022
             Assert.Equal(RectangleF.FromLTRB(96.5f, 96.5f, 228.5f, 103.5f), pieces[0]);
             Assert.Equal(RectangleF.FromLTRB(271.5f, 96.5f, 403.5f, 103.5f), pieces[1]);
 
-            Assert.Equal(1, ClosingMessageBoxes(() => Click(600, 500)));
+            Assert.Single(Dialogs(() => Click(600, 500)));
             Assert.Equal(2, Nodes<NodeWallInternal>().Count);
         }
 
@@ -223,7 +182,7 @@ namespace Tests.Part022
                 document.Load(file);
                 document.DocumentElement.RemoveChild(document.DocumentElement["BackgroundOpacity"]);
                 document.Save(file);
-                Assert.Equal(1, ClosingMessageBoxes(() => Call(form, "OpenFile", file)));
+                Assert.Single(Dialogs(() => Call(form, "OpenFile", file)));
                 Assert.Equal(FloorplanDiagram.CDefaultBackgroundOpacity, Diagram.BackgroundOpacity);
                 Assert.Equal(150, Diagram.BackgroundScaling);
             }

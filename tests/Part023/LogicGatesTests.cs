@@ -4,40 +4,19 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms.Samples.CS.LogicGates;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part023
 {
     public class LogicGatesTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private const int AND = 0, NOT = 3, CIRCUIT = 7, START0 = 8, START1 = 9, TERMINATOR = 10;
 
-        private static object Call(MainForm form, string name, params object[] args)
-        {
-            try
-            {
-                return typeof(MainForm).GetMethod(name, Private).Invoke(form, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static T Field<T>(object form, string name) => (T)form.GetType().GetField(name, Private).GetValue(form);
-
-        /// <summary>The form shown, so its Load handler has run as at start-up.</summary>
-        private static MainForm Start()
-        {
-            var form = new MainForm();
-            form.Show();
-            return form;
-        }
+        private static MainForm Start() => Shown(new MainForm());
 
         /// <summary>Selects the toolbox item and left-clicks the canvas, as the view reports a click; returns the new node.</summary>
         private static ShapeNode Place(MainForm form, int type, float x, float y)
@@ -54,42 +33,19 @@ namespace Tests.Part023
         private static void Link(MainForm form, DiagramNode from, DiagramNode to) =>
             Field<Diagram>(form, "diagram").Factory.CreateDiagramLink(from, to);
 
-        /// <summary>Runs the action and closes every dialog it opens, returning them (message boxes and the result form).</summary>
-        private static List<Form> Dialogs(MainForm form, System.Action action, DialogResult answer = DialogResult.OK)
+        /// <summary>Runs the action and closes every dialog it opens with the answer, returning them (message boxes and the result form).</summary>
+        private static List<Form> Answering(System.Action action, DialogResult answer = DialogResult.OK) => Dialogs(action, open =>
         {
-            var seen = new List<Form>();
-            var before = Application.OpenForms.Cast<Form>().ToList();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (!before.Contains(open) && open.Visible && !seen.Contains(open))
-                    {
-                        seen.Add(open);
-                        open.DialogResult = answer;
-                        open.Close();
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-            }
-            return seen;
-        }
+            open.DialogResult = answer;
+            open.Close();
+        });
 
         /// <summary>The dialog's title, its controls' texts and, for a message box, its message.</summary>
         private static string TextOf(Form dialog) =>
-            string.Join(" ", new[] { dialog.Text, dialog.GetType().GetField("msgbox_text", Private)?.GetValue(dialog) as string }
+            string.Join(" ", new[] { dialog.Text, MessageOf(dialog) }
                 .Concat(dialog.Controls.Cast<Control>().Select(c => c.Text)));
 
-        private static List<Form> Generate(MainForm form) => Dialogs(form, () => Call(form, "mitGenerateTruthTable_Click", form, EventArgs.Empty));
+        private static List<Form> Generate(MainForm form) => Answering(() => Raise(form, "mitGenerateTruthTable_Click"));
 
         [Theory]
         [InlineData(0, "0001")]
@@ -141,7 +97,7 @@ namespace Tests.Part023
             MainForm form = Start();
             Place(form, TERMINATOR, 100, 100);
 
-            List<Form> dialogs = Dialogs(form, () => Place(form, TERMINATOR, 300, 100));
+            List<Form> dialogs = Answering(() => Place(form, TERMINATOR, 300, 100));
 
             Assert.Single(Field<Diagram>(form, "diagram").Nodes);
             Assert.Contains("There is already a terminator in the circuit", TextOf(Assert.Single(dialogs)));
@@ -212,7 +168,7 @@ namespace Tests.Part023
         public void TheTwelfthInputKeepsItsWholeNumber()
         {
             MainForm form = Start();
-            typeof(MainForm).GetField("labelCounter", Private).SetValue(form, 12);
+            SetField(form, "labelCounter", 12);
             ShapeNode start = Place(form, START0, 50, 50);
             ShapeNode not = Place(form, NOT, 200, 50), end = Place(form, TERMINATOR, 350, 50);
             Link(form, start, not);
@@ -231,7 +187,7 @@ namespace Tests.Part023
             MainForm form = Start();
             Place(form, AND, 100, 100);
 
-            List<Form> dialogs = Dialogs(form, () => Call(form, "mitNew_Click", form, EventArgs.Empty), DialogResult.Yes);
+            List<Form> dialogs = Answering(() => Raise(form, "mitNew_Click"), DialogResult.Yes);
 
             Assert.Contains("Are You Sure", TextOf(Assert.Single(dialogs)));
             Assert.Empty(Field<Diagram>(form, "diagram").Nodes);

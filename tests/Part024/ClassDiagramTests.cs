@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram;
 using Tests.Part024.Sample;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part024.Sample
 {
@@ -46,26 +46,10 @@ namespace Tests.Part024
 {
     public class ClassDiagramTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static object Call(MainForm form, string name, params object[] args)
-        {
-            try
-            {
-                return typeof(MainForm).GetMethod(name, Private).Invoke(form, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
         /// <summary>What File > Load Assembly does once the file dialog returned the file.</summary>
         private static void Load(MainForm form, string file)
         {
-            typeof(MainForm).GetField("_workMap", Private).SetValue(form, new Hashtable());
+            SetField(form, "_workMap", new Hashtable());
             Call(form, "ProcessAssembly", file);
             Call(form, "GenerateLinks");
             Call(form, "Arrange");
@@ -73,8 +57,7 @@ namespace Tests.Part024
 
         private static MainForm Loaded()
         {
-            var form = new MainForm();
-            form.Show();
+            MainForm form = Shown(new MainForm());
             Load(form, typeof(Animal).Assembly.Location);
             return form;
         }
@@ -83,13 +66,7 @@ namespace Tests.Part024
             Field<Diagram>(form, "diagram").Nodes.OfType<TableNode>().Single(t => ((TreeNode)t.Tag).Tag == type);
 
         /// <summary>A press and release at the point of the diagram, as the user clicks the view.</summary>
-        private static void Click(MainForm form, PointF doc)
-        {
-            DiagramView view = Field<DiagramView>(form, "diagramView");
-            Point p = view.DocToClient(doc);
-            foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
-                typeof(Control).GetMethod(method, Private).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
-        }
+        private static void Click(MainForm form, PointF doc) => Support.Click(Field<DiagramView>(form, "diagramView"), doc);
 
         [Fact]
         public void LoadMakesOneTablePerExportedTypeLinkedFromBaseToDerivedTypeAndFillsTheSortedTree()
@@ -133,20 +110,11 @@ namespace Tests.Part024
                 string file = Path.GetTempFileName();
                 File.WriteAllText(file, "no assembly");
                 var messages = new List<string>();
-                var before = Application.OpenForms.Cast<Form>().ToList();
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += delegate
+                Dialogs(() => Load(form, file), box =>
                 {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f.Visible).ToArray())
-                    {
-                        before.Add(box);
-                        messages.Add(box.Text + "|" + box.GetType().GetField("msgbox_text", Private)?.GetValue(box));
-                        box.Close();
-                    }
-                };
-                timer.Start();
-                Load(form, file);
-                timer.Stop();
+                    messages.Add(box.Text + "|" + MessageOf(box));
+                    box.Close();
+                });
                 File.Delete(file);
 
                 Assert.StartsWith("Class Diagrammer|Failed to load assembly.\nReason: ", messages.Single());
@@ -209,8 +177,8 @@ namespace Tests.Part024
                     (int)((target.Y - diagram.Bounds.Y) * scale) + overview.AutoScrollPosition.Y);
                 Assert.False(view.ClientToDoc(view.ClientRectangle).Contains(target));
 
-                typeof(Control).GetMethod("OnMouseDown", Private).Invoke(overview, new object[] { new MouseEventArgs(MouseButtons.Left, 1, press.X, press.Y, 0) });
-                typeof(Control).GetMethod("OnMouseUp", Private).Invoke(overview, new object[] { new MouseEventArgs(MouseButtons.Left, 1, press.X, press.Y, 0) });
+                Call(overview, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, press.X, press.Y, 0));
+                Call(overview, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, press.X, press.Y, 0));
 
                 Assert.True(view.ClientToDoc(view.ClientRectangle).Contains(target));
             }
@@ -219,9 +187,8 @@ namespace Tests.Part024
         [Fact]
         public void ExitClosesTheWindow()
         {
-            var form = new MainForm();
-            form.Show();
-            Call(form, "_menuExit_Click", form, EventArgs.Empty);
+            MainForm form = Shown(new MainForm());
+            Raise(form, "_menuExit_Click");
             Assert.True(form.IsDisposed);
         }
     }

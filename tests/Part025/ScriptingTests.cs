@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.Components;
 using MindFusion.Diagramming.WinForms.Samples.CS.Scripting;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part025
 {
@@ -22,52 +22,26 @@ namespace Tests.Part025
 
 		public ScriptingTests()
 		{
-			diagram = Field<Diagram>("diagram");
+			diagram = Field<Diagram>(form, "diagram");
 		}
 
 		public void Dispose() => form.Dispose();
 
-		private T Field<T>(string name) =>
-			(T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-
-		private object Call(string method, params object[] args) =>
-			typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
-
 		/// <summary>Runs a button handler; each dialog it opens is recorded as "caption: text" and closed.</summary>
-		private void Click(string handler)
+		private void Click(string handler) => Dialogs(() => Call(form, handler, this, EventArgs.Empty), dialog =>
 		{
-			var timer = new Timer { Interval = 20 };
-			timer.Tick += (s, e) =>
+			if (dialog is PromptDialog prompt)
 			{
-				// Only this thread's prompts and message boxes: other test classes run in parallel.
-				foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !f.InvokeRequired &&
-					(f is PromptDialog || f.GetType().Name == "MessageBoxForm")).ToArray())
-				{
-					if (dialog is PromptDialog prompt)
-					{
-						shown.Add("Prompt: " + prompt.Text);
-						prompt.Value = answers.Dequeue();
-						prompt.DialogResult = DialogResult.OK;
-					}
-					else
-					{
-						FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-						shown.Add(dialog.Text + ": " + text?.GetValue(dialog));
-						dialog.Close();
-					}
-				}
-			};
-			timer.Start();
-			try
-			{
-				Call(handler, this, EventArgs.Empty);
+				shown.Add("Prompt: " + prompt.Text);
+				prompt.Value = answers.Dequeue();
+				prompt.DialogResult = DialogResult.OK;
 			}
-			finally
+			else
 			{
-				timer.Stop();
-				timer.Dispose();
+				shown.Add(dialog.Text + ": " + MessageOf(dialog));
+				dialog.Close();
 			}
-		}
+		});
 
 		private T Add<T>(string button) where T : DiagramNode
 		{
@@ -79,7 +53,7 @@ namespace Tests.Part025
 		{
 			var link = new DiagramLink(diagram, origin, destination) { OriginAnchor = originAnchor, DestinationAnchor = 0 };
 			var e = new LinkValidationEventArgs(link);
-			Call("OnLinkCreating", diagram, e);
+			Call(form, "OnLinkCreating", diagram, e);
 			if (e.Cancel)
 				return null;
 			diagram.Links.Add(link);
@@ -198,10 +172,10 @@ namespace Tests.Part025
 		public void StepByStep_HighlightsTheCurrentBlock_AndShowsTheVariables()
 		{
 			OperationNode operation = Chart("a = 20 + 22;");
-			var list = Field<VariableListNode>("variableListNode");
+			var list = Field<VariableListNode>(form, "variableListNode");
 
 			Click("stepRunButton_Click");
-			Assert.Equal("Next", Field<Button>("stepRunButton").Text);
+			Assert.Equal("Next", Field<Button>(form, "stepRunButton").Text);
 			Assert.True(list.Visible);
 			Click("stepRunButton_Click");
 			Assert.True(operation.FindComponent("Highlight").Visible);
@@ -210,7 +184,7 @@ namespace Tests.Part025
 			Assert.False(operation.FindComponent("Highlight").Visible);
 			Click("stepRunButton_Click");
 
-			Assert.Equal("Step by step", Field<Button>("stepRunButton").Text);
+			Assert.Equal("Step by step", Field<Button>(form, "stepRunButton").Text);
 			Assert.False(list.Visible);
 			Assert.Empty(shown);
 		}
@@ -224,12 +198,12 @@ namespace Tests.Part025
 			Click("clearButton_Click");
 
 			diagram.LoadFromXml(file);
-			Call("OnDiagramLoaded");
+			Call(form, "OnDiagramLoaded");
 			File.Delete(file);
 			Click("runButton_Click");
 
 			Assert.Equal(new[] { ": 12" }, shown);
-			Assert.Same(diagram.Nodes.OfType<VariableListNode>().Single(), Field<VariableListNode>("variableListNode"));
+			Assert.Same(diagram.Nodes.OfType<VariableListNode>().Single(), Field<VariableListNode>(form, "variableListNode"));
 		}
 
 		[Theory]
@@ -238,7 +212,7 @@ namespace Tests.Part025
 		[InlineData("Fibonacci", new[] { "10" }, "Fib(10) = 55")]
 		public void Examples_LoadOnDoubleClick_AndComputeTheirResult(string example, string[] input, string result)
 		{
-			var list = Field<ListBox>("examplesListBox");
+			var list = Field<ListBox>(form, "examplesListBox");
 			list.SelectedItem = example;
 			Click("examplesListBox_DoubleClick");
 			foreach (string value in input)

@@ -6,23 +6,12 @@ using MindFusion.Scheduling;
 using MindFusion.Scheduling.WinForms;
 using MindFusion.Scheduling.WinForms.Samples.CS.DragDrop;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part026
 {
 	public class DragDropTests
 	{
-		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-		private static T Field<T>(MainForm form, string name)
-		{
-			return (T)typeof(MainForm).GetField(name, Private).GetValue(form);
-		}
-
-		private static void Call(MainForm form, string handler, params object[] args)
-		{
-			typeof(MainForm).GetMethod(handler, Private).Invoke(form, args);
-		}
-
 		// The drag data a palette icon hands to DoDragDrop, at a point of the calendar.
 		private static DragEventArgs DragAt(MainForm form, Calendar calendar, string eventType, Point point)
 		{

@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.Routing;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part027
 {
@@ -19,31 +19,17 @@ namespace Tests.Part027
         /// <summary>Creates the form and runs its Load handler: the grid of boxes and the router.</summary>
         public RoutingTests()
         {
-            diagram = (Diagram)Field("diagram");
-            view = (DiagramView)Field("diagramView");
-            Call("MainForm_Load");
-        }
-
-        private object Field(string name) =>
-            typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
-        private void Call(string handler) =>
-            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { form, EventArgs.Empty });
-
-        private void Mouse(string name, PointF p)
-        {
-            Point c = view.DocToClient(p);
-            typeof(Control).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, c.X, c.Y, 0) });
+            diagram = Field<Diagram>(form, "diagram");
+            view = Field<DiagramView>(form, "diagramView");
+            Raise(form, "MainForm_Load");
         }
 
         /// <summary>Draws a link with the mouse from the first box to a box three rows down and four along.</summary>
         private DiagramLink DrawLink()
         {
-            Mouse("OnMouseDown", diagram.Nodes[0].GetCenter());
-            Mouse("OnMouseMove", diagram.Nodes[20].GetCenter());
-            Mouse("OnMouseUp", diagram.Nodes[34].GetCenter());
+            Mouse(view, "OnMouseDown", diagram.Nodes[0].GetCenter());
+            Mouse(view, "OnMouseMove", diagram.Nodes[20].GetCenter());
+            Mouse(view, "OnMouseUp", diagram.Nodes[34].GetCenter());
             return diagram.Links.Single();
         }
 
@@ -65,7 +51,7 @@ namespace Tests.Part027
             RoutingOptions o = diagram.RoutingOptions;
             Assert.Equal(new[] { o.TurnCost, o.CrossingCost, o.LengthCost, o.NodeVicinityCost, (int)o.NodeVicinitySize },
                 new[] { "turnCostTrB", "crossingCostTrB", "lengthCostTrB", "nodeVicCostTrB", "nodeVicSizeTrB" }
-                    .Select(n => ((TrackBar)Field(n)).Value));
+                    .Select(n => Field<TrackBar>(form, n).Value));
         }
 
         [Fact]
@@ -90,18 +76,18 @@ namespace Tests.Part027
         public void HigherTurnCostGivesNoMoreTurnsAfterRerouting()
         {
             DiagramLink link = DrawLink();
-            var slider = (TrackBar)Field("turnCostTrB");
+            var slider = Field<TrackBar>(form, "turnCostTrB");
 
             slider.Value = 0;
-            Call("turnCostTrB_Scroll");
-            Call("rerouteAllArrowsBtn_Click");
+            Raise(form, "turnCostTrB_Scroll");
+            Raise(form, "rerouteAllArrowsBtn_Click");
             int cheapTurns = Turns(link);
             slider.Value = 50;
-            Call("turnCostTrB_Scroll");
-            Call("rerouteAllArrowsBtn_Click");
+            Raise(form, "turnCostTrB_Scroll");
+            Raise(form, "rerouteAllArrowsBtn_Click");
 
             Assert.Equal(50, diagram.RoutingOptions.TurnCost);
-            Assert.Equal("Turn cost: 50", ((Label)Field("turnCostLb")).Text);
+            Assert.Equal("Turn cost: 50", Field<Label>(form, "turnCostLb").Text);
             Assert.True(Turns(link) <= cheapTurns);
         }
     }
