@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 
 namespace Tests
@@ -54,6 +56,14 @@ namespace Tests
         /// <summary>A press and release at one point.</summary>
         public static void Click(DiagramView view, PointF doc) => Drag(view, doc);
 
+        /// <summary>Drops a copy of the palette's node at the client point, as a drag from a node palette does.</summary>
+        public static void DropNode(DiagramView view, DiagramNode node, Point client)
+        {
+            Point screen = view.PointToScreen(client);
+            var data = new DataObject(typeof(DiagramNode).FullName, node);
+            Call(view, "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+        }
+
         /// <summary>Runs the action; each dialog it opens is handed to the answer (closed if none) and returned.</summary>
         public static List<Form> Dialogs(System.Action action, Action<Form> answer = null)
         {
@@ -74,6 +84,9 @@ namespace Tests
             }
             return seen;
         }
+
+        /// <summary>A new name in the temporary folder.</summary>
+        public static string TempPath(string prefix) => Path.Combine(Path.GetTempPath(), prefix + "-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>A message box's text; null for other forms.</summary>
         public static string MessageOf(Form dialog) => dialog.GetType().GetField("msgbox_text", Any)?.GetValue(dialog) as string;

@@ -5,12 +5,13 @@ using System.Threading;
 using Database.DirectoryService;
 using Database.DirectoryServiceReference;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part001
 {
 	public class DirectoryServiceTests : IDisposable
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "part001-" + Guid.NewGuid().ToString("N"));
+		readonly string folder = TempPath("part001");
 
 		public DirectoryServiceTests()
 		{

@@ -21,9 +21,7 @@ namespace Tests.Part004
 			DiagramNode template = Field<List<DiagramNode>>(palette, "nodes")[Field<List<string>>(palette, "labels").IndexOf(caption)];
 			// The view centres a dropped node on the pointer: aim so that its top left corner lands on the point.
 			doc = new PointF(doc.X + template.Bounds.Width / 2, doc.Y + template.Bounds.Height / 2);
-			Point screen = view.PointToScreen(view.DocToClient(doc));
-			var data = new DataObject(typeof(DiagramNode).FullName, template);
-			Call(view, "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+			DropNode(view, template, view.DocToClient(doc));
 			return (TableNode)Field<Diagram>(form, "diagram1").Nodes.Last();
 		}
 

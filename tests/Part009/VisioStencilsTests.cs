@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Samples.CS.VisioStencils;
@@ -49,9 +48,7 @@ namespace Tests.Part009
             var created = new List<DiagramNode>();
             diagram.NodeCreated += (s, e) => created.Add(e.Node);
 
-            Point screen = view.PointToScreen(new Point(200, 150));
-            var data = new DataObject(typeof(DiagramNode).FullName, italy);
-            Call(view, "OnDragDrop", new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            DropNode(view, italy, new Point(200, 150));
 
             var node = Assert.IsType<VisioNode>(Assert.Single(diagram.Nodes));
             Assert.Equal(new[] { node }, created);

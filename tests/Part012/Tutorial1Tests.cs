@@ -14,7 +14,7 @@ namespace Tests.Part012
         /// <summary>Runs Form1's load on the given graph file and returns its diagram.</summary>
         private static Diagram Load(string xml)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "part012-" + Guid.NewGuid().ToString("N"));
+            string folder = TempPath("part012");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "SampleGraph.xml"), xml);
             string old = Environment.CurrentDirectory;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -53,8 +52,7 @@ namespace Tests.Part013
         }
 
         /// <summary>A file name in a new folder of its own.</summary>
-        private static string TempFile() =>
-            Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "part013-" + Guid.NewGuid().ToString("N"))).FullName, "selection.fxd");
+        private static string TempFile() => Path.Combine(Directory.CreateDirectory(TempPath("part013")).FullName, "selection.fxd");
 
         [Fact]
         public void ANodeDrawnWithTheMouseIsAGradientActor()

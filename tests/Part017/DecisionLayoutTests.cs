@@ -108,7 +108,7 @@ namespace Tests.Part017
             link.Text = "NO";
             link.OriginAnchor = 2;
             link.Tag = true;
-            string file = Path.Combine(Path.GetTempPath(), "part017-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = TempPath("part017") + ".xml";
             diagram.SaveToFile(file, true);
 
             var loaded = new Diagram();
@@ -133,7 +133,7 @@ namespace Tests.Part017
         {
             var diagram = new Diagram();
             diagram.Factory.CreateShapeNode(0, 0, 30, 10);
-            string file = Path.Combine(Path.GetTempPath(), "part017-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = TempPath("part017") + ".xml";
             try
             {
                 File.WriteAllText(file, "<Diagram><Nodes><Node Class=");

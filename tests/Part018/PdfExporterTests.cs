@@ -1,4 +1,3 @@
-using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -31,8 +30,6 @@ namespace Tests.Part018
         private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
-        private static string TempFile(string extension) => Path.Combine(Path.GetTempPath(), "part018-" + Guid.NewGuid().ToString("N") + extension);
-
         [Fact]
         public void LoadBuildsTheStyledDiagram()
         {
@@ -50,7 +47,7 @@ namespace Tests.Part018
         [Fact]
         public void PngExportIsTheDiagramWithItsBackgroundNote()
         {
-            string file = TempFile(".png");
+            string file = TempPath("part018") + ".png";
             using (MainForm form = Start())
                 Export(form, "btnPngExport_Click", file);
             using (var image = new Bitmap(file))
@@ -66,7 +63,7 @@ namespace Tests.Part018
         [Fact]
         public void PdfExportWritesOnePageDrawingTheDiagram()
         {
-            string file = TempFile(".pdf");
+            string file = TempPath("part018") + ".pdf";
             using (MainForm form = Start())
                 Export(form, "button1_Click", file);
             using (PdfDocument pdf = PdfReader.Open(file, PdfDocumentOpenMode.Import))
@@ -86,7 +83,7 @@ namespace Tests.Part018
         [Fact]
         public void SvgExportHasAnElementPerItemAndTheNote()
         {
-            string file = TempFile(".svg");
+            string file = TempPath("part018") + ".svg";
             using (MainForm form = Start())
                 Export(form, "btnSvgExport_Click", file);
             XDocument svg = XDocument.Load(file);
@@ -106,7 +103,7 @@ namespace Tests.Part018
         [Fact]
         public void CancelledExportWritesNothing()
         {
-            string file = TempFile(".pdf");
+            string file = TempPath("part018") + ".pdf";
             using (MainForm form = Start())
                 Export(form, "button1_Click", null);
             Assert.False(File.Exists(file));

@@ -144,7 +144,7 @@ namespace Tests.Part022
         [Fact]
         public void SaveThenOpenKeepsThePlanAndItsFieldsAndAMissingFieldFallsBackToItsDefault()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "part022-" + Guid.NewGuid().ToString("N"));
+            string folder = TempPath("part022");
             Directory.CreateDirectory(folder);
             try {
                 string image = Path.Combine(folder, "plan.png");

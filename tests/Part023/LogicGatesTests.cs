@@ -146,7 +146,7 @@ namespace Tests.Part023
             Link(saved, a, and);
             Link(saved, b, and);
             Link(saved, and, end);
-            string file = Path.Combine(Path.GetTempPath(), "part023-" + Guid.NewGuid().ToString("N") + ".xml");
+            string file = TempPath("part023") + ".xml";
             Field<Diagram>(saved, "diagram").SaveToFile(file, true);
 
             MainForm form = Start();
