@@ -1,7 +1,20 @@
 #!/bin/bash
 # Builds every project of the solution and runs the tests under Mono and Xvfb.
-set -e
+set -e -o pipefail
 cd "$(dirname "$0")"
 dotnet build Parts.slnx -v q -nologo
 export MONO_IOMAP=all
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -parallel none
+log=$(mktemp)
+status=0
+xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe tests/bin/Debug/net48/Tests.dll -parallel none 2>&1 | tee "$log" || status=$?
+# The runner's summary as the plain closing line "N passed, N failed".
+summary=$(grep -E "Tests *Total: [0-9]+" "$log" | tail -1)
+rm -f "$log"
+if [ -n "$summary" ]; then
+  total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+  failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+  errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+  skipped=$(echo "$summary" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+  echo "Tests: $((total - failed - errors - skipped)) passed, $((failed + errors)) failed"
+fi
+exit $status
