@@ -152,13 +152,7 @@ namespace MindFusion.Diagramming
 		/// <summary>Sets the bounds to the items' extent plus the margin.</summary>
 		public bool ResizeToFitItems(float margin)
 		{
-			RectangleF rect = GetContentBounds(false, false);
-			if (rect.IsEmpty)
-				return false;
-			rect.Inflate(margin, margin);
-			Bounds = rect;
-			Invalidate();
-			return true;
+			return ResizeToFitItems(margin, false);
 		}
 
 		/// <summary>The extent of all items.</summary>
