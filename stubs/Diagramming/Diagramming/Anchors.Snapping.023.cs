@@ -17,8 +17,8 @@ namespace MindFusion.Diagramming
 		/// </summary>
 		internal bool SnapLinkToAnchors(DiagramLink link, PointF start, PointF end)
 		{
-			int origin = NearestAnchor(link.Origin, start, false);
-			int destination = NearestAnchor(link.Destination, end, true);
+			int origin = link.Origin.GetNearestAnchor(start, false);
+			int destination = link.Destination.GetNearestAnchor(end, true);
 			if (!AllowUnanchoredLinks && ((link.Origin.AnchorPattern != null && origin < 0) ||
 				(link.Destination.AnchorPattern != null && destination < 0)))
 				return false;
@@ -26,11 +26,6 @@ namespace MindFusion.Diagramming
 			link.DestinationAnchor = destination;
 			link.UpdateFromNodes();
 			return true;
-		}
-
-		private static int NearestAnchor(DiagramNode node, PointF point, bool incoming)
-		{
-			return node.GetNearestAnchor(point, incoming);
 		}
 	}
 }

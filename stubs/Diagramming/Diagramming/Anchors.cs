@@ -80,25 +80,5 @@ namespace MindFusion.Diagramming
 
 		public AnchorPointCollection Points { get; } = new AnchorPointCollection();
 		public string Id { get; }
-
-		/// <summary>The index of the nearest point that takes links in the given direction, or -1.</summary>
-		public int GetNearest(RectangleF bounds, PointF point, bool incoming)
-		{
-			int best = -1;
-			float bestDistance = float.MaxValue;
-			for (int i = 0; i < Points.Count; i++)
-			{
-				AnchorPoint anchor = Points[i];
-				if (incoming ? !anchor.AllowIncoming : !anchor.AllowOutgoing)
-					continue;
-				float distance = Geometry.Distance(anchor.GetPosition(bounds), point);
-				if (distance < bestDistance)
-				{
-					bestDistance = distance;
-					best = i;
-				}
-			}
-			return best;
-		}
 	}
 }

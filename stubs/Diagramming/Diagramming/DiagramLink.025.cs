@@ -11,7 +11,7 @@ namespace MindFusion.Diagramming
 		/// <summary>False when an end has no anchor point, leaving the plain cascading points.</summary>
 		private bool SetAnchoredCascadingPoints()
 		{
-			PointF? a = AnchorPosition(Origin, OriginAnchor), b = AnchorPosition(Destination, DestinationAnchor);
+			PointF? a = Origin.GetAnchorPosition(OriginAnchor), b = Destination.GetAnchorPosition(DestinationAnchor);
 			if (a == null || b == null || Origin == Destination || Origin.AnchorPattern == null || Destination.AnchorPattern == null ||
 				OriginAnchor >= Origin.AnchorPattern.Points.Count || DestinationAnchor >= Destination.AnchorPattern.Points.Count)
 				return false;

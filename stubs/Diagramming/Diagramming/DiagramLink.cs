@@ -100,12 +100,6 @@ namespace MindFusion.Diagramming
 		public int OriginAnchor { get; set; } = -1;
 		public int DestinationAnchor { get; set; } = -1;
 
-		/// <summary>The anchor point's position, or null when the link is not anchored there.</summary>
-		private static PointF? AnchorPosition(DiagramNode node, int anchor)
-		{
-			return node.GetAnchorPosition(anchor);
-		}
-
 		public PointF StartPoint
 		{
 			get { return ControlPoints.Count > 0 ? ControlPoints[0] : PointF.Empty; }
@@ -131,8 +125,8 @@ namespace MindFusion.Diagramming
 					SetCascadingPoints(c1, c2);
 				return;
 			}
-			PointF start = AnchorPosition(Origin, OriginAnchor) ?? Origin.GetIntersection(c2);
-			PointF end = AnchorPosition(Destination, DestinationAnchor) ?? Destination.GetIntersection(c1);
+			PointF start = Origin.GetAnchorPosition(OriginAnchor) ?? Origin.GetIntersection(c2);
+			PointF end = Destination.GetAnchorPosition(DestinationAnchor) ?? Destination.GetIntersection(c1);
 			if (Origin == Destination)
 			{
 				RectangleF b = Origin.Bounds;
@@ -158,7 +152,7 @@ namespace MindFusion.Diagramming
 			ControlPoints.Clear();
 			bool vertical = CascadeOrientation == Orientation.Auto ? Math.Abs(c2.Y - c1.Y) >= Math.Abs(c2.X - c1.X)
 				: CascadeOrientation == Orientation.Vertical;
-			PointF? a1 = AnchorPosition(Origin, OriginAnchor), a2 = AnchorPosition(Destination, DestinationAnchor);
+			PointF? a1 = Origin.GetAnchorPosition(OriginAnchor), a2 = Destination.GetAnchorPosition(DestinationAnchor);
 			if (a1 != null || a2 != null)
 			{
 				// Anchored ends leave their side: horizontally from a left or right edge, else vertically.

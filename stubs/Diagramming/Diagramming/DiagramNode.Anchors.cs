@@ -124,17 +124,4 @@ namespace MindFusion.Diagramming
 			}
 		}
 	}
-
-	public partial class DiagramLink
-	{
-		/// <summary>Connects the ends to the anchor points nearest to where the mouse started and ended the link.</summary>
-		internal void SnapToAnchors(PointF start, PointF end)
-		{
-			if (Origin != null)
-				OriginAnchor = Origin.GetNearestAnchor(start, false);
-			if (Destination != null)
-				DestinationAnchor = Destination.GetNearestAnchor(end, true);
-			UpdateFromNodes();
-		}
-	}
 }

@@ -305,9 +305,8 @@ namespace MindFusion.Diagramming.Layout
 		/// the end itself and -1 when there is none.</summary>
 		private static PointF NearestAnchor(DiagramNode node, PointF end, bool incoming, out int anchor)
 		{
-			AnchorPattern pattern = node.AnchorPattern;
-			anchor = pattern != null ? pattern.GetNearest(node.Bounds, end, incoming) : -1;
-			return anchor >= 0 ? pattern.Points[anchor].GetPosition(node.Bounds) : end;
+			anchor = node.GetNearestAnchor(end, incoming);
+			return node.GetAnchorPosition(anchor) ?? end;
 		}
 
 		/// <summary>Grows the diagram's bounds where the arranged nodes reach beyond them.</summary>

@@ -256,9 +256,8 @@ namespace MindFusion.Diagramming.WinForms
 						Math.Max(dragStart.X, p.X), Math.Max(dragStart.Y, p.Y));
 					if (r.Width * Scale >= 4 && r.Height * Scale >= 4)
 					{
-						DiagramNode node = null;
-						CreateBehaviorNode(r, ref node);
-						node = node ?? (Behavior == Behavior.DrawTables ? new TableNode(diagram) { Bounds = r } : (DiagramNode)new ShapeNode(diagram) { Bounds = r });
+						// DrawTables draws a table, the other behaviours a shape node.
+						DiagramNode node = Behavior == Behavior.DrawTables ? new TableNode(diagram) { Bounds = r } : (DiagramNode)new ShapeNode(diagram) { Bounds = r };
 						AddCreatedNode(node);
 					}
 					break;
@@ -311,9 +310,6 @@ namespace MindFusion.Diagramming.WinForms
 				diagram.Selection.Change(node);
 			return true;
 		}
-
-		/// <summary>Lets other behaviours (tables...) supply the node drawn with the mouse; a ShapeNode otherwise.</summary>
-		partial void CreateBehaviorNode(RectangleF bounds, ref DiagramNode node);
 
 		protected override void OnMouseDoubleClick(MouseEventArgs e)
 		{

@@ -13,12 +13,10 @@ namespace MindFusion.Diagramming.WinForms
 		private MouseButtons tableMouseButton;
 		private DiagramNode anchorHoverNode;
 
-		/// <summary>Called first on a mouse press: ends an edit, remembers the press for the cell click, and in the linking
+		/// <summary>Called first on a mouse press: remembers the press for the cell click, and in the linking
 		/// behaviours starts moving a table dragged by its caption. True when it took the press.</summary>
 		private bool TableMouseDown(MouseEventArgs e)
 		{
-			// A press on the view ends an edit, also where taking the focus did not make the edit control leave.
-			EndEdit(true);
 			tableMouseDown = e.Location;
 			tableMouseButton = e.Button;
 			bool linking = Behavior == Behavior.LinkShapes || Behavior == Behavior.DrawLinks ||
@@ -47,20 +45,6 @@ namespace MindFusion.Diagramming.WinForms
 				table.ClickHeader(p);
 				diagram.RaiseCellClicked(table, column, row, p, e.Button);
 			}
-		}
-
-		/// <summary>The node that a drag on empty space draws: a table with DrawTables, else a shape.</summary>
-		private DiagramNode CreateNodeByBehavior(RectangleF bounds)
-		{
-			if (Behavior == Behavior.DrawTables)
-				return diagram.Factory.CreateTableNode(bounds);
-			return diagram.Factory.CreateShapeNode(bounds);
-		}
-
-		/// <summary>Connects a link the user drew to the anchor points nearest to where the drag started and ended.</summary>
-		private void SnapNewLink(DiagramLink link, PointF start, PointF end)
-		{
-			link.SnapToAnchors(start, end);
 		}
 
 		/// <summary>Called on every mouse move: repaints when the node under the mouse changes, for its anchor marks.</summary>
