@@ -17,24 +17,25 @@ namespace MindFusion.Scheduling
 		}
 	}
 
-	/// <summary>The items of a schedule; tells its listeners when it changes.</summary>
-	public class ItemCollection : Collection<Appointment>
+	/// <summary>A list that tells its owner when it changes; Accept checks or adjusts each item put in.</summary>
+	public abstract class NotifyingCollection<T> : Collection<T>
 	{
 		internal event EventHandler Changed;
 
-		protected override void InsertItem(int index, Appointment item)
+		protected virtual T Accept(T item)
 		{
-			if (item == null)
-				throw new ArgumentNullException("item");
-			base.InsertItem(index, item);
+			return item;
+		}
+
+		protected override void InsertItem(int index, T item)
+		{
+			base.InsertItem(index, Accept(item));
 			OnChanged();
 		}
 
-		protected override void SetItem(int index, Appointment item)
+		protected override void SetItem(int index, T item)
 		{
-			if (item == null)
-				throw new ArgumentNullException("item");
-			base.SetItem(index, item);
+			base.SetItem(index, Accept(item));
 			OnChanged();
 		}
 
@@ -54,6 +55,17 @@ namespace MindFusion.Scheduling
 		{
 			if (Changed != null)
 				Changed(this, EventArgs.Empty);
+		}
+	}
+
+	/// <summary>The items of a schedule; tells its listeners when it changes.</summary>
+	public class ItemCollection : NotifyingCollection<Appointment>
+	{
+		protected override Appointment Accept(Appointment item)
+		{
+			if (item == null)
+				throw new ArgumentNullException("item");
+			return item;
 		}
 	}
 

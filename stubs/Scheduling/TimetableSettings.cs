@@ -1,6 +1,5 @@
 // Stand-in for the scheduling library's timetable settings, written from part 026's calls.
 using System;
-using System.Collections.ObjectModel;
 
 namespace MindFusion.Scheduling.WinForms
 {
@@ -79,39 +78,12 @@ namespace MindFusion.Scheduling.WinForms
 		}
 	}
 
-	/// <summary>A list of dates that tells its owner when it changes.</summary>
-	public class DateTimeCollection : Collection<DateTime>
+	/// <summary>A list of dates that tells its owner when it changes; each keeps its date only.</summary>
+	public class DateTimeCollection : NotifyingCollection<DateTime>
 	{
-		internal event EventHandler Changed;
-
-		protected override void InsertItem(int index, DateTime item)
+		protected override DateTime Accept(DateTime item)
 		{
-			base.InsertItem(index, item.Date);
-			OnChanged();
-		}
-
-		protected override void SetItem(int index, DateTime item)
-		{
-			base.SetItem(index, item.Date);
-			OnChanged();
-		}
-
-		protected override void RemoveItem(int index)
-		{
-			base.RemoveItem(index);
-			OnChanged();
-		}
-
-		protected override void ClearItems()
-		{
-			base.ClearItems();
-			OnChanged();
-		}
-
-		private void OnChanged()
-		{
-			if (Changed != null)
-				Changed(this, EventArgs.Empty);
+			return item.Date;
 		}
 	}
 }
