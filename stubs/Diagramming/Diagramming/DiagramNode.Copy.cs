@@ -1,5 +1,5 @@
 // Stand-in for the diagram library's copy constructors of items and nodes, written from the parts'
-// calls (part 022's nodes copy through them): the copy takes the prototype's look and geometry, not
+// calls (part 022's nodes, shape nodes and links copy through them): the copy takes the prototype's look and geometry, not
 // its diagram, links or selection.
 namespace MindFusion.Diagramming
 {
@@ -9,12 +9,15 @@ namespace MindFusion.Diagramming
 		{
 			Tag = prototype.Tag;
 			ToolTip = prototype.ToolTip;
+			Id = prototype.Id;
 			Locked = prototype.Locked;
 			Visible = prototype.Visible;
+			ZIndex = prototype.ZIndex;
 			text = prototype.text;
 			pen = prototype.pen;
 			brush = prototype.brush;
 			TextBrush = prototype.TextBrush;
+			ShadowBrush = prototype.ShadowBrush;
 			Font = prototype.Font;
 		}
 	}
