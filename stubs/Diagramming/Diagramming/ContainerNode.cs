@@ -156,10 +156,7 @@ namespace MindFusion.Diagramming
 	{
 		public ContainerNode CreateContainerNode(float x, float y, float width, float height)
 		{
-			var node = new ContainerNode(diagram);
-			node.Bounds = new RectangleF(x, y, width, height);
-			diagram.Nodes.Add(node);
-			return node;
+			return Add(new ContainerNode(diagram), new RectangleF(x, y, width, height));
 		}
 	}
 }

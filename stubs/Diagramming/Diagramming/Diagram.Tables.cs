@@ -34,10 +34,7 @@ namespace MindFusion.Diagramming
 		/// <summary>Creates a table with the diagram's table defaults and adds it.</summary>
 		public TableNode CreateTableNode(RectangleF bounds)
 		{
-			var table = new TableNode(diagram);
-			table.Bounds = bounds;
-			diagram.Nodes.Add(table);
-			return table;
+			return Add(new TableNode(diagram), bounds);
 		}
 
 		public TableNode CreateTableNode(float x, float y, float width, float height)

@@ -15,7 +15,12 @@ namespace MindFusion.Diagramming
 
 		public ShapeNode CreateShapeNode(RectangleF bounds)
 		{
-			var node = new ShapeNode(diagram);
+			return Add(new ShapeNode(diagram), bounds);
+		}
+
+		/// <summary>Gives the new node its bounds and adds it to the diagram.</summary>
+		private T Add<T>(T node, RectangleF bounds) where T : DiagramNode
+		{
 			node.Bounds = bounds;
 			diagram.Nodes.Add(node);
 			return node;
