@@ -91,14 +91,6 @@ namespace MindFusion.Diagramming.WinForms
 			OpenEdit(item as InplaceEditable ?? TablePartAt(item, point) ?? new ItemText(item), item, point);
 		}
 
-		/// <summary>A press outside the edit box accepts the text; the press then goes on as usual.</summary>
-		private bool EndEditOnPress(Point location)
-		{
-			if (editControl != null && !editControl.Bounds.Contains(location))
-				EndEdit(true);
-			return false;
-		}
-
 		private void OpenEdit(InplaceEditable target, DiagramItem item, PointF point)
 		{
 			EndEdit(true);

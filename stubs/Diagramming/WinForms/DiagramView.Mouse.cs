@@ -36,8 +36,8 @@ namespace MindFusion.Diagramming.WinForms
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			if (EndEditOnPress(e.Location))
-				return;
+			// A press that reaches the view lies outside any edit control: it accepts the edit.
+			EndEdit(true);
 			Focus();
 			if (TableMouseDown(e))
 				return;
