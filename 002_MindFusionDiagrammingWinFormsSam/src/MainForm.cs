@@ -221,6 +221,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
       diagramView1.Invalidate();
 		}
 
+		// A deleted sequence object takes its lifeline and its slot with it
+		private void diagram1_NodeDeleted(object sender, NodeEventArgs e)
+		{
+			NodeColection.Remove(e.Node);
+		}
+
 		/// <summary>
 		/// Lifelines are painted on every redraw, from each object's bottom centre down to the
 		/// fixed Y of 2100. They are not diagram items.
@@ -479,6 +485,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 			this.diagram1.DrawBackground += this.diagram1_DrawBackground;
 			this.diagram1.LinkCreated += this.diagram1_LinkCreated;
 			this.diagram1.NodeCreated += this.diagram1_NodeCreated;
+			this.diagram1.NodeDeleted += this.diagram1_NodeDeleted;
 			this.diagram1.NodeModified += this.diagram1_NodeModified;
 			// 
 			// MainForm

@@ -648,10 +648,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             else
             {
                 diagram.Selection.Clear();
-                // DocToClient gives view coordinates. Adding the view's X offset shifts the menu
-                // past the toolbox, because the menu is shown relative to the form.
+                // DocToClient gives view coordinates. Adding the view's X and Y offsets shifts the
+                // menu past the toolbox and the menu strip, because the menu is shown relative to the form.
                 Point p = view.DocToClient(e.MousePosition);
                 p.X = p.X + view.Bounds.X;
+                p.Y = p.Y + view.Bounds.Y;
                 cxmRightClick.Show(this,p);    //Right Mouse Click
             }
         }

@@ -2,6 +2,7 @@
 // Usage: mono DirectoryServiceExample.exe FOLDER [FILE]   (FILE defaults to the first file listed)
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Threading;
 using Database.DirectoryService;
 using Database.DirectoryServiceReference;
@@ -16,7 +17,16 @@ static class Program
 			return 2;
 		}
 
-		DirectoryService service = new FolderDirectoryService(args[0]);
+		DirectoryService service;
+		try
+		{
+			service = new FolderDirectoryService(args[0]);
+		}
+		catch (DirectoryNotFoundException e)
+		{
+			Console.Error.WriteLine(e.Message);
+			return 1;
+		}
 
 		// The answer comes to the callback, as a service client gets it.
 		ObservableCollection<string> files = null;

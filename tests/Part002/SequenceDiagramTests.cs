@@ -57,6 +57,19 @@ namespace Tests.Part002
         }
 
         [Fact]
+        public void DeletedObjectLeavesNoLifelineAndFreesItsSlot()
+        {
+            DiagramNode second = Diagram.Nodes[1];
+            Diagram.Selection.Change(second);
+
+            Call(View, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+
+            Assert.DoesNotContain(second, Field<System.Collections.Generic.List<DiagramNode>>(form, "NodeColection"));
+            // The next object dropped takes the freed second slot.
+            Assert.Equal(new RectangleF(54, 10, 24, 24), Drop("Object", 150, 80).Bounds);
+        }
+
+        [Fact]
         public void MessageSnapsOntoANearLifelineAndStaysWhereDroppedElsewhere()
         {
             ShapeNode snapped = Drop("Message", 70, 100);

@@ -93,7 +93,8 @@ namespace Tests.Part018
             Assert.Equal(1, groups.Count(c => c == "TableNode"));
             Assert.Equal(1, groups.Count(c => c == "ContainerNode"));
             Assert.Equal(5, groups.Count(c => c == "DiagramLink"));
-            Assert.Contains(svg.Descendants(ns + "text"), t => t.Value.StartsWith("Custom-drawn graphic"));
+            // The note's text, its wrapped lines joined with a space wherever the font breaks them.
+            Assert.Contains(svg.Descendants(ns + "text"), t => string.Join(" ", t.Elements(ns + "tspan").Select(l => l.Value)).StartsWith("Custom-drawn graphic"));
             // The texture tile is embedded, not written beside the file.
             XNamespace xlink = "http://www.w3.org/1999/xlink";
             Assert.Contains(svg.Descendants(ns + "pattern").Descendants(ns + "image"), i => ((string)i.Attribute(xlink + "href")).StartsWith("data:image/png;base64,"));
