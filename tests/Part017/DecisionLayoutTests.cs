@@ -52,6 +52,24 @@ namespace Tests.Part017
         }
 
         [Fact]
+        public void OneLayoutOfTheSampleGivesTheLinksTheirRightAngledBends()
+        {
+            var form = new MainForm();
+            Diagram diagram = Field<Diagram>(form, "diagram1");
+            diagram.LoadFromXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "flowchart.xml"));
+
+            Raise(form, "layoutButton_Click");
+
+            // The NO branches go right, then down: no diagonal anywhere.
+            DiagramLink no = diagram.Links.First(l => l.Text == "NO");
+            Assert.True(no.ControlPoints.Count > 2);
+            foreach (DiagramLink link in diagram.Links)
+                for (int i = 0; i + 1 < link.ControlPoints.Count; i++)
+                    Assert.True(Math.Abs(link.ControlPoints[i].X - link.ControlPoints[i + 1].X) < 0.001f ||
+                        Math.Abs(link.ControlPoints[i].Y - link.ControlPoints[i + 1].Y) < 0.001f);
+        }
+
+        [Fact]
         public void LayoutRandomDiagramBuildsAndArrangesAFlowchart()
         {
             var form = new MainForm();

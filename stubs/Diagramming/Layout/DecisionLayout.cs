@@ -121,9 +121,9 @@ namespace MindFusion.Diagramming.Layout
 					points.Add(new PointF(toX, gapY));
 					points.Add(new PointF(toX, b.Top));
 				}
+				link.SegmentCount = (short)(points.Count - 1);
 				link.ControlPoints.Clear();
 				link.ControlPoints.AddRange(points);
-				link.SegmentCount = (short)(points.Count - 1);
 				link.Shape = LinkShape.Polyline;
 			}
 

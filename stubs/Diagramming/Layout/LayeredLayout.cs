@@ -294,9 +294,9 @@ namespace MindFusion.Diagramming.Layout
 					points[points.Count - 1] = NearestAnchor(link.Destination, points[points.Count - 1], true, out anchor);
 					link.DestinationAnchor = anchor;
 				}
+				link.SegmentCount = (short)(points.Count - 1);
 				link.ControlPoints.Clear();
 				link.ControlPoints.AddRange(points);
-				link.SegmentCount = (short)(points.Count - 1);
 				link.Shape = LinkShape.Polyline;
 			}
 		}
