@@ -134,6 +134,33 @@ namespace Tests.Part013
         }
 
         [Fact]
+        public void AnExportedAndImportedLinkKeepsItsBendsOnlyMoved()
+        {
+            string file = TempFile();
+            try
+            {
+                MainForm form = Start(), other = Start();
+                Draw(form, out DiagramNode a, out DiagramNode b, out DiagramLink link);
+                // Out of a's bottom, under both nodes and up into b's bottom.
+                link.SegmentCount = 3;
+                link.ControlPoints[0] = new PointF(20, 40);
+                link.ControlPoints[1] = new PointF(20, 50);
+                link.ControlPoints[2] = new PointF(70, 50);
+                link.ControlPoints[3] = new PointF(70, 40);
+
+                PressWithFile(form, "_btnExport", "_sfd", file);
+                PressWithFile(other, "_btnImport", "_ofd", file);
+
+                DiagramLink imported = Assert.Single(Field<Diagram>(other, "_diagram").Links);
+                Assert.Equal(link.ControlPoints.Select(p => new PointF(p.X + 20, p.Y + 20)), imported.ControlPoints);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        }
+
+        [Fact]
         public void ExportWithNothingSelectedAsksForASelection()
         {
             MainForm form = Start();

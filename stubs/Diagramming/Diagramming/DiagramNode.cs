@@ -44,13 +44,32 @@ namespace MindFusion.Diagramming
 			Invalidate();
 		}
 
-		/// <summary>Called when the bounds change; moves link ends.</summary>
+		/// <summary>Called when the bounds change: the link ends on the node follow it, to their anchor points or
+		/// to the same place in the new bounds, and the other points stay; cascading, routed and self links,
+		/// and links without points yet, are laid out again from their nodes.</summary>
 		protected virtual void OnBoundsChanged(RectangleF oldBounds, bool moveLinks, bool updateGroups)
 		{
 			if (!moveLinks)
 				return;
 			foreach (DiagramLink link in GetAllLinks())
-				link.UpdateFromNodes();
+			{
+				if (link.Shape == LinkShape.Cascading || link.AutoRoute || link.Origin == link.Destination || link.ControlPoints.Count < 2)
+				{
+					link.UpdateFromNodes();
+					continue;
+				}
+				if (link.Origin == this)
+					link.StartPoint = GetAnchorPosition(link.OriginAnchor) ?? Follow(link.StartPoint, oldBounds);
+				if (link.Destination == this)
+					link.EndPoint = GetAnchorPosition(link.DestinationAnchor) ?? Follow(link.EndPoint, oldBounds);
+			}
+		}
+
+		/// <summary>The point that lies in the bounds where the point lay in the old bounds.</summary>
+		private PointF Follow(PointF point, RectangleF old)
+		{
+			float kx = old.Width > 0 ? bounds.Width / old.Width : 1, ky = old.Height > 0 ? bounds.Height / old.Height : 1;
+			return new PointF(bounds.X + (point.X - old.X) * kx, bounds.Y + (point.Y - old.Y) * ky);
 		}
 
 		public void Move(float x, float y)
