@@ -10,10 +10,11 @@ namespace MindFusion.Diagramming.WinForms
 		private bool showToolTips;
 		private System.Windows.Forms.ToolTip toolTip;
 		private Timer toolTipTimer;
-		private DiagramItem toolTipItem;
+		private object toolTipSource; // the item or table cell under the mouse
+		private string toolTipText;
 		private Point toolTipLocation;
 
-		/// <summary>Whether the ToolTip text of the item under the mouse is shown after a short rest.</summary>
+		/// <summary>Whether the ToolTip text of the item under the mouse is shown after a short rest (on by default).</summary>
 		public bool ShowToolTips
 		{
 			get { return showToolTips; }
@@ -34,33 +35,46 @@ namespace MindFusion.Diagramming.WinForms
 			}
 		}
 
-		/// <summary>The item under the mouse; a new one hides the shown tip and waits for the mouse to rest.</summary>
+		/// <summary>The item under the mouse, or the table cell when it has a tooltip; a new one hides the shown tip and waits
+		/// for the mouse to rest.</summary>
 		private void OnToolTipMouseMove(object sender, MouseEventArgs e)
 		{
 			if (!showToolTips)
 				return;
-			DiagramItem item = diagram.GetItemAt(ClientToDoc(e.Location), false);
-			if (item == toolTipItem)
+			PointF point = ClientToDoc(e.Location);
+			DiagramItem item = diagram.GetItemAt(point, false);
+			object source = item;
+			string text = item?.ToolTip;
+			var table = item as TableNode;
+			int column, row;
+			if (table != null && table.GetCellAt(point, out column, out row) && !string.IsNullOrEmpty(table[column, row].ToolTip))
+			{
+				source = table[column, row];
+				text = table[column, row].ToolTip;
+			}
+			if (source == toolTipSource)
 				return;
 			HideToolTip();
-			toolTipItem = item;
+			toolTipSource = source;
+			toolTipText = text;
 			toolTipLocation = e.Location;
-			if (!string.IsNullOrEmpty(item?.ToolTip))
+			if (!string.IsNullOrEmpty(text))
 				toolTipTimer.Start();
 		}
 
 		private void OnToolTipTimer(object sender, EventArgs e)
 		{
 			toolTipTimer.Stop();
-			if (toolTipItem != null && !string.IsNullOrEmpty(toolTipItem.ToolTip))
-				toolTip.Show(toolTipItem.ToolTip, this, toolTipLocation.X, toolTipLocation.Y + 20, 5000);
+			if (!string.IsNullOrEmpty(toolTipText))
+				toolTip.Show(toolTipText, this, toolTipLocation.X, toolTipLocation.Y + 20, 5000);
 		}
 
 		private void HideToolTip()
 		{
 			toolTipTimer.Stop();
 			toolTip.Hide(this);
-			toolTipItem = null;
+			toolTipSource = null;
+			toolTipText = null;
 		}
 	}
 }

@@ -23,6 +23,7 @@ namespace MindFusion.Diagramming.WinForms
 			BackColor = Color.White;
 			Diagram = new Diagram();
 			AttachNodeDrop();
+			ShowToolTips = true;
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
