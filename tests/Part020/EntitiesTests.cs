@@ -101,6 +101,26 @@ namespace Tests.Part020
 		}
 
 		[Fact]
+		public void ClickingTheAddOrDeleteIconLeavesTheLinksAsTheyWere()
+		{
+			using (var form = new MainForm())
+			{
+				form.Show();
+				Diagram diagram = Field<Diagram>(form, "diagram");
+				DiagramView view = Field<DiagramView>(form, "diagramView");
+				Create(form, Answer("A", new[] { "x", "y", "z" }, 2, "out"));
+				TableNode table = diagram.Nodes.OfType<TableNode>().Single();
+
+				// The icons are locked: a press on one falls through to the table, but a click draws no link.
+				foreach (DiagramNode icon in table.SubordinateGroup.AttachedNodes)
+				{
+					Click(view, new PointF(icon.Bounds.X + icon.Bounds.Width / 2, icon.Bounds.Y + icon.Bounds.Height / 2));
+					Assert.Empty(diagram.Links);
+				}
+			}
+		}
+
+		[Fact]
 		public void ClosingTheDialogWithoutAddCreatesNothing()
 		{
 			using (var form = new MainForm())

@@ -263,8 +263,9 @@ namespace MindFusion.Diagramming.WinForms
 					break;
 				case Drag.Link:
 					EndLinkDrag();
-					DiagramNode target = diagram.GetNodeAt(p);
-					if (target != null && (target != dragNode || Geometry.Distance(dragStart, p) * Scale > 4))
+					// The target is found as the press found the origin (locked nodes skipped); a click draws no link.
+					DiagramNode target = diagram.GetItemAt(p, true) as DiagramNode;
+					if (target != null && Geometry.Distance(dragStart, p) * Scale > 4)
 					{
 						if (diagram.LinkAllowed(dragNode, target))
 						{
