@@ -145,11 +145,14 @@ namespace MindFusion.Diagramming.WinForms.Behaviors
 			DiagramItem item = state.CurrentItem;
 			if (state.Action == Action.Create)
 			{
-				// A click without a drag draws nothing; on a node it selects the node, as the default behaviours do.
+				// A click without a drag draws nothing; on a node it selects the node, on empty canvas it clears
+				// the selection, as the default behaviours do.
 				if (Geometry.Distance(state.StartPoint, point) <= DiagramView.HandleSize)
 				{
 					if (item is DiagramLink clicked && clicked.Origin != null)
 						Diagram.Selection.Change(clicked.Origin);
+					else if (Diagram.GetItemAt(point, false) == null)
+						Diagram.Selection.Clear();
 				}
 				else if (item.DoAllowCreate(point, state))
 				{
