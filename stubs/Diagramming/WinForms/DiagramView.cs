@@ -14,6 +14,7 @@ namespace MindFusion.Diagramming.WinForms
 	{
 		private Diagram diagram;
 		private float zoomFactor = 100;
+		private bool showScrollbars = true;
 
 		public DiagramView()
 		{
@@ -42,7 +43,17 @@ namespace MindFusion.Diagramming.WinForms
 
 		public Behavior Behavior { get; set; } = Behavior.LinkShapes;
 		public bool AllowInplaceEdit { get; set; }
-		public bool ShowScrollbars { get; set; } = true;
+
+		public bool ShowScrollbars
+		{
+			get { return showScrollbars; }
+			set
+			{
+				showScrollbars = value;
+				UpdateScrollSize();
+			}
+		}
+
 		public MouseWheelAction MouseWheelAction { get; set; } = MouseWheelAction.Scroll;
 		public string LicenseKey { get; set; }
 		public bool AntiAlias { get; set; } = true;
@@ -148,6 +159,9 @@ namespace MindFusion.Diagramming.WinForms
 		private void UpdateScrollSize()
 		{
 			if (diagram == null)
+				return;
+			AutoScroll = ShowScrollbars;
+			if (!ShowScrollbars)
 				return;
 			var size = new Size((int)Math.Ceiling(diagram.Bounds.Width * Scale), (int)Math.Ceiling(diagram.Bounds.Height * Scale));
 			if (AutoScrollMinSize != size)
