@@ -15,6 +15,8 @@ namespace MindFusion.Diagramming.WinForms
 		private Diagram diagram;
 		private float zoomFactor = 100;
 		private bool showScrollbars = true;
+		// The scroll area in diagram units: the diagram's bounds and every visible item.
+		private RectangleF scrollBounds;
 
 		public DiagramView()
 		{
@@ -73,14 +75,14 @@ namespace MindFusion.Diagramming.WinForms
 		/// <summary>The left of the visible area in diagram units.</summary>
 		public float ScrollX
 		{
-			get { return diagram.Bounds.X - AutoScrollPosition.X / Scale; }
+			get { return scrollBounds.X - AutoScrollPosition.X / Scale; }
 			set { SetScroll(value, ScrollY); }
 		}
 
 		/// <summary>The top of the visible area in diagram units.</summary>
 		public float ScrollY
 		{
-			get { return diagram.Bounds.Y - AutoScrollPosition.Y / Scale; }
+			get { return scrollBounds.Y - AutoScrollPosition.Y / Scale; }
 			set { SetScroll(ScrollX, value); }
 		}
 
@@ -88,7 +90,7 @@ namespace MindFusion.Diagramming.WinForms
 
 		private void SetScroll(float x, float y)
 		{
-			AutoScrollPosition = new Point((int)((x - diagram.Bounds.X) * Scale), (int)((y - diagram.Bounds.Y) * Scale));
+			AutoScrollPosition = new Point((int)((x - scrollBounds.X) * Scale), (int)((y - scrollBounds.Y) * Scale));
 			Invalidate();
 			OnScrollChanged();
 		}
@@ -105,14 +107,14 @@ namespace MindFusion.Diagramming.WinForms
 
 		public PointF ClientToDoc(Point point)
 		{
-			return new PointF((point.X - AutoScrollPosition.X) / Scale + diagram.Bounds.X,
-				(point.Y - AutoScrollPosition.Y) / Scale + diagram.Bounds.Y);
+			return new PointF((point.X - AutoScrollPosition.X) / Scale + scrollBounds.X,
+				(point.Y - AutoScrollPosition.Y) / Scale + scrollBounds.Y);
 		}
 
 		public Point DocToClient(PointF point)
 		{
-			return new Point((int)Math.Round((point.X - diagram.Bounds.X) * Scale + AutoScrollPosition.X),
-				(int)Math.Round((point.Y - diagram.Bounds.Y) * Scale + AutoScrollPosition.Y));
+			return new Point((int)Math.Round((point.X - scrollBounds.X) * Scale + AutoScrollPosition.X),
+				(int)Math.Round((point.Y - scrollBounds.Y) * Scale + AutoScrollPosition.Y));
 		}
 
 		public Rectangle DocToClient(RectangleF rect)
@@ -156,16 +158,28 @@ namespace MindFusion.Diagramming.WinForms
 			Invalidate();
 		}
 
+		/// <summary>Fits the scroll area to the diagram's bounds and items; not while a drag holds the mouse, so the
+		/// dragged point keeps its place (the capture's end brings the area up to date).</summary>
 		private void UpdateScrollSize()
 		{
-			if (diagram == null)
+			if (diagram == null || Capture)
 				return;
+			scrollBounds = diagram.Bounds;
+			foreach (DiagramItem item in diagram.Items)
+				if (item.Visible)
+					scrollBounds = RectangleF.Union(scrollBounds, item.GetBounds());
 			AutoScroll = ShowScrollbars;
 			if (!ShowScrollbars)
 				return;
-			var size = new Size((int)Math.Ceiling(diagram.Bounds.Width * Scale), (int)Math.Ceiling(diagram.Bounds.Height * Scale));
+			var size = new Size((int)Math.Ceiling(scrollBounds.Width * Scale), (int)Math.Ceiling(scrollBounds.Height * Scale));
 			if (AutoScrollMinSize != size)
 				AutoScrollMinSize = size;
+		}
+
+		protected override void OnMouseCaptureChanged(EventArgs e)
+		{
+			base.OnMouseCaptureChanged(e);
+			UpdateScrollSize();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -178,7 +192,7 @@ namespace MindFusion.Diagramming.WinForms
 			g.PageScale = zoomFactor / 100;
 			// The world transform is applied before the page transform, so the translation below is in diagram units.
 			var m = new Matrix();
-			m.Translate(AutoScrollPosition.X / Scale - diagram.Bounds.X, AutoScrollPosition.Y / Scale - diagram.Bounds.Y);
+			m.Translate(AutoScrollPosition.X / Scale - scrollBounds.X, AutoScrollPosition.Y / Scale - scrollBounds.Y);
 			g.Transform = m;
 			var graphics = new GdiGraphics(g);
 			DrawDiagram(graphics, new RenderOptions());
