@@ -14,6 +14,9 @@ namespace MindFusion.Diagramming.WinForms
 	{
 		private Diagram diagram;
 		private float zoomFactor = 100;
+		private bool showScrollbars = true;
+		// The scroll area in diagram units: the diagram's bounds and every visible item.
+		private RectangleF scrollBounds;
 
 		public DiagramView()
 		{
@@ -43,7 +46,17 @@ namespace MindFusion.Diagramming.WinForms
 
 		public Behavior Behavior { get; set; } = Behavior.LinkShapes;
 		public bool AllowInplaceEdit { get; set; }
-		public bool ShowScrollbars { get; set; } = true;
+
+		public bool ShowScrollbars
+		{
+			get { return showScrollbars; }
+			set
+			{
+				showScrollbars = value;
+				UpdateScrollSize();
+			}
+		}
+
 		public MouseWheelAction MouseWheelAction { get; set; } = MouseWheelAction.Scroll;
 		public string LicenseKey { get; set; }
 		public bool AntiAlias { get; set; } = true;
@@ -63,14 +76,14 @@ namespace MindFusion.Diagramming.WinForms
 		/// <summary>The left of the visible area in diagram units.</summary>
 		public float ScrollX
 		{
-			get { return diagram.Bounds.X - AutoScrollPosition.X / Scale; }
+			get { return scrollBounds.X - AutoScrollPosition.X / Scale; }
 			set { SetScroll(value, ScrollY); }
 		}
 
 		/// <summary>The top of the visible area in diagram units.</summary>
 		public float ScrollY
 		{
-			get { return diagram.Bounds.Y - AutoScrollPosition.Y / Scale; }
+			get { return scrollBounds.Y - AutoScrollPosition.Y / Scale; }
 			set { SetScroll(ScrollX, value); }
 		}
 
@@ -78,7 +91,7 @@ namespace MindFusion.Diagramming.WinForms
 
 		private void SetScroll(float x, float y)
 		{
-			AutoScrollPosition = new Point((int)((x - diagram.Bounds.X) * Scale), (int)((y - diagram.Bounds.Y) * Scale));
+			AutoScrollPosition = new Point((int)((x - scrollBounds.X) * Scale), (int)((y - scrollBounds.Y) * Scale));
 			Invalidate();
 			OnScrollChanged();
 		}
@@ -95,14 +108,14 @@ namespace MindFusion.Diagramming.WinForms
 
 		public PointF ClientToDoc(Point point)
 		{
-			return new PointF((point.X - AutoScrollPosition.X) / Scale + diagram.Bounds.X,
-				(point.Y - AutoScrollPosition.Y) / Scale + diagram.Bounds.Y);
+			return new PointF((point.X - AutoScrollPosition.X) / Scale + scrollBounds.X,
+				(point.Y - AutoScrollPosition.Y) / Scale + scrollBounds.Y);
 		}
 
 		public Point DocToClient(PointF point)
 		{
-			return new Point((int)Math.Round((point.X - diagram.Bounds.X) * Scale + AutoScrollPosition.X),
-				(int)Math.Round((point.Y - diagram.Bounds.Y) * Scale + AutoScrollPosition.Y));
+			return new Point((int)Math.Round((point.X - scrollBounds.X) * Scale + AutoScrollPosition.X),
+				(int)Math.Round((point.Y - scrollBounds.Y) * Scale + AutoScrollPosition.Y));
 		}
 
 		public Rectangle DocToClient(RectangleF rect)
@@ -146,13 +159,28 @@ namespace MindFusion.Diagramming.WinForms
 			Invalidate();
 		}
 
+		/// <summary>Fits the scroll area to the diagram's bounds and items; not while a drag holds the mouse, so the
+		/// dragged point keeps its place (the capture's end brings the area up to date).</summary>
 		private void UpdateScrollSize()
 		{
-			if (diagram == null)
+			if (diagram == null || Capture)
 				return;
-			var size = new Size((int)Math.Ceiling(diagram.Bounds.Width * Scale), (int)Math.Ceiling(diagram.Bounds.Height * Scale));
+			scrollBounds = diagram.Bounds;
+			foreach (DiagramItem item in diagram.Items)
+				if (item.Visible)
+					scrollBounds = RectangleF.Union(scrollBounds, item.GetBounds());
+			AutoScroll = ShowScrollbars;
+			if (!ShowScrollbars)
+				return;
+			var size = new Size((int)Math.Ceiling(scrollBounds.Width * Scale), (int)Math.Ceiling(scrollBounds.Height * Scale));
 			if (AutoScrollMinSize != size)
 				AutoScrollMinSize = size;
+		}
+
+		protected override void OnMouseCaptureChanged(EventArgs e)
+		{
+			base.OnMouseCaptureChanged(e);
+			UpdateScrollSize();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -165,7 +193,7 @@ namespace MindFusion.Diagramming.WinForms
 			g.PageScale = zoomFactor / 100;
 			// The world transform is applied before the page transform, so the translation below is in diagram units.
 			var m = new Matrix();
-			m.Translate(AutoScrollPosition.X / Scale - diagram.Bounds.X, AutoScrollPosition.Y / Scale - diagram.Bounds.Y);
+			m.Translate(AutoScrollPosition.X / Scale - scrollBounds.X, AutoScrollPosition.Y / Scale - scrollBounds.Y);
 			g.Transform = m;
 			var graphics = new GdiGraphics(g);
 			DrawDiagram(graphics, new RenderOptions());
