@@ -17,13 +17,13 @@ namespace MindFusion.Diagramming
 			PointF[] points = FindRoute(link.Parent, link.Origin, link.Destination, link);
 			if (points == null)
 				return false;
-			// End points that the caller placed on the nodes' outlines stay where they are.
+			// End points that the caller placed on the side of a node the route leaves or enters stay where they are.
 			var route = new List<PointF>(points);
 			if (link.ControlPoints.Count >= 2)
 			{
-				if (OnOutline(link.Origin.Bounds, link.StartPoint))
+				if (OnSide(link.Origin.Bounds, link.StartPoint, route[0], route[1]))
 					KeepEnd(route, link.StartPoint, 0, 1);
-				if (OnOutline(link.Destination.Bounds, link.EndPoint))
+				if (OnSide(link.Destination.Bounds, link.EndPoint, route[route.Count - 1], route[route.Count - 2]))
 					KeepEnd(route, link.EndPoint, route.Count - 1, route.Count - 2);
 			}
 			link.ControlPoints.Clear();
@@ -37,6 +37,17 @@ namespace MindFusion.Diagramming
 			bool inside = p.X >= r.Left - e && p.X <= r.Right + e && p.Y >= r.Top - e && p.Y <= r.Bottom + e;
 			return inside && (Math.Abs(p.X - r.Left) < e || Math.Abs(p.X - r.Right) < e ||
 				Math.Abs(p.Y - r.Top) < e || Math.Abs(p.Y - r.Bottom) < e);
+		}
+
+		/// <summary>Whether the point lies on the side of the rectangle that the route crosses from its end to the next point.</summary>
+		private static bool OnSide(RectangleF r, PointF p, PointF end, PointF next)
+		{
+			const float e = 0.01f;
+			if (!OnOutline(r, p))
+				return false;
+			if (Math.Abs(end.Y - next.Y) < 0.001f)
+				return Math.Abs(p.X - (next.X > end.X ? r.Right : r.Left)) < e;
+			return Math.Abs(p.Y - (next.Y > end.Y ? r.Bottom : r.Top)) < e;
 		}
 
 		/// <summary>Moves the route's end to the point, keeping its first segment horizontal or vertical.</summary>
