@@ -99,6 +99,43 @@ namespace Tests.Part004
 		}
 
 		[Fact]
+		public void LinksDrawnFromTwoRowsEndOnThoseRowsAndFollowTheTable()
+		{
+			using (var form = new Form1())
+			{
+				form.Show();
+				DiagramView view = Field<DiagramView>(form, "diagramView1");
+				TableNode resources = Drop(form, "Resources", Inside(Column(form, 0).Bounds, 0.1f, 0.05f));
+				TableNode activities = Drop(form, "Activities", Inside(Column(form, 1).Bounds, 0.1f, 0.05f));
+				Drag(view, CellCentre(resources, 0), CellCentre(activities, 0));
+				Drag(view, CellCentre(resources, 2), CellCentre(activities, 4));
+				DiagramLink[] links = Field<Diagram>(form, "diagram1").Links.ToArray();
+				System.Action<PointF, TableNode, int> onRow = (p, table, row) =>
+				{
+					float top = table.Bounds.Y + table.CaptionHeight + row * table.RowHeight;
+					Assert.InRange(p.Y, top, top + table.RowHeight);
+					Assert.Contains(p.X, new[] { table.Bounds.Left, table.Bounds.Right });
+				};
+				System.Action check = () =>
+				{
+					onRow(links[0].StartPoint, resources, 0);
+					onRow(links[0].EndPoint, activities, 0);
+					onRow(links[1].StartPoint, resources, 2);
+					onRow(links[1].EndPoint, activities, 4);
+				};
+				Assert.Equal(2, links.Length);
+				check();
+
+				// Moved by its caption, the table takes the link ends with its rows.
+				PointF caption = new PointF(activities.GetCenter().X, activities.Bounds.Y + activities.CaptionHeight / 2);
+				float y = activities.Bounds.Y;
+				Drag(view, caption, new PointF(caption.X, caption.Y + 30));
+				Assert.InRange(activities.Bounds.Y - y, 29, 31);
+				check();
+			}
+		}
+
+		[Fact]
 		public void AddAndDeleteRowChangeTheTablesRowsAndRenumberTheTags()
 		{
 			using (var form = new Form1())

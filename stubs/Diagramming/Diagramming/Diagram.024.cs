@@ -53,7 +53,8 @@ namespace MindFusion.Diagramming
 		/// <summary>Scales the corner radius of rounded outlines.</summary>
 		public float RoundRectFactor { get; set; } = 1;
 
-		public TableConnectionStyle TableConnectionStyle { get; set; }
+		/// <summary>Rows: a link drawn from or to a table row joins that row; Standard: the whole table.</summary>
+		public TableConnectionStyle TableConnectionStyle { get; set; } = TableConnectionStyle.Rows;
 
 		/// <summary>The handles style new tables take.</summary>
 		public HandlesStyle TableHandlesStyle { get; set; } = HandlesStyle.SquareHandles;

@@ -100,6 +100,10 @@ namespace MindFusion.Diagramming
 		public int OriginAnchor { get; set; } = -1;
 		public int DestinationAnchor { get; set; } = -1;
 
+		/// <summary>The row of a table origin the link starts at, or -1 for the whole table.</summary>
+		public int OriginIndex { get; set; } = -1;
+		public int DestinationIndex { get; set; } = -1;
+
 		public PointF StartPoint
 		{
 			get { return ControlPoints.Count > 0 ? ControlPoints[0] : PointF.Empty; }
@@ -125,8 +129,8 @@ namespace MindFusion.Diagramming
 					SetCascadingPoints(c1, c2);
 				return;
 			}
-			PointF start = Origin.GetAnchorPosition(OriginAnchor) ?? Origin.GetIntersection(c2);
-			PointF end = Destination.GetAnchorPosition(DestinationAnchor) ?? Destination.GetIntersection(c1);
+			PointF start = Origin.GetAnchorPosition(OriginAnchor) ?? (Origin as TableNode)?.GetRowEnd(OriginIndex, c2) ?? Origin.GetIntersection(c2);
+			PointF end = Destination.GetAnchorPosition(DestinationAnchor) ?? (Destination as TableNode)?.GetRowEnd(DestinationIndex, c1) ?? Destination.GetIntersection(c1);
 			if (Origin == Destination)
 			{
 				RectangleF b = Origin.Bounds;
@@ -152,7 +156,8 @@ namespace MindFusion.Diagramming
 			ControlPoints.Clear();
 			bool vertical = CascadeOrientation == Orientation.Auto ? Math.Abs(c2.Y - c1.Y) >= Math.Abs(c2.X - c1.X)
 				: CascadeOrientation == Orientation.Vertical;
-			PointF? a1 = Origin.GetAnchorPosition(OriginAnchor), a2 = Destination.GetAnchorPosition(DestinationAnchor);
+			PointF? a1 = Origin.GetAnchorPosition(OriginAnchor) ?? (Origin as TableNode)?.GetRowEnd(OriginIndex, c2);
+			PointF? a2 = Destination.GetAnchorPosition(DestinationAnchor) ?? (Destination as TableNode)?.GetRowEnd(DestinationIndex, c1);
 			if (a1 != null || a2 != null)
 			{
 				// Anchored ends leave their side: horizontally from a left or right edge, else vertically.

@@ -111,6 +111,8 @@ namespace MindFusion.Diagramming
 					e.SetAttribute("Destination", Num(ids[link.Destination]));
 				e.SetAttribute("OriginAnchor", Num(link.OriginAnchor));
 				e.SetAttribute("DestinationAnchor", Num(link.DestinationAnchor));
+				e.SetAttribute("OriginIndex", Num(link.OriginIndex));
+				e.SetAttribute("DestinationIndex", Num(link.DestinationIndex));
 				e.SetAttribute("LinkShape", link.Shape.ToString());
 				e.SetAttribute("SegmentCount", Num(link.SegmentCount));
 				e.SetAttribute("HeadShapeSize", Num(link.HeadShapeSize));
@@ -458,6 +460,8 @@ namespace MindFusion.Diagramming
 				link.Destination = LinkEnd(e, "Destination", byId);
 				link.OriginAnchor = Int(e, "OriginAnchor", link.OriginAnchor);
 				link.DestinationAnchor = Int(e, "DestinationAnchor", link.DestinationAnchor);
+				link.OriginIndex = Int(e, "OriginIndex", link.OriginIndex);
+				link.DestinationIndex = Int(e, "DestinationIndex", link.DestinationIndex);
 				link.Shape = Enum(e, "LinkShape", link.Shape);
 				link.SegmentCount = (short)Int(e, "SegmentCount", link.SegmentCount);
 				link.HeadShapeSize = Float(e, "HeadShapeSize", link.HeadShapeSize);

@@ -32,6 +32,8 @@ namespace MindFusion.Diagramming
 			AutoRoute = prototype.AutoRoute;
 			OriginAnchor = prototype.OriginAnchor;
 			DestinationAnchor = prototype.DestinationAnchor;
+			OriginIndex = prototype.OriginIndex;
+			DestinationIndex = prototype.DestinationIndex;
 			ControlPoints.AddRange(prototype.ControlPoints);
 			Origin = origin;
 			Destination = destination;

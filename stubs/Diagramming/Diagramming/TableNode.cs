@@ -356,6 +356,18 @@ namespace MindFusion.Diagramming
 			return anchors;
 		}
 
+		/// <summary>The middle of the row's side that faces the point, or null when there is no such row.</summary>
+		internal PointF? GetRowEnd(int row, PointF toward)
+		{
+			if (row < 0 || row >= RowCount)
+				return null;
+			RectangleF b = Bounds, rowRect = GetRowRect(row);
+			// Rows scrolled out of sight are joined at the caption, as their anchors are.
+			if (rowRect.Y < b.Y + CaptionHeight || rowRect.Bottom > b.Bottom + 0.01f)
+				rowRect = new RectangleF(b.X, b.Y, b.Width, CaptionHeight);
+			return new PointF(toward.X < b.X + b.Width / 2 ? b.Left : b.Right, rowRect.Y + rowRect.Height / 2);
+		}
+
 		private GraphicsPath CreateOutline(RectangleF rect)
 		{
 			var path = new GraphicsPath();

@@ -269,6 +269,7 @@ namespace MindFusion.Diagramming.WinForms
 						if (diagram.LinkAllowed(dragNode, target))
 						{
 							var link = new DiagramLink(diagram, dragNode, target);
+							LinkTableRows(link, dragStart, p);
 							if (diagram.ConfirmLinkCreating(link))
 							{
 								diagram.Links.Add(link);

@@ -47,6 +47,18 @@ namespace MindFusion.Diagramming.WinForms
 			}
 		}
 
+		/// <summary>With the Rows connection style, a link drawn from or to a table row remembers the row.</summary>
+		private void LinkTableRows(DiagramLink link, PointF start, PointF end)
+		{
+			if (diagram.TableConnectionStyle != TableConnectionStyle.Rows)
+				return;
+			int column, row;
+			if (link.Origin is TableNode origin && origin.GetCellAt(start, out column, out row))
+				link.OriginIndex = row;
+			if (link.Destination is TableNode destination && destination.GetCellAt(end, out column, out row))
+				link.DestinationIndex = row;
+		}
+
 		/// <summary>Called on every mouse move: repaints when the node under the mouse changes, for its anchor marks.</summary>
 		private void TrackAnchorHover(Point location)
 		{
