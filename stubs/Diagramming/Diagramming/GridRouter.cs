@@ -14,7 +14,10 @@ namespace MindFusion.Diagramming
 
 		public bool RouteLink(DiagramLink link)
 		{
-			PointF[] points = FindRoute(link.Parent, link.Origin, link.Destination, link);
+			// Ends on an anchor point or a table row leave and enter through the side they lie on.
+			int leave = Fixed(link.Origin, link.OriginAnchor, link.OriginIndex) ? Side(link.Origin.Bounds, link.StartPoint) : -1;
+			int enter = Fixed(link.Destination, link.DestinationAnchor, link.DestinationIndex) ? Side(link.Destination.Bounds, link.EndPoint) : -1;
+			PointF[] points = FindRoute(link.Parent, link.Origin, link.Destination, link, leave, enter < 0 ? -1 : (enter + 2) % 4);
 			if (points == null)
 				return false;
 			// End points that the caller placed on the side of a node the route leaves or enters stay where they are.
@@ -37,6 +40,18 @@ namespace MindFusion.Diagramming
 			bool inside = p.X >= r.Left - e && p.X <= r.Right + e && p.Y >= r.Top - e && p.Y <= r.Bottom + e;
 			return inside && (Math.Abs(p.X - r.Left) < e || Math.Abs(p.X - r.Right) < e ||
 				Math.Abs(p.Y - r.Top) < e || Math.Abs(p.Y - r.Bottom) < e);
+		}
+
+		private static bool Fixed(DiagramNode node, int anchor, int row) =>
+			node.GetAnchorPosition(anchor) != null || (row >= 0 && node is TableNode);
+
+		/// <summary>The step direction out of the rectangle through the side the point lies on, or -1 off the outline.</summary>
+		private static int Side(RectangleF r, PointF p)
+		{
+			const float e = 0.01f;
+			if (!OnOutline(r, p))
+				return -1;
+			return Math.Abs(p.X - r.Right) < e ? 0 : Math.Abs(p.Y - r.Bottom) < e ? 1 : Math.Abs(p.X - r.Left) < e ? 2 : 3;
 		}
 
 		/// <summary>Whether the point lies on the side of the rectangle that the route crosses from its end to the next point.</summary>
@@ -84,8 +99,10 @@ namespace MindFusion.Diagramming
 
 		/// <summary>The least-cost route from the origin to the destination as a polyline from outline to
 		/// outline, or null when the destination cannot be reached. The ignored link's own points do not
-		/// count as crossings.</summary>
-		internal static PointF[] FindRoute(Diagram diagram, DiagramNode origin, DiagramNode destination, DiagramLink ignored)
+		/// count as crossings. Leave and enter are the only step directions out of the origin and into the
+		/// destination, -1 for any.</summary>
+		internal static PointF[] FindRoute(Diagram diagram, DiagramNode origin, DiagramNode destination, DiagramLink ignored,
+			int leave, int enter)
 		{
 			RoutingOptions options = diagram.RoutingOptions;
 			RectangleF area = RectangleF.Union(diagram.Bounds, RectangleF.Union(origin.Bounds, destination.Bounds));
@@ -135,13 +152,13 @@ namespace MindFusion.Diagramming
 			if ((cells[start] & Cell.Destination) != 0)
 				return null;
 
-			List<int> path = Search(cells, cols, rows, start, options);
+			List<int> path = Search(cells, cols, rows, start, options, leave, enter);
 			return path == null ? null : ToPoints(path, cells, area, g, cols, origin, destination);
 		}
 
 		/// <summary>A* over (cell, direction) states; returns the cells from the start to the first
 		/// destination cell.</summary>
-		private static List<int> Search(Cell[] cells, int cols, int rows, int start, RoutingOptions options)
+		private static List<int> Search(Cell[] cells, int cols, int rows, int start, RoutingOptions options, int leave, int enter)
 		{
 			// The bounding cells of the destination give the heuristic: every step costs at least LengthCost.
 			int minX = cols, minY = rows, maxX = -1, maxY = -1;
@@ -183,8 +200,10 @@ namespace MindFusion.Diagramming
 					Cell kind = cells[next];
 					if ((kind & Cell.Blocked) != 0)
 						continue;
-					if (!options.AllowsStep((cells[cell] & Cell.Origin) != 0 && (kind & Cell.Origin) == 0,
-						(cells[cell] & Cell.Destination) == 0 && (kind & Cell.Destination) != 0, StepY[d]))
+					bool leaves = (cells[cell] & Cell.Origin) != 0 && (kind & Cell.Origin) == 0;
+					bool enters = (cells[cell] & Cell.Destination) == 0 && (kind & Cell.Destination) != 0;
+					if (!options.AllowsStep(leaves, enters, StepY[d]) || (leaves && leave >= 0 && d != leave) ||
+						(enters && enter >= 0 && d != enter))
 						continue;
 					long step = options.LengthCost;
 					bool nextInEnd = (kind & (Cell.Origin | Cell.Destination)) != 0;
