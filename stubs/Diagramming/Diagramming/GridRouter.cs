@@ -14,10 +14,10 @@ namespace MindFusion.Diagramming
 
 		public bool RouteLink(DiagramLink link)
 		{
-			// Ends on an anchor point or a table row leave and enter through the side they lie on.
-			int leave = Fixed(link.Origin, link.OriginAnchor, link.OriginIndex) ? Side(link.Origin.Bounds, link.StartPoint) : -1;
-			int enter = Fixed(link.Destination, link.DestinationAnchor, link.DestinationIndex) ? Side(link.Destination.Bounds, link.EndPoint) : -1;
-			PointF[] points = FindRoute(link.Parent, link.Origin, link.Destination, link, leave, enter < 0 ? -1 : (enter + 2) % 4);
+			// Ends on an anchor point or a table row are where the route leaves and enters.
+			PointF[] points = FindRoute(link.Parent, link.Origin, link.Destination, link,
+				Fixed(link.Origin, link.OriginAnchor, link.OriginIndex) ? link.StartPoint : (PointF?)null,
+				Fixed(link.Destination, link.DestinationAnchor, link.DestinationIndex) ? link.EndPoint : (PointF?)null);
 			if (points == null)
 				return false;
 			// End points that the caller placed on the side of a node the route leaves or enters stay where they are.
@@ -42,6 +42,7 @@ namespace MindFusion.Diagramming
 				Math.Abs(p.Y - r.Top) < e || Math.Abs(p.Y - r.Bottom) < e);
 		}
 
+		/// <summary>Whether a link end on the node sits on an anchor point or a table row.</summary>
 		private static bool Fixed(DiagramNode node, int anchor, int row) =>
 			node.GetAnchorPosition(anchor) != null || (row >= 0 && node is TableNode);
 
@@ -99,10 +100,10 @@ namespace MindFusion.Diagramming
 
 		/// <summary>The least-cost route from the origin to the destination as a polyline from outline to
 		/// outline, or null when the destination cannot be reached. The ignored link's own points do not
-		/// count as crossings. Leave and enter are the only step directions out of the origin and into the
-		/// destination, -1 for any.</summary>
+		/// count as crossings. A route with a leave or enter point on an end node's outline crosses the
+		/// outline there, at right angles.</summary>
 		internal static PointF[] FindRoute(Diagram diagram, DiagramNode origin, DiagramNode destination, DiagramLink ignored,
-			int leave, int enter)
+			PointF? leave, PointF? enter)
 		{
 			RoutingOptions options = diagram.RoutingOptions;
 			RectangleF area = RectangleF.Union(diagram.Bounds, RectangleF.Union(origin.Bounds, destination.Bounds));
@@ -113,17 +114,19 @@ namespace MindFusion.Diagramming
 			int cols = (int)Math.Ceiling(area.Width / g), rows = (int)Math.Ceiling(area.Height / g);
 			var cells = new Cell[cols * rows];
 
-			// Other nodes block the cells over them and make the cells around them cost more.
+			// Other nodes block the cells over them; the cells around every node cost more, so that routes
+			// keep off the end nodes' sides too.
 			foreach (DiagramNode node in diagram.Nodes)
 			{
-				if (node == origin || node == destination || !node.Visible || !node.Obstacle || node is DummyNode)
+				if (!node.Visible || !node.Obstacle || node is DummyNode)
 					continue;
 				RectangleF blocked = node.Bounds;
 				blocked.Inflate(g / 2 + 0.001f, g / 2 + 0.001f);
 				RectangleF near = blocked;
 				near.Inflate(options.NodeVicinitySize, options.NodeVicinitySize);
 				Mark(cells, area, g, cols, rows, near, c => c | Cell.Vicinity);
-				Mark(cells, area, g, cols, rows, blocked, c => c | Cell.Blocked);
+				if (node != origin && node != destination)
+					Mark(cells, area, g, cols, rows, blocked, c => c | Cell.Blocked);
 			}
 			// Cells that other links pass through count as crossings.
 			foreach (DiagramLink other in diagram.Links)
@@ -152,12 +155,30 @@ namespace MindFusion.Diagramming
 			if ((cells[start] & Cell.Destination) != 0)
 				return null;
 
-			List<int> path = Search(cells, cols, rows, start, options, leave, enter);
+			int leaveStep = Crossing(cells, area, g, cols, rows, origin, leave, Cell.Origin, false);
+			int enterStep = Crossing(cells, area, g, cols, rows, destination, enter, Cell.Destination, true);
+			List<int> path = Search(cells, cols, rows, start, options, leaveStep, enterStep);
 			return path == null ? null : ToPoints(path, cells, area, g, cols, origin, destination);
 		}
 
+		/// <summary>The step (cell * 4 + direction) that crosses the node's outline at the point: out of the
+		/// node's first cell inside it there, or into that cell; -1 for any.</summary>
+		private static int Crossing(Cell[] cells, RectangleF area, float g, int cols, int rows, DiagramNode node, PointF? point,
+			Cell kind, bool into)
+		{
+			int side = point == null ? -1 : Side(node.Bounds, point.Value);
+			for (float inset = 0.01f; side >= 0 && inset < 2 * g; inset += g)
+			{
+				int cell = IndexOf(area, g, cols, rows, new PointF(point.Value.X - StepX[side] * inset, point.Value.Y - StepY[side] * inset));
+				if (cell >= 0 && (cells[cell] & kind) != 0)
+					return into ? cell * 4 + (side + 2) % 4 : cell * 4 + side;
+			}
+			return -1;
+		}
+
 		/// <summary>A* over (cell, direction) states; returns the cells from the start to the first
-		/// destination cell.</summary>
+		/// destination cell. Leave and enter are the only steps out of the origin and into the destination
+		/// (cell * 4 + direction: the cell stepped from, or to), -1 for any.</summary>
 		private static List<int> Search(Cell[] cells, int cols, int rows, int start, RoutingOptions options, int leave, int enter)
 		{
 			// The bounding cells of the destination give the heuristic: every step costs at least LengthCost.
@@ -202,8 +223,8 @@ namespace MindFusion.Diagramming
 						continue;
 					bool leaves = (cells[cell] & Cell.Origin) != 0 && (kind & Cell.Origin) == 0;
 					bool enters = (cells[cell] & Cell.Destination) == 0 && (kind & Cell.Destination) != 0;
-					if (!options.AllowsStep(leaves, enters, StepY[d]) || (leaves && leave >= 0 && d != leave) ||
-						(enters && enter >= 0 && d != enter))
+					if (!options.AllowsStep(leaves, enters, StepY[d]) || (leaves && leave >= 0 && cell * 4 + d != leave) ||
+						(enters && enter >= 0 && next * 4 + d != enter))
 						continue;
 					long step = options.LengthCost;
 					bool nextInEnd = (kind & (Cell.Origin | Cell.Destination)) != 0;
