@@ -125,7 +125,6 @@ namespace MindFusion.Diagramming
 			if (Shape == LinkShape.Cascading)
 			{
 				if (!SetAnchoredCascadingPoints())
-					if (!SetAnchoredCascadingPoints())
 					SetCascadingPoints(c1, c2);
 				return;
 			}
