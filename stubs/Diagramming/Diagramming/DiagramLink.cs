@@ -128,8 +128,8 @@ namespace MindFusion.Diagramming
 					SetCascadingPoints(c1, c2);
 				return;
 			}
-			PointF start = Origin.GetAnchorPosition(OriginAnchor) ?? (Origin as TableNode)?.GetRowEnd(OriginIndex, c2) ?? Origin.GetIntersection(c2);
-			PointF end = Destination.GetAnchorPosition(DestinationAnchor) ?? (Destination as TableNode)?.GetRowEnd(DestinationIndex, c1) ?? Destination.GetIntersection(c1);
+			PointF start = FixedEnd(Origin, OriginAnchor, OriginIndex, c2) ?? Origin.GetIntersection(c2);
+			PointF end = FixedEnd(Destination, DestinationAnchor, DestinationIndex, c1) ?? Destination.GetIntersection(c1);
 			if (Origin == Destination)
 			{
 				RectangleF b = Origin.Bounds;
@@ -149,14 +149,18 @@ namespace MindFusion.Diagramming
 			}
 		}
 
+		/// <summary>Where the link's end on the node is fixed: its anchor point, else the side of its table row that
+		/// faces the point; null for neither.</summary>
+		private static PointF? FixedEnd(DiagramNode node, int anchor, int row, PointF toward) =>
+			node.GetAnchorPosition(anchor) ?? (node as TableNode)?.GetRowEnd(row, toward);
+
 		private void SetCascadingPoints(PointF c1, PointF c2)
 		{
 			RectangleF o = Origin.Bounds, d = Destination.Bounds;
 			ControlPoints.Clear();
 			bool vertical = CascadeOrientation == Orientation.Auto ? Math.Abs(c2.Y - c1.Y) >= Math.Abs(c2.X - c1.X)
 				: CascadeOrientation == Orientation.Vertical;
-			PointF? a1 = Origin.GetAnchorPosition(OriginAnchor) ?? (Origin as TableNode)?.GetRowEnd(OriginIndex, c2);
-			PointF? a2 = Destination.GetAnchorPosition(DestinationAnchor) ?? (Destination as TableNode)?.GetRowEnd(DestinationIndex, c1);
+			PointF? a1 = FixedEnd(Origin, OriginAnchor, OriginIndex, c2), a2 = FixedEnd(Destination, DestinationAnchor, DestinationIndex, c1);
 			if (a1 != null || a2 != null)
 			{
 				// Anchored ends leave their side: horizontally from a left or right edge, else vertically.
