@@ -39,6 +39,29 @@ namespace Tests.Part004
 			return new PointF(b.Right - 5, b.Y + table.CaptionHeight + (row + 0.5f) * table.RowHeight);
 		}
 
+		/// <summary>Right-clicks the row's cell and chooses the context menu's item.</summary>
+		private static void Choose(Form1 form, TableNode table, int row, int item)
+		{
+			DiagramView view = Field<DiagramView>(form, "diagramView1");
+			var menu = Field<ContextMenuStrip>(form, "cMenu");
+			Mouse(view, "OnMouseDown", CellCentre(table, row), MouseButtons.Right);
+			Mouse(view, "OnMouseUp", CellCentre(table, row), MouseButtons.Right);
+			Call(form, "cMenu_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[item]));
+		}
+
+		/// <summary>Shows the form, drops Resources and Activities at the top of the first two columns and links
+		/// their rows 0 to 0 and 2 to 4 by dragging.</summary>
+		private static DiagramLink[] LinkTwoRows(Form1 form, out TableNode resources, out TableNode activities)
+		{
+			form.Show();
+			DiagramView view = Field<DiagramView>(form, "diagramView1");
+			resources = Drop(form, "Resources", Inside(Column(form, 0).Bounds, 0.1f, 0.05f));
+			activities = Drop(form, "Activities", Inside(Column(form, 1).Bounds, 0.1f, 0.05f));
+			Drag(view, CellCentre(resources, 0), CellCentre(activities, 0));
+			Drag(view, CellCentre(resources, 2), CellCentre(activities, 4));
+			return Field<Diagram>(form, "diagram1").Links.ToArray();
+		}
+
 		[Fact]
 		public void StartShowsSixTemplatesAndThreeContainersSideBySide()
 		{
@@ -103,13 +126,8 @@ namespace Tests.Part004
 		{
 			using (var form = new Form1())
 			{
-				form.Show();
+				DiagramLink[] links = LinkTwoRows(form, out TableNode resources, out TableNode activities);
 				DiagramView view = Field<DiagramView>(form, "diagramView1");
-				TableNode resources = Drop(form, "Resources", Inside(Column(form, 0).Bounds, 0.1f, 0.05f));
-				TableNode activities = Drop(form, "Activities", Inside(Column(form, 1).Bounds, 0.1f, 0.05f));
-				Drag(view, CellCentre(resources, 0), CellCentre(activities, 0));
-				Drag(view, CellCentre(resources, 2), CellCentre(activities, 4));
-				DiagramLink[] links = Field<Diagram>(form, "diagram1").Links.ToArray();
 				System.Action<PointF, TableNode, int> onRow = (p, table, row) =>
 				{
 					float top = table.Bounds.Y + table.CaptionHeight + row * table.RowHeight;
@@ -141,15 +159,8 @@ namespace Tests.Part004
 			using (var form = new Form1())
 			{
 				form.Show();
-				DiagramView view = Field<DiagramView>(form, "diagramView1");
-				var menu = Field<ContextMenuStrip>(form, "cMenu");
 				TableNode table = Drop(form, "Investment", Inside(Column(form, 0).Bounds, 0.1f, 0.2f));
-				System.Action<int, int> choose = (row, item) =>
-				{
-					Mouse(view, "OnMouseDown", CellCentre(table, row), MouseButtons.Right);
-					Mouse(view, "OnMouseUp", CellCentre(table, row), MouseButtons.Right);
-					Call(form, "cMenu_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[item]));
-				};
+				System.Action<int, int> choose = (row, item) => Choose(form, table, row, item);
 
 				choose(0, 0);
 				Assert.Equal(5, table.RowCount);
@@ -162,6 +173,20 @@ namespace Tests.Part004
 				Dialogs(() => choose(1, 1), Press("Yes"));
 				Assert.Equal(new[] { "People", "Technology", "Space", "[edit text]" }, Enumerable.Range(0, 4).Select(r => table[1, r].Text));
 				Assert.Equal(new object[] { 0, 1, 2, 3 }, Enumerable.Range(0, 4).Select(r => table[1, r].Tag));
+			}
+		}
+
+		[Fact]
+		public void DeletingALinkedRowTakesItsLinkAndAnotherLinkStaysOnItsRow()
+		{
+			using (var form = new Form1())
+			{
+				DiagramLink[] links = LinkTwoRows(form, out TableNode resources, out TableNode activities);
+				Dialogs(() => Choose(form, resources, 0, 1), Press("Yes"));
+				Assert.Same(links[1], Field<Diagram>(form, "diagram1").Links.Single());
+				// The second link's row 2 is now row 1.
+				float top = resources.Bounds.Y + resources.CaptionHeight + resources.RowHeight;
+				Assert.InRange(links[1].StartPoint.Y, top, top + resources.RowHeight);
 			}
 		}
 

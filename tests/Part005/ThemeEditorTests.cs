@@ -1,9 +1,12 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
+using MindFusion.Diagramming.WinForms;
 using MindFusion.Tools.ThemeEditor;
 using Xunit;
+using static Tests.Support;
 
 namespace Tests.Part005
 {
@@ -35,6 +38,19 @@ namespace Tests.Part005
                 GridItem fontFamily = shapeNodes.GridItems.Cast<GridItem>().Single(i => i.Label == "FontFamily");
                 fontFamily.PropertyDescriptor.SetValue(shapeNodes.Value, "Courier");
                 Assert.Equal("Courier", form.Theme.GetStyle(typeof(ShapeNode)).FontFamily);
+            }
+        }
+
+        [Fact]
+        public void TheThemesDiagramStyleFontSizeChangesTheFontOfTheSampleNodes()
+        {
+            using (var form = new MainForm())
+            {
+                form.Show();
+                var styles = (StyleCollection)form.Controls.OfType<PropertyGrid>().Single().SelectedObject;
+                ShapeNode node = form.Controls.OfType<DiagramView>().Single().Diagram.Nodes.OfType<ShapeNode>().First();
+                styles.DiagramStyle.FontSize = 16;
+                Assert.Equal(16, ((Font)Call(node, "get_EffectiveFont")).Size);
             }
         }
     }

@@ -54,19 +54,40 @@ namespace Tests.Part013
         /// <summary>A file name in a new folder of its own.</summary>
         private static string TempFile() => Path.Combine(Directory.CreateDirectory(TempPath("part013")).FullName, "selection.fxd");
 
+        /// <summary>Draws a node by dragging on empty canvas from client point (50, 50) to (120, 150).</summary>
+        private static void DrawByDragging(DiagramView view)
+        {
+            Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
+            Call(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 120, 150, 0));
+            Call(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 120, 150, 0));
+        }
+
         [Fact]
         public void ANodeDrawnWithTheMouseIsAGradientActor()
         {
             MainForm form = Start();
             DiagramView view = Field<DiagramView>(form, "_diagramView");
-            Call(view, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0));
-            Call(view, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 120, 150, 0));
-            Call(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 120, 150, 0));
+            DrawByDragging(view);
 
             ShapeNode node = Assert.IsType<ShapeNode>(Assert.Single(Field<Diagram>(form, "_diagram").Nodes));
             Assert.Same(Shape.FromId("Actor"), node.Shape);
             Assert.IsType<MindFusion.Drawing.LinearGradientBrush>(Field<Diagram>(form, "_diagram").ShapeNodeStyle.Brush);
             Assert.Equal(System.Drawing.Drawing2D.SmoothingMode.AntiAlias, view.SmoothingMode);
+        }
+
+        [Fact]
+        public void AClickOnTheActorsTorsoSelectsIt()
+        {
+            MainForm form = Start();
+            DiagramView view = Field<DiagramView>(form, "_diagramView");
+            DrawByDragging(view);
+            DiagramNode node = Field<Diagram>(form, "_diagram").Nodes.Single();
+            Click(view, new PointF(node.Bounds.Right + 20, node.Bounds.Bottom + 20));
+            Assert.False(node.Selected);
+
+            // The torso runs down the middle from the head (the top 30%) to the hips.
+            Click(view, new PointF(node.Bounds.X + node.Bounds.Width / 2, node.Bounds.Y + node.Bounds.Height / 2));
+            Assert.True(node.Selected);
         }
 
         [Fact]

@@ -190,10 +190,10 @@ namespace MindFusion.Diagramming
 			return null;
 		}
 
-		/// <summary>The first value the item's styles give: its type's style, the theme, the diagram style.</summary>
+		/// <summary>The first value the item's styles give: its type's style, the theme's for its type, the diagram's style, then the diagram style (the theme's, then its own).</summary>
 		internal T StyleValue<T>(DiagramItem item, Func<Style, T> value) where T : class
 		{
-			foreach (Style style in new[] { StyleOf(item), Theme?.FindStyle(item.GetType()), Style, DiagramStyle })
+			foreach (Style style in new[] { StyleOf(item), Theme?.FindStyle(item.GetType()), Style, Theme?.GetStyle(typeof(Diagram)), DiagramStyle })
 			{
 				T result = style != null ? value(style) : null;
 				if (result != null)

@@ -38,8 +38,11 @@ namespace MindFusion.Diagramming
 		{
 			if (!Bounds.Contains(point))
 				return false;
+			// A decoration line (the actor's body) hits within the distance a link is hit at.
 			using (GraphicsPath path = Shape.CreatePath(Bounds))
-				return path.IsVisible(point) || Shape.Outline.Length == 0;
+			using (GraphicsPath decorations = Shape.CreateDecorationPath(Bounds))
+			using (var pen = new System.Drawing.Pen(Color.Black, 4))
+				return path.IsVisible(point) || Shape.Outline.Length == 0 || decorations != null && decorations.IsOutlineVisible(point, pen);
 		}
 
 		public override void DrawLocal(IGraphics graphics, RenderOptions options)

@@ -208,7 +208,19 @@ namespace MindFusion.Diagramming
 			if (currentScrollRow >= RowCount)
 				currentScrollRow = Math.Max(0, RowCount - 1);
 			foreach (DiagramLink link in GetAllLinks())
+			{
+				// A link on the deleted row goes with it; one on a row below keeps its row, now one up.
+				if (link.Origin == this && link.OriginIndex == row || link.Destination == this && link.DestinationIndex == row)
+				{
+					Parent?.Links.Remove(link);
+					continue;
+				}
+				if (link.Origin == this && link.OriginIndex > row)
+					link.OriginIndex--;
+				if (link.Destination == this && link.DestinationIndex > row)
+					link.DestinationIndex--;
 				link.UpdateFromNodes();
+			}
 			Invalidate();
 		}
 
