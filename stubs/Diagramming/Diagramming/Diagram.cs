@@ -190,10 +190,15 @@ namespace MindFusion.Diagramming
 			return null;
 		}
 
-		/// <summary>The first value the item's styles give: its type's style, the theme's for its type, the diagram's style, then the diagram style (the theme's, then its own).</summary>
+		/// <summary>The item's styles, the first asked first: its type's style, the theme's for its type, the diagram's style,
+		/// then the diagram style (the theme's, then its own). Any of them may be null.</summary>
+		private Style[] StylesOf(DiagramItem item) =>
+			new[] { StyleOf(item), Theme?.FindStyle(item.GetType()), Style, Theme?.GetStyle(typeof(Diagram)), DiagramStyle };
+
+		/// <summary>The first value the item's styles give.</summary>
 		internal T StyleValue<T>(DiagramItem item, Func<Style, T> value) where T : class
 		{
-			foreach (Style style in new[] { StyleOf(item), Theme?.FindStyle(item.GetType()), Style, Theme?.GetStyle(typeof(Diagram)), DiagramStyle })
+			foreach (Style style in StylesOf(item))
 			{
 				T result = style != null ? value(style) : null;
 				if (result != null)

@@ -123,7 +123,7 @@ namespace MindFusion.Diagramming
 		internal List<NodeEffect> EffectsOf(DiagramItem item)
 		{
 			var result = new List<NodeEffect>(NodeEffects);
-			foreach (Style style in new[] { StyleOf(item), Theme?.FindStyle(item.GetType()), Style, Theme?.GetStyle(typeof(Diagram)), DiagramStyle })
+			foreach (Style style in StylesOf(item))
 				if (style != null && style.HasEffects)
 					foreach (NodeEffect effect in style.Effects)
 						if (!result.Contains(effect))
