@@ -54,6 +54,26 @@ namespace Tests.Part013
         /// <summary>A file name in a new folder of its own.</summary>
         private static string TempFile() => Path.Combine(Directory.CreateDirectory(TempPath("part013")).FullName, "selection.fxd");
 
+        /// <summary>Draws the two linked actors, lets the step change the drawn link, exports the selection and imports
+        /// the file into a second form, whose diagram it returns.</summary>
+        private static Diagram ExportedAndImported(System.Action<DiagramLink> change, out DiagramLink drawn)
+        {
+            string file = TempFile();
+            try
+            {
+                MainForm form = Start(), other = Start();
+                Draw(form, out DiagramNode a, out DiagramNode b, out drawn);
+                change(drawn);
+                PressWithFile(form, "_btnExport", "_sfd", file);
+                PressWithFile(other, "_btnImport", "_ofd", file);
+                return Field<Diagram>(other, "_diagram");
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(file), true);
+            }
+        }
+
         /// <summary>Draws a node by dragging on empty canvas from client point (50, 50) to (120, 150).</summary>
         private static void DrawByDragging(DiagramView view)
         {
@@ -132,53 +152,30 @@ namespace Tests.Part013
         [Fact]
         public void ExportThenImportBringsBackTheSelectedNodesAndTheirLink()
         {
-            string file = TempFile();
-            try
-            {
-                MainForm form = Start(), other = Start();
-                Draw(form, out DiagramNode a, out DiagramNode b, out DiagramLink link);
+            Diagram target = ExportedAndImported(link => { }, out _);
 
-                PressWithFile(form, "_btnExport", "_sfd", file);
-                PressWithFile(other, "_btnImport", "_ofd", file);
-
-                // Export puts the copies 10 off, import another 10.
-                Diagram target = Field<Diagram>(other, "_diagram");
-                Assert.Equal(new[] { new RectangleF(30, 30, 20, 30), new RectangleF(80, 30, 20, 30) }, target.Nodes.Select(n => n.Bounds));
-                DiagramLink imported = Assert.Single(target.Links);
-                Assert.Equal(target.Nodes.ToArray(), new[] { imported.Origin, imported.Destination });
-                Assert.Equal(3, target.Selection.Items.Count);
-            }
-            finally
-            {
-                Directory.Delete(Path.GetDirectoryName(file), true);
-            }
+            // Export puts the copies 10 off, import another 10.
+            Assert.Equal(new[] { new RectangleF(30, 30, 20, 30), new RectangleF(80, 30, 20, 30) }, target.Nodes.Select(n => n.Bounds));
+            DiagramLink imported = Assert.Single(target.Links);
+            Assert.Equal(target.Nodes.ToArray(), new[] { imported.Origin, imported.Destination });
+            Assert.Equal(3, target.Selection.Items.Count);
         }
 
         [Fact]
         public void AnExportedAndImportedLinkKeepsItsBendsOnlyMoved()
         {
-            string file = TempFile();
-            try
+            Diagram target = ExportedAndImported(link =>
             {
-                MainForm form = Start(), other = Start();
-                Draw(form, out DiagramNode a, out DiagramNode b, out DiagramLink link);
                 // Out of a's bottom, under both nodes and up into b's bottom.
                 link.SegmentCount = 3;
                 link.ControlPoints[0] = new PointF(20, 40);
                 link.ControlPoints[1] = new PointF(20, 50);
                 link.ControlPoints[2] = new PointF(70, 50);
                 link.ControlPoints[3] = new PointF(70, 40);
+            }, out DiagramLink drawn);
 
-                PressWithFile(form, "_btnExport", "_sfd", file);
-                PressWithFile(other, "_btnImport", "_ofd", file);
-
-                DiagramLink imported = Assert.Single(Field<Diagram>(other, "_diagram").Links);
-                Assert.Equal(link.ControlPoints.Select(p => new PointF(p.X + 20, p.Y + 20)), imported.ControlPoints);
-            }
-            finally
-            {
-                Directory.Delete(Path.GetDirectoryName(file), true);
-            }
+            DiagramLink imported = Assert.Single(target.Links);
+            Assert.Equal(drawn.ControlPoints.Select(p => new PointF(p.X + 20, p.Y + 20)), imported.ControlPoints);
         }
 
         [Fact]
