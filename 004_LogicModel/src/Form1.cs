@@ -68,10 +68,9 @@ namespace LogicModel
             var images = new string[] { "orange", "red", "blue", "green" }.Select(name =>
             {
                 var fileName = string.Format("LogicModel.Resources.{0}.png", name);
-                using (Stream stream = assembly.GetManifestResourceStream(fileName))
-                {
-                    return Image.FromStream(stream);
-                }
+                // The stream stays open: the image reads from it for as long as it lives.
+                Stream stream = assembly.GetManifestResourceStream(fileName);
+                return Image.FromStream(stream);
             }).ToArray();
             // The table's Tag keeps its icon so that rows added later through the menu get the
             // same image.
@@ -351,14 +350,14 @@ namespace LogicModel
             }
             foreach (DiagramNode containerNode in diagram1.Nodes)
             {
-                // The table joins the first container that holds its top-left corner. A table
+                // The node joins the first container that holds its top-left corner. A table
                 // dropped outside every container stays free on the diagram.
                 if (containerNode.ContainsPoint(e.Node.Bounds.Location))
                 {
                     ContainerNode container = containerNode as ContainerNode;
                     if (container != null)
                     {
-                        container.Add(tNode);
+                        container.Add(e.Node);
                         // Stopping here keeps the table in a single container when container areas
                         // overlap.
                         return;
