@@ -103,6 +103,16 @@ namespace MindFusion.Barcodes.WinForms
 		protected override void OnPaintBackground(PaintEventArgs pe)
 		{
 		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			base.OnFontChanged(e);
+			// Linear symbols reserve the font's height under the bars, so the barcode is rebuilt
+			// and measured again.
+			barcode = null;
+			Invalidate();
+			UpdateSize();
+		}
 		
 		#endregion
 
@@ -370,6 +380,7 @@ namespace MindFusion.Barcodes.WinForms
 				if (autoSize != value)
 				{
 					autoSize = value;
+					Invalidate();
 					UpdateSize();
 				}
 			}

@@ -423,7 +423,8 @@ namespace MindFusion.Barcodes.WinForms
 				Size size = NominalSize(tempGraphics);
 				tempGraphics.Dispose();
 
-				Bitmap result = new Bitmap(size.Width, size.Height);
+				// Content the format cannot encode measures nothing; the image is then one pixel.
+				Bitmap result = new Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
 				result.SetResolution(96, 96);
 
 				tempGraphics = Graphics.FromImage(result);
@@ -570,6 +571,8 @@ namespace MindFusion.Barcodes.WinForms
 
 			doc.PrintPage -= new PrintPageEventHandler
 				(OnPrintPage);
+			dialog.Dispose();
+			doc.Dispose();
 		}
 
 		private void OnPrintPage(object sender, PrintPageEventArgs ppea)
@@ -688,6 +691,7 @@ internal class GraphicsBarcodeCanvas : BarcodeCanvas
 			g.DrawString(ch.ToString(), font, br, (float)x, (float)y, xformChar);
 
 		br.Dispose();
+		xformChar.Dispose();
 	}
 
 	public void DrawString(double x, double y, string text)
@@ -704,6 +708,7 @@ internal class GraphicsBarcodeCanvas : BarcodeCanvas
 			g.DrawString(text, font, br, (float)x, (float)y, xformChar);
 
 		br.Dispose();
+		xformChar.Dispose();
 	}
 
 	public double MillimeterToUnitPos(double n)
@@ -723,10 +728,11 @@ internal class GraphicsBarcodeCanvas : BarcodeCanvas
 
 		if (integerCoordinates)
 		{
-			// In pixel-snapped mode no size drops below 2 px. For example, 0.25 mm at 96 dpi (0.94
-			// px) becomes 2 px, so thin modules remain visible.
-			if (n < 2)
-				return 2;
+			// In pixel-snapped mode no size drops below 1 px, so thin modules remain visible and
+			// rounding keeps the ratio of narrow and wide bars. For example, 0.25 mm at 96 dpi (0.94
+			// px) becomes 1 px and 0.5 mm (1.89 px) becomes 2 px.
+			if (n < 1)
+				return 1;
 		}
 
 		if (integerCoordinates)
