@@ -11,6 +11,11 @@ namespace MindFusion.Scheduling
 		public RecurrencePattern Pattern { get; set; }
 		/// <summary>The period of a FrequentlyRecurring pattern.</summary>
 		public TimeSpan Interval { get; set; }
+		/// <summary>The days, weeks, months or years between occurrences of a Daily, Weekly, Monthly or Yearly pattern.</summary>
+		public int Days { get; set; }
+		public int Weeks { get; set; }
+		public int Months { get; set; }
+		public int Years { get; set; }
 		/// <summary>The days of a Weekly pattern.</summary>
 		public DaysOfWeek DaysOfWeek { get; set; }
 		public DayOfWeekType Day { get; set; }
