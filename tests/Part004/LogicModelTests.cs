@@ -71,6 +71,9 @@ namespace Tests.Part004
 				NodeListView palette = Field<NodeListView>(form, "nodeListView1");
 				Assert.Equal(new[] { "Investment", "Resources", "Activities", "Participants", "Students", "Teachers" },
 					Field<List<string>>(palette, "labels"));
+				var teachers = (TableNode)Field<List<DiagramNode>>(palette, "nodes")[5];
+				Assert.Equal(new[] { "Qalification", "Experience", "Organizational Skills", "Extra Income", "Connections", "Community Work" },
+					Enumerable.Range(0, teachers.RowCount).Select(row => teachers[1, row].Text));
 				ContainerNode[] columns = { Column(form, 0), Column(form, 1), Column(form, 2) };
 				Assert.Equal(new[] { "Input", "Output", "Outcomes" }, columns.Select(c => c.Caption));
 				Assert.True(columns[0].Bounds.Right < columns[1].Bounds.Left && columns[1].Bounds.Right < columns[2].Bounds.Left);
