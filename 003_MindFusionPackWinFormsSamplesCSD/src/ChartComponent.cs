@@ -34,6 +34,12 @@ namespace MindFusion.Pack.WinForms.Samples.CS.DiagramComponents
 		{
 			base.Draw(graphics, options);
 
+			// Nothing to draw until a chart is assigned.
+			if (chart == null)
+			{
+				return;
+			}
+
 			// Save graphics state
 			D2D.GraphicsState save = graphics.Save();
 			// Shift the origin to the component's top-left so the chart lays out from 0,0. The

@@ -107,6 +107,14 @@ namespace Tests.Part003
 		}
 
 		[Fact]
+		public void AChartNodeWithoutAChartYetDrawsItsEmptyBorder()
+		{
+			var node = new ChartNode(diagram) { Bounds = new RectangleF(50, 120, 50, 50) };
+			diagram.Nodes.Add(node);
+			Assert.Equal(Color.LightSteelBlue.ToArgb(), PixelAt(node, 75, 145).ToArgb());
+		}
+
+		[Fact]
 		public void TheChartIsAPieOfSixThemeColoursInsideItsBorder()
 		{
 			var node = diagram.Nodes.OfType<ChartNode>().Single();
