@@ -134,6 +134,7 @@ namespace MindFusion.Pack.WinForms.Samples.CS.DiagramComponents
 			float angle = (float)(Math.Acos(transform.Elements[0]) * 180 / Math.PI);
 			if (transform.Elements[1] < 0)
 				angle = 360 - angle;
+			transform.Dispose();
 
 			// Draw the outer ring without the pointer rotation
 			GraphicsState state = e.Graphics.Save();
