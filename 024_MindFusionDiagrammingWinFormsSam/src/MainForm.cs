@@ -368,8 +368,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         private TreeNode AddNamespace(string namespaceName)
         {
             // "System.Xml" becomes two levels. Each level reuses a child with the same text, and
-            // the deepest node is returned as the parent for the type.
-            string[] parts = namespaceName.Split(new char[] { '.' });
+            // the deepest node is returned as the parent for the type. Types of the global
+            // namespace (no namespace) go under one node with an empty name.
+            string[] parts = (namespaceName ?? "").Split(new char[] { '.' });
             int idx = ImageNamespace;
 
             TreeNodeCollection col = _tree.Nodes;

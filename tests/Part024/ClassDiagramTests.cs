@@ -12,6 +12,12 @@ using Tests.Part024.Sample;
 using Xunit;
 using static Tests.Support;
 
+// A type the tests find in their own assembly outside any namespace.
+public class Kennel
+{
+    public int Places;
+}
+
 namespace Tests.Part024.Sample
 {
     // Types the tests find in their own assembly when they load it into the class diagram.
@@ -99,6 +105,17 @@ namespace Tests.Part024
                 Assert.Equal(namespaces.OrderBy(n => n, StringComparer.InvariantCulture), namespaces);
                 TreeNode sample = tests.Nodes.Cast<TreeNode>().Single(n => n.Text == "Part024").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample");
                 Assert.Contains("Bark", sample.Nodes.Cast<TreeNode>().Single(n => n.Text == "Dog").Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        [Fact]
+        public void ATypeOutsideAnyNamespaceGetsItsTableAndSitsUnderAnUnnamedNamespaceNode()
+        {
+            using (MainForm form = Loaded())
+            {
+                Assert.Equal("<b>Kennel</b>", Table(form, typeof(Kennel)).Caption);
+                TreeNode global = Field<TreeView>(form, "_tree").Nodes.Cast<TreeNode>().Single(n => n.Text == "");
+                Assert.Same(typeof(Kennel), global.Nodes.Cast<TreeNode>().Single(n => n.Text == "Kennel").Tag);
             }
         }
 
