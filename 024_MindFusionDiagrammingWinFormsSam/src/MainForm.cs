@@ -482,7 +482,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     imageIndex = ImageClass; // Class
                     table.Brush = ClassBrush;
 
-                    if (!type.BaseType.Equals(typeof(object)))
+                    if (type.BaseType != null && !type.BaseType.Equals(typeof(object)))
                     {
                         table.ToolTip += "\nextends " + type.BaseType.Namespace + Type.Delimiter + type.BaseType.Name;
                     }

@@ -120,6 +120,18 @@ namespace Tests.Part024
         }
 
         [Fact]
+        public void LoadingTheCoreLibraryShowsObjectWithoutABaseTypeAndLinksItToItsSubclasses()
+        {
+            using (MainForm form = Shown(new MainForm()))
+            {
+                Load(form, typeof(object).Assembly.Location);
+                TableNode obj = Table(form, typeof(object));
+                Assert.Equal("System.Object", obj.ToolTip);
+                Assert.Contains(Table(form, typeof(Random)), obj.OutgoingLinks.Select(l => l.Destination));
+            }
+        }
+
+        [Fact]
         public void AFileThatIsNoAssemblyShowsWhyItFailedAndLeavesTheDiagramEmpty()
         {
             using (MainForm form = Loaded())
