@@ -889,9 +889,6 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                     table[methodColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.FieldType.Name + "</b></color>";
                                     table[methodColumn, newRow].ToolTip = mi.Name + " : " + mi.FieldType.Namespace + Type.Delimiter + mi.FieldType.Name;
 
-                                    table[methodColumn, newRow].Text = mi.Name;
-                                    table[methodColumn, newRow].ToolTip = mi.Name;
-
 
                                     if (mi.IsStatic)
                                     {

@@ -92,9 +92,10 @@ namespace Tests.Part024
                 Assert.Equal(dog.Bounds.Top, cat.Bounds.Top);
                 Assert.False(dog.Bounds.IntersectsWith(cat.Bounds));
 
-                // Sections with the member rows; property types in grey bold markup; enums grouped.
+                // Sections with the member rows; property and field types in grey bold markup; enums grouped.
                 Assert.Equal(new[] { "<b>Methods</b>", "Animal", "Eat", "Run", "Sleep", "Walk", "<b>Properties</b>",
-                    "Legs : <color=#777777><b>Int32</b></color>", "Name : <color=#777777><b>String</b></color>", "<b>Fields</b>", "Age", "Weight" },
+                    "Legs : <color=#777777><b>Int32</b></color>", "Name : <color=#777777><b>String</b></color>", "<b>Fields</b>",
+                    "Age : <color=#777777><b>Int32</b></color>", "Weight : <color=#777777><b>Int32</b></color>" },
                     Enumerable.Range(0, animal.RowCount).Select(r => animal.Rows[r].Header ? animal[0, r].Text : animal[1, r].Text));
                 Assert.Same(diagram.FindNode(":enums"), Table(form, typeof(Coat)).Container);
 
