@@ -751,7 +751,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     }
 
 
-                    EventInfo[] events = type.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                    EventInfo[] events = type.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
                     tmpList.Clear();
                     tmpList.AddRange(events);
