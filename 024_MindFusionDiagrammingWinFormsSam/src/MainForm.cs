@@ -368,8 +368,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         private TreeNode AddNamespace(string namespaceName)
         {
             // "System.Xml" becomes two levels. Each level reuses a child with the same text, and
-            // the deepest node is returned as the parent for the type.
-            string[] parts = namespaceName.Split(new char[] { '.' });
+            // the deepest node is returned as the parent for the type. Types of the global
+            // namespace (no namespace) go under one node with an empty name.
+            string[] parts = (namespaceName ?? "").Split(new char[] { '.' });
             int idx = ImageNamespace;
 
             TreeNodeCollection col = _tree.Nodes;
@@ -481,7 +482,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     imageIndex = ImageClass; // Class
                     table.Brush = ClassBrush;
 
-                    if (!type.BaseType.Equals(typeof(object)))
+                    if (type.BaseType != null && !type.BaseType.Equals(typeof(object)))
                     {
                         table.ToolTip += "\nextends " + type.BaseType.Namespace + Type.Delimiter + type.BaseType.Name;
                     }
@@ -750,7 +751,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     }
 
 
-                    EventInfo[] events = type.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                    EventInfo[] events = type.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
                     tmpList.Clear();
                     tmpList.AddRange(events);
@@ -887,9 +888,6 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                     table[methodColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.FieldType.Name + "</b></color>";
                                     table[methodColumn, newRow].ToolTip = mi.Name + " : " + mi.FieldType.Namespace + Type.Delimiter + mi.FieldType.Name;
-
-                                    table[methodColumn, newRow].Text = mi.Name;
-                                    table[methodColumn, newRow].ToolTip = mi.Name;
 
 
                                     if (mi.IsStatic)

@@ -12,6 +12,12 @@ using Tests.Part024.Sample;
 using Xunit;
 using static Tests.Support;
 
+// A type the tests find in their own assembly outside any namespace.
+public class Kennel
+{
+    public int Places;
+}
+
 namespace Tests.Part024.Sample
 {
     // Types the tests find in their own assembly when they load it into the class diagram.
@@ -86,9 +92,10 @@ namespace Tests.Part024
                 Assert.Equal(dog.Bounds.Top, cat.Bounds.Top);
                 Assert.False(dog.Bounds.IntersectsWith(cat.Bounds));
 
-                // Sections with the member rows; property types in grey bold markup; enums grouped.
+                // Sections with the member rows; property and field types in grey bold markup; enums grouped.
                 Assert.Equal(new[] { "<b>Methods</b>", "Animal", "Eat", "Run", "Sleep", "Walk", "<b>Properties</b>",
-                    "Legs : <color=#777777><b>Int32</b></color>", "Name : <color=#777777><b>String</b></color>", "<b>Fields</b>", "Age", "Weight" },
+                    "Legs : <color=#777777><b>Int32</b></color>", "Name : <color=#777777><b>String</b></color>", "<b>Fields</b>",
+                    "Age : <color=#777777><b>Int32</b></color>", "Weight : <color=#777777><b>Int32</b></color>" },
                     Enumerable.Range(0, animal.RowCount).Select(r => animal.Rows[r].Header ? animal[0, r].Text : animal[1, r].Text));
                 Assert.Same(diagram.FindNode(":enums"), Table(form, typeof(Coat)).Container);
 
@@ -99,6 +106,29 @@ namespace Tests.Part024
                 Assert.Equal(namespaces.OrderBy(n => n, StringComparer.InvariantCulture), namespaces);
                 TreeNode sample = tests.Nodes.Cast<TreeNode>().Single(n => n.Text == "Part024").Nodes.Cast<TreeNode>().Single(n => n.Text == "Sample");
                 Assert.Contains("Bark", sample.Nodes.Cast<TreeNode>().Single(n => n.Text == "Dog").Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }
+        }
+
+        [Fact]
+        public void ATypeOutsideAnyNamespaceGetsItsTableAndSitsUnderAnUnnamedNamespaceNode()
+        {
+            using (MainForm form = Loaded())
+            {
+                Assert.Equal("<b>Kennel</b>", Table(form, typeof(Kennel)).Caption);
+                TreeNode global = Field<TreeView>(form, "_tree").Nodes.Cast<TreeNode>().Single(n => n.Text == "");
+                Assert.Same(typeof(Kennel), global.Nodes.Cast<TreeNode>().Single(n => n.Text == "Kennel").Tag);
+            }
+        }
+
+        [Fact]
+        public void LoadingTheCoreLibraryShowsObjectWithoutABaseTypeAndLinksItToItsSubclasses()
+        {
+            using (MainForm form = Shown(new MainForm()))
+            {
+                Load(form, typeof(object).Assembly.Location);
+                TableNode obj = Table(form, typeof(object));
+                Assert.Equal("System.Object", obj.ToolTip);
+                Assert.Contains(Table(form, typeof(Random)), obj.OutgoingLinks.Select(l => l.Destination));
             }
         }
 
