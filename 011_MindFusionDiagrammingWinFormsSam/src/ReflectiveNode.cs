@@ -82,7 +82,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Reflections
 			// The upright copy is already drawn, so only the reflection fades.
 			AddOpacity(image);
 
-			graphics.DrawImage(image, localBounds.X - pixel, localBounds.Y + pixel - reflectionDistance);
+			graphics.DrawImage(image, localBounds.X - pixel, localBounds.Y - pixel - reflectionDistance);
 
 			gr.Dispose();
 			image.Dispose();
