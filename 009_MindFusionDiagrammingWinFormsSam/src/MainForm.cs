@@ -188,8 +188,17 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.VisioStencils
 			dlg.InitialDirectory = StencilFolder;
 			if (dlg.ShowDialog(this) == DialogResult.OK)
 			{
-				LoadStencil(dlg.FileName);
+				// A file that cannot be read as a stencil leaves the palette as it was.
+				try
+				{
+					LoadStencil(dlg.FileName);
+				}
+				catch (System.IO.IOException ex)
+				{
+					MessageBox.Show(this, ex.Message);
+				}
 			}
+			dlg.Dispose();
 		}
 
 		private void LoadStencil(String fileName)
