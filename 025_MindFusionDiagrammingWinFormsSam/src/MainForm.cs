@@ -321,6 +321,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
                     {
                         e.Result = null;
                     }
+                    dialog.Dispose();
                     break;
 
                 // Names that are neither built in nor a FunctionNode leave e.Result unset.
@@ -552,6 +553,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
                 runButton.Enabled = false;
                 saveButton.Enabled = false;
                 loadButton.Enabled = false;
+                examplesListBox.Enabled = false;
                 stepRunButton.Text = "Next";
                 stopButton.Enabled = true;
                 variableListNode.Visible = true;
@@ -615,6 +617,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
             runButton.Enabled = true;
             saveButton.Enabled = true;
             loadButton.Enabled = true;
+            examplesListBox.Enabled = true;
             stepRunButton.Text = "Step by step";
             stopButton.Enabled = false;
             tracing = false;
