@@ -196,6 +196,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 
 			object obj = Activator.CreateInstance(type);
 			((Form)obj).ShowDialog(this);
+			((Form)obj).Dispose();
 		}
 
 		private void OnExit(object sender, EventArgs e)
@@ -369,8 +370,10 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 		private void _schedule_DragLeave(object sender, EventArgs e)
 		{
 			// Leaving the control clears the pointed date so the next repaint removes the
-			// highlight.
+			// highlight, and hides the time tip of method #2.
 			_pointedDate = DateTime.MinValue;
+			if (this._rbMethod2.Checked)
+				_pnlTip.Visible = false;
 			_schedule.Invalidate();
 		}
 
