@@ -244,6 +244,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 					node.Bounds.Y + node.Bounds.Height,
 					node.Bounds.X + node.Bounds.Width / 2,
 					2100);
+				p.Dispose();
 			}
 		}
 

@@ -264,6 +264,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Telephony
 			// Cancelling leaves the link text unchanged.
 			if ( t.ShowDialog(this) == DialogResult.OK )
 				link.Text = t.TheText;
+			t.Dispose();
 		}
 		
 		private void menuItem2_Click(object sender, System.EventArgs e)
@@ -320,6 +321,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Telephony
 			t.Title = "Enter Note Text";
 			if ( t.ShowDialog(this) == DialogResult.OK )
 				s.Text = t.TheText;
+			t.Dispose();
 			
 			// The note is added even if the dialog was cancelled, with empty text.
 			diagram.Nodes.Add(s);
@@ -375,6 +377,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Telephony
 				t.Title = "Enter Recepient";
 				if ( t.ShowDialog(this) == DialogResult.OK )
 					e.Node.ToolTip = t.TheText;
+				t.Dispose();
 			}
 			else if ((-1).Equals(e.Node.Tag))
 			{
@@ -383,6 +386,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Telephony
 				t.Title = "Enter Note Text";
 				if ( t.ShowDialog(this) == DialogResult.OK )
 					((ShapeNode)e.Node).Text = t.TheText;
+				t.Dispose();
 			}
 		}
 

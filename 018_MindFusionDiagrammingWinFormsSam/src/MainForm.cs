@@ -120,12 +120,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.PdfExporter
             // like the nodes.
             Font mediumFont = new Font("Arial", 4, GraphicsUnit.World);
             Brush brushInk = new SolidBrush(Color.FromArgb(206, 0, 0));
+            Brush brushPaper = new SolidBrush(Color.FromArgb(224, 233, 233));
             Pen penPaper = new Pen(Color.FromArgb(102, 154, 204), 0.1f);
             RectangleF descriptionRect = new RectangleF(0, 0, 40, 30);
 
             // Order is important here: we first fill the background and then draw the text,
             // so the text is not hidden under the background we have drawn.
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(224, 233, 233)),
+            e.Graphics.FillRectangle(brushPaper,
                 descriptionRect.X, descriptionRect.Y, descriptionRect.Width, descriptionRect.Height);
             // Pen width 0.1 is in the same diagram units as the rectangle.
             e.Graphics.DrawRectangle(penPaper,
@@ -136,6 +137,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.PdfExporter
             // The handler runs on every redraw and export, so its fonts, brushes and pens are
             // released each time.
             brushInk.Dispose();
+            brushPaper.Dispose();
             penPaper.Dispose();
             mediumFont.Dispose();
         }

@@ -29,7 +29,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Entities
 			AddEntityForm frm = new AddEntityForm();
 			// Only the Add button returns OK, so closing the dialog any other way creates nothing.
 			if (frm.ShowDialog(this) != DialogResult.OK)
+			{
+				frm.Dispose();
 				return;
+			}
 
 			// measure the geometry of the TableNode
 			float rowHeight = diagram.TableRowHeight;
@@ -142,6 +145,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Entities
 				table.Rows[i].AnchorPattern = new AnchorPattern(
 					(AnchorPoint [])anchors.ToArray(typeof(AnchorPoint)));
 			}
+			frm.Dispose();
 		}
 
         private void Form1_Load(object sender, System.EventArgs e)

@@ -600,6 +600,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 					b.Brush = new MindFusion.Drawing.SolidBrush(Color.Pink);
 				}
 			}
+			f.Dispose();
 
 			//in db
 			byte[] photoBytes = null;
@@ -668,6 +669,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 					pointedBox.Brush = new MindFusion.Drawing.SolidBrush(Color.Pink);
 				}
 			}
+			f.Dispose();
 
 			byte[] photoBytes = null;
 			if (p.Photo != null) {
@@ -745,6 +747,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 				e.Link.Pen = new MindFusion.Drawing.Pen(Color.DarkGoldenrod, 0);
 				e.Link.HeadShape = MindFusion.Diagramming.ArrowHeads.None;
 			}
+			f.Dispose();
 
 			localDiagram.ClearAll();
 		}
@@ -778,6 +781,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 				e.Link.Pen = new MindFusion.Drawing.Pen(Color.DarkGoldenrod, 0);
 				e.Link.HeadShape = MindFusion.Diagramming.ArrowHeads.None;
 			}
+			f.Dispose();
 
 			MindFusion.Diagramming.ShapeNode destNode = diagram.FindNode(e.Link.Destination.Tag) as ShapeNode;
 			MindFusion.Diagramming.ShapeNode origNode = diagram.FindNode(e.Link.Origin.Tag) as ShapeNode;
