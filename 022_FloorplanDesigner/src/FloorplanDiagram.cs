@@ -190,8 +190,8 @@ public class FloorplanDiagram : Diagram
 
     private void ProcessDoorNode(PointF dropPosition)
     {
-        // Finds the wall whose center line is nearest the drop point; only the coordinate across
-        // the wall is compared, so a point far past a wall's end can still match it.
+        // Finds the wall whose center line is nearest the drop point, among the walls whose length
+        // spans the drop point, so a point past a wall's end does not match it.
         NodeWallBase matchingWall = null;
         float smallestDistance = float.MaxValue;
         
@@ -203,9 +203,15 @@ public class FloorplanDiagram : Diagram
             float distanceToCenterLine;
             
             if (wallNode.IsVertical) {
+                if (dropPosition.Y < wallNode.Bounds.Top || dropPosition.Y > wallNode.Bounds.Bottom) {
+                    continue;
+                }
                 distanceToCenterLine = System.Math.Abs(dropPosition.X - (wallNode.Bounds.X + halfWidth));
             }
             else {
+                if (dropPosition.X < wallNode.Bounds.Left || dropPosition.X > wallNode.Bounds.Right) {
+                    continue;
+                }
                 distanceToCenterLine = System.Math.Abs(dropPosition.Y - (wallNode.Bounds.Y + halfWidth));
             }
 

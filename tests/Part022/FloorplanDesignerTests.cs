@@ -109,6 +109,16 @@ namespace Tests.Part022
         }
 
         [Fact]
+        public void ADoorInLineWithAWallButPastItsEndIsRefusedAndTheWallKeepsItsLength()
+        {
+            Diagram.Nodes.Add(new NodeWallInternal(new PointF(100, 100), 300, false));
+            Button("Door");
+
+            Assert.Single(Dialogs(() => Click(600, 100)));
+            Assert.Equal(RectangleF.FromLTRB(96.5f, 96.5f, 403.5f, 103.5f), Nodes<NodeWallInternal>().Single().Bounds);
+        }
+
+        [Fact]
         public void HandlesLengthenAWallAlongItsAxisAndResizeFurnitureWithTheirCursors()
         {
             var wall = new NodeWallExternal(new PointF(100, 100), 200, false);
