@@ -112,24 +112,32 @@ public class FloorplanDiagram : Diagram
         // the outermost call reads the extra fields, so they are applied once and after the
         // diagram itself has been loaded.
         _nestCounter++;
-        base.LoadFromXml(xmlDocument);
-        
-        if (_nestCounter == 1) {
-            LoadExtraFieldsFromXml(xmlDocument);
+        try {
+            base.LoadFromXml(xmlDocument);
+            
+            if (_nestCounter == 1) {
+                LoadExtraFieldsFromXml(xmlDocument);
+            }
         }
-        _nestCounter--;
+        finally {
+            _nestCounter--;
+        }
     }
 
     /// <summary>Overrides XML loading in order to upload custom fields and properties</summary>
     public override void LoadFromXml(XmlDocument xmlDocument, bool loadDiagramProperties)
     {
         _nestCounter++;
-        base.LoadFromXml(xmlDocument, loadDiagramProperties);
-        
-        if (_nestCounter == 1) {
-            LoadExtraFieldsFromXml(xmlDocument);
+        try {
+            base.LoadFromXml(xmlDocument, loadDiagramProperties);
+            
+            if (_nestCounter == 1) {
+                LoadExtraFieldsFromXml(xmlDocument);
+            }
         }
-        _nestCounter--;
+        finally {
+            _nestCounter--;
+        }
     }
 
     /// <summary>Overrides XML saving in order to save custom fields</summary>

@@ -200,5 +200,30 @@ namespace Tests.Part022
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AfterADamagedFileFailsToLoadThePlanStillReadsTheNextFilesFields()
+        {
+            string folder = TempPath("part022");
+            Directory.CreateDirectory(folder);
+            try {
+                Diagram.RealWorldUnits = ERealWorldUnits.eFeet;
+                Diagram.ScalingFactor = 20;
+                Diagram.RealWorldSizeX = 30;
+                Diagram.Nodes.Add(new NodeTable(new PointF(200, 200)));
+                string file = Path.Combine(folder, "plan.xml"), damaged = Path.Combine(folder, "damaged.xml");
+                Call(form, "SaveFile", file);
+                File.WriteAllText(damaged, File.ReadAllText(file).Replace("NodeTable", "NodeSofa"));
+
+                var plan = new FloorplanDiagram(form);
+                Assert.Throws<FileLoadException>(() => plan.LoadFromXml(damaged));
+                plan.LoadFromXml(file);
+                Assert.Equal(ERealWorldUnits.eFeet, plan.RealWorldUnits);
+                Assert.Equal(new[] { 20, 30 }, new[] { plan.ScalingFactor, plan.RealWorldSizeX });
+            }
+            finally {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
