@@ -66,13 +66,15 @@ namespace FloorplanDesigner
             {
                 // The output has no alpha, so a white underlay makes faded images blend toward
                 // white. Matrix33 scales alpha, so 0.3 draws the image at 30%.
-                graphics.FillRectangle(new SolidBrush(Color.White), x, y, scaledWidth, scaledHeight);
+                graphics.FillRectangle(Brushes.White, x, y, scaledWidth, scaledHeight);
                 var matrix = new ColorMatrix { Matrix33 = opacityFactor };
-                var imageAttributes = new ImageAttributes();
-                imageAttributes.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+                using (var imageAttributes = new ImageAttributes())
+                {
+                    imageAttributes.SetColorMatrix(matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 
-                graphics.DrawImage(inputImage, new Rectangle(x, y, scaledWidth, scaledHeight),
-                    0, 0, inputImage.Width, inputImage.Height, GraphicsUnit.Pixel, imageAttributes);
+                    graphics.DrawImage(inputImage, new Rectangle(x, y, scaledWidth, scaledHeight),
+                        0, 0, inputImage.Width, inputImage.Height, GraphicsUnit.Pixel, imageAttributes);
+                }
             }
 
             graphics.Dispose();
