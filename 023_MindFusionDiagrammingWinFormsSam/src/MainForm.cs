@@ -341,6 +341,23 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 try
                 {
                     diagram.LoadFromFile(ofd.FileName);
+                    // New nodes continue after the loaded nodes' ids and start numbers.
+                    counter = -1;
+                    labelCounter = 1;
+                    foreach (ShapeNode node in diagram.Nodes)
+                    {
+                        string[] tN = node.Tag.ToString().Split('|');
+                        if (tN.Length < 2)
+                        {
+                            continue;
+                        }
+                        counter = Math.Max(counter, Convert.ToInt32(tN[1]));
+                        int nodeType = Convert.ToInt32(tN[0]);
+                        if (nodeType == 8 || nodeType == 9)
+                        {
+                            labelCounter = Math.Max(labelCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
+                        }
+                    }
                 }
                 catch(Exception ex)
                 {

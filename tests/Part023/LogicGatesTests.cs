@@ -182,6 +182,27 @@ namespace Tests.Part023
         }
 
         [Fact]
+        public void NodesPlacedAfterLoadingASavedCircuitTakeNewIdsAndInputNumbers()
+        {
+            MainForm saved = Start();
+            Place(saved, START0, 50, 50);
+            Place(saved, NOT, 200, 50);
+            Place(saved, TERMINATOR, 350, 50);
+            // A folder of its own: under Mono, pressing Open while the dialog makes thumbnails of a folder's pictures can lock up.
+            string folder = Directory.CreateDirectory(TempPath("part023")).FullName, file = Path.Combine(folder, "circuit.xml");
+            Field<Diagram>(saved, "diagram").SaveToFile(file, true);
+
+            MainForm form = Start();
+            Field<FileDialog>(form, "ofd").FileName = file;
+            Dialogs(() => Raise(form, "mitLoad_Click"), open => open.AcceptButton.PerformClick());
+            Directory.Delete(folder, true);
+            ShapeNode start = Place(form, START1, 50, 150);
+
+            Assert.Equal("2:START1", start.Text);
+            Assert.Equal(new[] { "8|0", "3|1", "10|2", "9|3" }, Field<Diagram>(form, "diagram").Nodes.Select(n => n.Tag));
+        }
+
+        [Fact]
         public void NewAsksFirstAndThenClearsTheCircuit()
         {
             MainForm form = Start();
