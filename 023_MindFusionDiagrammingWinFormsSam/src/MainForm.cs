@@ -317,7 +317,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 // ClearAll also removes the instruction box, so a new diagram starts with an empty
                 // canvas.
                 diagram.ClearAll();
-                labelCounter = 0;
+                labelCounter = 1;
                 // Set to -1 because createNode increments before use, so the next node gets id 0.
                 counter = -1;
             }
