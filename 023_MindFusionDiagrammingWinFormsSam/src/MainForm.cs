@@ -497,6 +497,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             rForm.dT = tempData;                                                                            // Set the data table
             rForm.inputsCount = inputsCount;                                                                // Set input count
             rForm.ShowDialog();
+            rForm.Dispose();
         }
 
         private void MainForm_Load(object sender, System.EventArgs e)

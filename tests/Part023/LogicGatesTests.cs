@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms.Samples.CS.LogicGates;
@@ -33,17 +34,20 @@ namespace Tests.Part023
         private static void Link(MainForm form, DiagramNode from, DiagramNode to) =>
             Field<Diagram>(form, "diagram").Factory.CreateDiagramLink(from, to);
 
+        /// <summary>Each answered dialog's text as it was shown (the result form is disposed once closed).</summary>
+        private static readonly ConditionalWeakTable<Form, string> shownTexts = new ConditionalWeakTable<Form, string>();
+
         /// <summary>Runs the action and closes every dialog it opens with the answer, returning them (message boxes and the result form).</summary>
         private static List<Form> Answering(System.Action action, DialogResult answer = DialogResult.OK) => Dialogs(action, open =>
         {
+            shownTexts.Add(open, string.Join(" ", new[] { open.Text, MessageOf(open) }
+                .Concat(open.Controls.Cast<Control>().Select(c => c.Text))));
             open.DialogResult = answer;
             open.Close();
         });
 
-        /// <summary>The dialog's title, its controls' texts and, for a message box, its message.</summary>
-        private static string TextOf(Form dialog) =>
-            string.Join(" ", new[] { dialog.Text, MessageOf(dialog) }
-                .Concat(dialog.Controls.Cast<Control>().Select(c => c.Text)));
+        /// <summary>The answered dialog's title, its controls' texts and, for a message box, its message, as shown.</summary>
+        private static string TextOf(Form dialog) => shownTexts.TryGetValue(dialog, out string text) ? text : null;
 
         private static List<Form> Generate(MainForm form) => Answering(() => Raise(form, "mitGenerateTruthTable_Click"));
 
