@@ -112,24 +112,32 @@ public class FloorplanDiagram : Diagram
         // the outermost call reads the extra fields, so they are applied once and after the
         // diagram itself has been loaded.
         _nestCounter++;
-        base.LoadFromXml(xmlDocument);
-        
-        if (_nestCounter == 1) {
-            LoadExtraFieldsFromXml(xmlDocument);
+        try {
+            base.LoadFromXml(xmlDocument);
+            
+            if (_nestCounter == 1) {
+                LoadExtraFieldsFromXml(xmlDocument);
+            }
         }
-        _nestCounter--;
+        finally {
+            _nestCounter--;
+        }
     }
 
     /// <summary>Overrides XML loading in order to upload custom fields and properties</summary>
     public override void LoadFromXml(XmlDocument xmlDocument, bool loadDiagramProperties)
     {
         _nestCounter++;
-        base.LoadFromXml(xmlDocument, loadDiagramProperties);
-        
-        if (_nestCounter == 1) {
-            LoadExtraFieldsFromXml(xmlDocument);
+        try {
+            base.LoadFromXml(xmlDocument, loadDiagramProperties);
+            
+            if (_nestCounter == 1) {
+                LoadExtraFieldsFromXml(xmlDocument);
+            }
         }
-        _nestCounter--;
+        finally {
+            _nestCounter--;
+        }
     }
 
     /// <summary>Overrides XML saving in order to save custom fields</summary>
@@ -190,8 +198,8 @@ public class FloorplanDiagram : Diagram
 
     private void ProcessDoorNode(PointF dropPosition)
     {
-        // Finds the wall whose center line is nearest the drop point; only the coordinate across
-        // the wall is compared, so a point far past a wall's end can still match it.
+        // Finds the wall whose center line is nearest the drop point, among the walls whose length
+        // spans the drop point, so a point past a wall's end does not match it.
         NodeWallBase matchingWall = null;
         float smallestDistance = float.MaxValue;
         
@@ -203,9 +211,15 @@ public class FloorplanDiagram : Diagram
             float distanceToCenterLine;
             
             if (wallNode.IsVertical) {
+                if (dropPosition.Y < wallNode.Bounds.Top || dropPosition.Y > wallNode.Bounds.Bottom) {
+                    continue;
+                }
                 distanceToCenterLine = System.Math.Abs(dropPosition.X - (wallNode.Bounds.X + halfWidth));
             }
             else {
+                if (dropPosition.X < wallNode.Bounds.Left || dropPosition.X > wallNode.Bounds.Right) {
+                    continue;
+                }
                 distanceToCenterLine = System.Math.Abs(dropPosition.Y - (wallNode.Bounds.Y + halfWidth));
             }
 

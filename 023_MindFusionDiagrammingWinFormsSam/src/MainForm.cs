@@ -317,7 +317,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 // ClearAll also removes the instruction box, so a new diagram starts with an empty
                 // canvas.
                 diagram.ClearAll();
-                labelCounter = 0;
+                labelCounter = 1;
                 // Set to -1 because createNode increments before use, so the next node gets id 0.
                 counter = -1;
             }
@@ -341,6 +341,23 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 try
                 {
                     diagram.LoadFromFile(ofd.FileName);
+                    // New nodes continue after the loaded nodes' ids and start numbers.
+                    counter = -1;
+                    labelCounter = 1;
+                    foreach (ShapeNode node in diagram.Nodes)
+                    {
+                        string[] tN = node.Tag.ToString().Split('|');
+                        if (tN.Length < 2)
+                        {
+                            continue;
+                        }
+                        counter = Math.Max(counter, Convert.ToInt32(tN[1]));
+                        int nodeType = Convert.ToInt32(tN[0]);
+                        if (nodeType == 8 || nodeType == 9)
+                        {
+                            labelCounter = Math.Max(labelCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
+                        }
+                    }
                 }
                 catch(Exception ex)
                 {
@@ -480,6 +497,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             rForm.dT = tempData;                                                                            // Set the data table
             rForm.inputsCount = inputsCount;                                                                // Set input count
             rForm.ShowDialog();
+            rForm.Dispose();
         }
 
         private void MainForm_Load(object sender, System.EventArgs e)

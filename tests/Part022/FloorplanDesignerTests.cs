@@ -109,6 +109,16 @@ namespace Tests.Part022
         }
 
         [Fact]
+        public void ADoorInLineWithAWallButPastItsEndIsRefusedAndTheWallKeepsItsLength()
+        {
+            Diagram.Nodes.Add(new NodeWallInternal(new PointF(100, 100), 300, false));
+            Button("Door");
+
+            Assert.Single(Dialogs(() => Click(600, 100)));
+            Assert.Equal(RectangleF.FromLTRB(96.5f, 96.5f, 403.5f, 103.5f), Nodes<NodeWallInternal>().Single().Bounds);
+        }
+
+        [Fact]
         public void HandlesLengthenAWallAlongItsAxisAndResizeFurnitureWithTheirCursors()
         {
             var wall = new NodeWallExternal(new PointF(100, 100), 200, false);
@@ -185,6 +195,31 @@ namespace Tests.Part022
                 Assert.Single(Dialogs(() => Call(form, "OpenFile", file)));
                 Assert.Equal(FloorplanDiagram.CDefaultBackgroundOpacity, Diagram.BackgroundOpacity);
                 Assert.Equal(150, Diagram.BackgroundScaling);
+            }
+            finally {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AfterADamagedFileFailsToLoadThePlanStillReadsTheNextFilesFields()
+        {
+            string folder = TempPath("part022");
+            Directory.CreateDirectory(folder);
+            try {
+                Diagram.RealWorldUnits = ERealWorldUnits.eFeet;
+                Diagram.ScalingFactor = 20;
+                Diagram.RealWorldSizeX = 30;
+                Diagram.Nodes.Add(new NodeTable(new PointF(200, 200)));
+                string file = Path.Combine(folder, "plan.xml"), damaged = Path.Combine(folder, "damaged.xml");
+                Call(form, "SaveFile", file);
+                File.WriteAllText(damaged, File.ReadAllText(file).Replace("NodeTable", "NodeSofa"));
+
+                var plan = new FloorplanDiagram(form);
+                Assert.Throws<FileLoadException>(() => plan.LoadFromXml(damaged));
+                plan.LoadFromXml(file);
+                Assert.Equal(ERealWorldUnits.eFeet, plan.RealWorldUnits);
+                Assert.Equal(new[] { 20, 30 }, new[] { plan.ScalingFactor, plan.RealWorldSizeX });
             }
             finally {
                 Directory.Delete(folder, true);

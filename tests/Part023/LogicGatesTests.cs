@@ -4,6 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms.Samples.CS.LogicGates;
@@ -33,17 +34,20 @@ namespace Tests.Part023
         private static void Link(MainForm form, DiagramNode from, DiagramNode to) =>
             Field<Diagram>(form, "diagram").Factory.CreateDiagramLink(from, to);
 
+        /// <summary>Each answered dialog's text as it was shown (the result form is disposed once closed).</summary>
+        private static readonly ConditionalWeakTable<Form, string> shownTexts = new ConditionalWeakTable<Form, string>();
+
         /// <summary>Runs the action and closes every dialog it opens with the answer, returning them (message boxes and the result form).</summary>
         private static List<Form> Answering(System.Action action, DialogResult answer = DialogResult.OK) => Dialogs(action, open =>
         {
+            shownTexts.Add(open, string.Join(" ", new[] { open.Text, MessageOf(open) }
+                .Concat(open.Controls.Cast<Control>().Select(c => c.Text))));
             open.DialogResult = answer;
             open.Close();
         });
 
-        /// <summary>The dialog's title, its controls' texts and, for a message box, its message.</summary>
-        private static string TextOf(Form dialog) =>
-            string.Join(" ", new[] { dialog.Text, MessageOf(dialog) }
-                .Concat(dialog.Controls.Cast<Control>().Select(c => c.Text)));
+        /// <summary>The answered dialog's title, its controls' texts and, for a message box, its message, as shown.</summary>
+        private static string TextOf(Form dialog) => shownTexts.TryGetValue(dialog, out string text) ? text : null;
 
         private static List<Form> Generate(MainForm form) => Answering(() => Raise(form, "mitGenerateTruthTable_Click"));
 
@@ -179,6 +183,27 @@ namespace Tests.Part023
             Assert.Equal("12:START0", start.Text);
             Assert.Equal(new[] { "Input 12", "Output" }, result.dT.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Contains("Result: 1", TextOf(result));
+        }
+
+        [Fact]
+        public void NodesPlacedAfterLoadingASavedCircuitTakeNewIdsAndInputNumbers()
+        {
+            MainForm saved = Start();
+            Place(saved, START0, 50, 50);
+            Place(saved, NOT, 200, 50);
+            Place(saved, TERMINATOR, 350, 50);
+            // A folder of its own: under Mono, pressing Open while the dialog makes thumbnails of a folder's pictures can lock up.
+            string folder = Directory.CreateDirectory(TempPath("part023")).FullName, file = Path.Combine(folder, "circuit.xml");
+            Field<Diagram>(saved, "diagram").SaveToFile(file, true);
+
+            MainForm form = Start();
+            Field<FileDialog>(form, "ofd").FileName = file;
+            Dialogs(() => Raise(form, "mitLoad_Click"), open => open.AcceptButton.PerformClick());
+            Directory.Delete(folder, true);
+            ShapeNode start = Place(form, START1, 50, 150);
+
+            Assert.Equal("2:START1", start.Text);
+            Assert.Equal(new[] { "8|0", "3|1", "10|2", "9|3" }, Field<Diagram>(form, "diagram").Nodes.Select(n => n.Tag));
         }
 
         [Fact]
