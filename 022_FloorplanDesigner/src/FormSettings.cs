@@ -66,15 +66,15 @@ namespace FloorplanDesigner
             if (float.TryParse(tbScalingFactor.Text, out var currentScalingFactor))
             {
                 if (rbFeet.Checked)
-                    tbScalingFactor.Text = ((int)(currentScalingFactor * 16.0f / 50.0f + 0.5)).ToString();
+                    tbScalingFactor.Text = ((int)(currentScalingFactor * FloorplanDiagram.CDefaultScalingForFeet / FloorplanDiagram.CDefaultScalingForMeters + 0.5)).ToString();
                 else
-                    tbScalingFactor.Text = ((int)(currentScalingFactor * 50.0f / 16.0f + 0.5)).ToString();
+                    tbScalingFactor.Text = ((int)(currentScalingFactor * FloorplanDiagram.CDefaultScalingForMeters / FloorplanDiagram.CDefaultScalingForFeet + 0.5)).ToString();
             }
             else
             {
                 // Text that cannot be parsed is replaced with the default for the newly chosen
                 // unit.
-                tbScalingFactor.Text = rbFeet.Checked ? 16.ToString() : 50.ToString();
+                tbScalingFactor.Text = rbFeet.Checked ? FloorplanDiagram.CDefaultScalingForFeet.ToString() : FloorplanDiagram.CDefaultScalingForMeters.ToString();
             }
         }
 
@@ -115,7 +115,7 @@ namespace FloorplanDesigner
             _floorplanDiagram.RealWorldSizeY = GetIntFromTextBox(tbSizeY, 0);
             _floorplanDiagram.BackgroundImageFile = tbBackgroundImageFile.Text.Trim();
             _floorplanDiagram.BackgroundScaling = GetIntFromTextBox(tbBackgroundScaling, 100);
-            _floorplanDiagram.BackgroundOpacity = GetIntFromTextBox(tbBackgroundOpacity, 30);
+            _floorplanDiagram.BackgroundOpacity = GetIntFromTextBox(tbBackgroundOpacity, FloorplanDiagram.CDefaultBackgroundOpacity);
 
             Close();
         }
