@@ -21,6 +21,6 @@ namespace FloorplanDesigner
         /// resizes the node by them.
         /// </summary>
         public override AdjustmentHandles Kind =>
-            HandleType == EHandleId.eUnknown ? AdjustmentHandles.None : (AdjustmentHandles)(int)HandleType;
+            HandleType == EHandleId.eUnknown ? AdjustmentHandles.None : (AdjustmentHandles)HandleType;
     }
 }
