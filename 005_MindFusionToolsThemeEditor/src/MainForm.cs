@@ -21,11 +21,11 @@ namespace MindFusion.Tools.ThemeEditor
             Theme = CreateTheme();
 
             var diagram = new Diagram { Theme = Theme, Bounds = new RectangleF(0, 0, 130, 45) };
-            ShapeNode a = diagram.Factory.CreateShapeNode(10, 10, 30, 20);
-            a.Text = "Shape";
-            ShapeNode b = diagram.Factory.CreateShapeNode(80, 10, 30, 20);
-            b.Text = "Node";
-            diagram.Factory.CreateDiagramLink(a, b);
+            ShapeNode origin = diagram.Factory.CreateShapeNode(10, 10, 30, 20);
+            origin.Text = "Shape";
+            ShapeNode destination = diagram.Factory.CreateShapeNode(80, 10, 30, 20);
+            destination.Text = "Node";
+            diagram.Factory.CreateDiagramLink(origin, destination);
 
             diagramView = new DiagramView { Diagram = diagram, Dock = DockStyle.Bottom, Height = 180 };
             propertyGrid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = new StyleCollection(Theme) };
