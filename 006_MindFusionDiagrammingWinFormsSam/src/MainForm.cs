@@ -78,8 +78,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClusterLayout
             Random r = new Random();
             // The upper bound of Next is exclusive, so this yields 4 to 7.
             int numClusters = r.Next(4, 8);
-            System.Collections.Generic.List<System.Collections.Generic.List<DiagramNode>> clusters = new System.Collections
-                .Generic.List<System.Collections.Generic.List<DiagramNode>>();
+            System.Collections.Generic.List<System.Collections.Generic.List<DiagramNode>> clusters =
+                new System.Collections.Generic.List<System.Collections.Generic.List<DiagramNode>>();
             for (int c = 0; c < numClusters; c++)
             {
                 // Gives 10 to 17 nodes, so each cluster has at least 10 * 9 / 2 = 45 internal
@@ -116,8 +116,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClusterLayout
         // returns a list with created nodes.
         private System.Collections.Generic.List<DiagramNode> CreateCluster(int numNodes)
         {
-            System.Collections.Generic.List<DiagramNode> cluster = new System.Collections
-                .Generic.List<DiagramNode>();
+            System.Collections.Generic.List<DiagramNode> cluster = new System.Collections.Generic.List<DiagramNode>();
 
             for (int n = 0; n < numNodes; n++)
             {
