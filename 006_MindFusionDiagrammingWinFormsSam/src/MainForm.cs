@@ -4,7 +4,7 @@ using MindFusion.Diagramming.Layout;
 namespace MindFusion.Diagramming.WinForms.Samples.CS.ClusterLayout
 {
     /// <summary>
-    /// Demonstrates the CircularLayout and AnnealingLayout algorithms.
+    /// Demonstrates the CircularLayout and AnnealLayout algorithms.
     /// </summary>
     public partial class MainForm : System.Windows.Forms.Form
     {
