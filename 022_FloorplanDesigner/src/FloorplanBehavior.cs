@@ -75,7 +75,7 @@ public class FloorplanBehavior : BehaviorBase
         
         // The second argument widens the hit test around the node so thin walls can still be
         // grabbed.
-        if (Diagram.GetNodeAt(mousePoint, 4) is not NodeItemBase node) {
+        if (Diagram.GetNodeAt(mousePoint, NodeItemBase.CNearnessThreshold) is not NodeItemBase node) {
             return null;
         }
             
