@@ -413,15 +413,15 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
                 }
             }
 
-            TerminatorNode start = new TerminatorNode(diagram);
-            start.Bounds = new RectangleF(
+            TerminatorNode end = new TerminatorNode(diagram);
+            end.Bounds = new RectangleF(
                 20 + diagramView.ScrollX, 
                 20 + diagramView.ScrollY,
                 24,
                 8);
-            start.Type = TerminatorNodeType.End;
-            start.Selected = true;
-            diagram.Nodes.Add(start);
+            end.Type = TerminatorNodeType.End;
+            end.Selected = true;
+            diagram.Nodes.Add(end);
         }
 
         private void operationButton_Click(object sender, EventArgs e)
