@@ -139,8 +139,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
 							new AnchorPattern(new AnchorPoint[]{
 								new AnchorPoint(50f, 0f, true, false),
 								new AnchorPoint(50f, 100f, false, true)});
-						AnchorPattern.Points[0].Tag = 0;
-						AnchorPattern.Points[1].Tag = 3;
+						AnchorPattern.Points[0].Tag = AnchorTags.TopArrow;
+						AnchorPattern.Points[1].Tag = AnchorTags.BottomArrow;
 						break;
 					case OperationType.Choice:
 						title.Text = "Choice";
@@ -152,9 +152,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
 								new AnchorPoint(50f, 100f, false, true),
 								new AnchorPoint(100f, 50f, false, true)});
 
-						AnchorPattern.Points[0].Tag = 0;
-						AnchorPattern.Points[1].Tag = 1;
-						AnchorPattern.Points[2].Tag = 2;
+						AnchorPattern.Points[0].Tag = AnchorTags.TopArrow;
+						AnchorPattern.Points[1].Tag = AnchorTags.Yes;
+						AnchorPattern.Points[2].Tag = AnchorTags.No;
 						break;	
 				}
 			}
