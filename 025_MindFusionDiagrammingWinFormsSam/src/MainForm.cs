@@ -291,8 +291,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
         // Provides code evaluation for predefined and user-defined functions during execution
         private void OnDispatchFunctionCall(object sender, EvaluateFunctionEventArgs e)
         {
-            string name = e.Name;
-            switch (name)
+            switch (e.Name)
             {
                 case "MessageBox":
                     e.Result = null;
@@ -813,8 +812,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
             OperationNode operation = node as OperationNode;
             if (operation != null)
             {
-                string expressionString = operation.Code;
-                object result = Execute(expressionString);
+                object result = Execute(operation.Code);
                 // An operation's result is discarded; only its effect on the context's variables
                 // matters.
                 if (operation.Type == OperationType.Operation)

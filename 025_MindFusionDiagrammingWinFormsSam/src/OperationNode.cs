@@ -93,8 +93,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
 		/// </summary>
 		protected override ComponentBase LoadContent()
 		{
-			ComponentBase result = XmlLoader.Load(ContentTemplate, this);
-			return result;
+			return XmlLoader.Load(ContentTemplate, this);
 		}
 
 		protected override void OnLoaded()

@@ -70,8 +70,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
 		{
 			// This template names no event handlers, unlike OperationNode's template, which is
 			// loaded with this.
-			ComponentBase result = XmlLoader.Load(ContentTemplate);
-			return result;
+			return XmlLoader.Load(ContentTemplate);
 		}
 
 		protected override void OnLoaded()
