@@ -847,7 +847,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
         // Executes a piece of algorithm code
         private object Execute(string expression)
         {
-            return Execute(expression, this.evaluationContext);
+            return Execute(expression, evaluationContext);
         }
 
         private object Execute(string expression, EvaluationContext context)
