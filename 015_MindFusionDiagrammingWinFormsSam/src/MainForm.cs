@@ -145,18 +145,18 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Ternary
 				if (overlaid != null)
 				{
 					// Both ends are read here, before the overlaid link is removed.
-					MindFusion.Diagramming.DiagramNode d1 = overlaid.Origin;
-					MindFusion.Diagramming.DiagramNode d2 = overlaid.Destination;
-					MindFusion.Diagramming.DiagramNode d3 = draft.Origin;
+					MindFusion.Diagramming.DiagramNode overlaidOrigin = overlaid.Origin;
+					MindFusion.Diagramming.DiagramNode overlaidDestination = overlaid.Destination;
+					MindFusion.Diagramming.DiagramNode draftOrigin = draft.Origin;
 					// The 5 by 5 hub is offset by half its size, so it is centred on the release
 					// point.
 					MindFusion.Diagramming.ShapeNode hub = diagram.Factory.CreateShapeNode(p.X - 2.5f, p.Y - 2.5f, 5, 5);
 					hub.Shape = MindFusion.Diagramming.Shapes.Decision;
 					hub.Brush = new MindFusion.Drawing.SolidBrush(Color.FromArgb(156, 170, 198));
 
-					diagram.Factory.CreateDiagramLink(hub, d1);
-					diagram.Factory.CreateDiagramLink(hub, d2);
-					diagram.Factory.CreateDiagramLink(hub, d3);
+					diagram.Factory.CreateDiagramLink(hub, overlaidOrigin);
+					diagram.Factory.CreateDiagramLink(hub, overlaidDestination);
+					diagram.Factory.CreateDiagramLink(hub, draftOrigin);
 
 					diagram.Links.Remove(overlaid);
 					diagram.Selection.Clear();
