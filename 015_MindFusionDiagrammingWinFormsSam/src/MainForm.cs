@@ -118,8 +118,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Ternary
 		{
 			if (e.Button == MouseButtons.Left)
 			{
-				Point point = new Point(e.X, e.Y);
-				PointF p = diagramView.ClientToDoc(point);
+				PointF p = diagramView.ClientToDoc(new Point(e.X, e.Y));
 				if (diagram.GetLinkAt(p, 1, true) == null)
 					diagramView.AllowLinkCursor = Cursors.No;
 				else
