@@ -291,8 +291,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
         // Provides code evaluation for predefined and user-defined functions during execution
         private void OnDispatchFunctionCall(object sender, EvaluateFunctionEventArgs e)
         {
-            string name = e.Name;
-            switch (name)
+            switch (e.Name)
             {
                 case "MessageBox":
                     e.Result = null;
@@ -413,15 +412,15 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
                 }
             }
 
-            TerminatorNode start = new TerminatorNode(diagram);
-            start.Bounds = new RectangleF(
+            TerminatorNode end = new TerminatorNode(diagram);
+            end.Bounds = new RectangleF(
                 20 + diagramView.ScrollX, 
                 20 + diagramView.ScrollY,
                 24,
                 8);
-            start.Type = TerminatorNodeType.End;
-            start.Selected = true;
-            diagram.Nodes.Add(start);
+            end.Type = TerminatorNodeType.End;
+            end.Selected = true;
+            diagram.Nodes.Add(end);
         }
 
         private void operationButton_Click(object sender, EventArgs e)
@@ -813,8 +812,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
             OperationNode operation = node as OperationNode;
             if (operation != null)
             {
-                string expressionString = operation.Code;
-                object result = Execute(expressionString);
+                object result = Execute(operation.Code);
                 // An operation's result is discarded; only its effect on the context's variables
                 // matters.
                 if (operation.Type == OperationType.Operation)
@@ -849,7 +847,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Scripting
         // Executes a piece of algorithm code
         private object Execute(string expression)
         {
-            return Execute(expression, this.evaluationContext);
+            return Execute(expression, evaluationContext);
         }
 
         private object Execute(string expression, EvaluationContext context)
