@@ -73,19 +73,19 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Routing
             diagram.ShapeNodeStyle.Brush = new LinearGradientBrush(Color.FromArgb(224, 233, 233), Color.FromArgb(102, 154, 204));
 
             // set the track bars and labels
-            turnCostTrB.Value = (int)diagram.RoutingOptions.TurnCost;
+            turnCostTrB.Value = diagram.RoutingOptions.TurnCost;
             turnCostLb.Text = "Turn cost: " + turnCostTrB.Value.ToString();
 
-            crossingCostTrB.Value = (int)diagram.RoutingOptions.CrossingCost;
+            crossingCostTrB.Value = diagram.RoutingOptions.CrossingCost;
             crossingCostLb.Text = "Crossing cost: " + crossingCostTrB.Value.ToString();
 
-            lengthCostTrB.Value = (int)diagram.RoutingOptions.LengthCost;
+            lengthCostTrB.Value = diagram.RoutingOptions.LengthCost;
             lengthCostLb.Text = "Length cost: " + lengthCostTrB.Value.ToString();
 
-            nodeVicCostTrB.Value = (int)diagram.RoutingOptions.NodeVicinityCost;
+            nodeVicCostTrB.Value = diagram.RoutingOptions.NodeVicinityCost;
             nodeVicCostLb.Text = "Node vicinity cost: " + nodeVicCostTrB.Value.ToString();
 
-            nodeVicSizeTrB.Value = (int)(byte)diagram.RoutingOptions.NodeVicinitySize;
+            nodeVicSizeTrB.Value = (byte)diagram.RoutingOptions.NodeVicinitySize;
             nodeVicSizeLb.Text = "Node vicinity size: " + nodeVicSizeTrB.Value.ToString();
 		}
 
@@ -121,7 +121,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.Routing
 
         private void nodeVicSizeTrB_Scroll(object sender, EventArgs e)
         {
-            diagram.RoutingOptions.NodeVicinitySize = (float)nodeVicSizeTrB.Value;
+            diagram.RoutingOptions.NodeVicinitySize = nodeVicSizeTrB.Value;
             nodeVicSizeLb.Text = "Node vicinity size: " + nodeVicSizeTrB.Value.ToString();
         }
 
