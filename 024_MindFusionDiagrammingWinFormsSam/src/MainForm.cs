@@ -308,10 +308,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     // BaseType is null for interfaces, which are skipped. Only base types that
                     // have a table of their own from this assembly are found in the map; others,
                     // such as object, get no link.
-                    Type type = (tag.Tag as Type).BaseType;
-                    if (type != null)
+                    Type baseType = (tag.Tag as Type).BaseType;
+                    if (baseType != null)
                     {
-                        string key = type.Namespace + Type.Delimiter + type.Name;
+                        string key = baseType.Namespace + Type.Delimiter + baseType.Name;
 
                         TableNode baseTable = _workMap[key] as TableNode;
                         if (baseTable != null)
@@ -575,11 +575,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 node.Tag = mi;
                                 ret.Nodes.Add(node);
 
-                                int methodColumn = 2;
+                                int nameColumn = 2;
 
                                 if (!mi.IsStatic)
                                 {
-                                    methodColumn = 1;
+                                    nameColumn = 1;
                                 }
 
                                 // Each section header is added with the first member shown, so a
@@ -594,7 +594,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 }
                                 else
                                 {
-                                    bool needDuplicate = false;
+                                    bool isOverload = false;
 
                                     // An overload adds no row. The first row of that name in the
                                     // same column keeps a count of extra overloads in its Tag, so
@@ -603,19 +603,19 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                     // columns and get separate rows.
                                     for (int i = (methodsRow + 1); i < table.RowCount; i++)
                                     {
-                                        if (table[methodColumn, i].Text == name)
+                                        if (table[nameColumn, i].Text == name)
                                         {
                                             // Another method definition
-                                            int cnt = ((int)table[methodColumn, i].Tag) + 1;
+                                            int cnt = ((int)table[nameColumn, i].Tag) + 1;
 
-                                            table[methodColumn, i].ToolTip = name + " (+ " + cnt.ToString() + (cnt == 1 ? " overload)" : " overloads)");
-                                            table[methodColumn, i].Tag = cnt;
-                                            needDuplicate = true;
+                                            table[nameColumn, i].ToolTip = name + " (+ " + cnt.ToString() + (cnt == 1 ? " overload)" : " overloads)");
+                                            table[nameColumn, i].Tag = cnt;
+                                            isOverload = true;
                                             break;
                                         }
                                     }
 
-                                    if (needDuplicate)
+                                    if (isOverload)
                                     {
                                         continue;
                                     }
@@ -627,16 +627,16 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 {
                                     // Instance names take both name columns; static names leave
                                     // column 1 for the static icon.
-                                    table[methodColumn, newRow].ColumnSpan = 2;
+                                    table[nameColumn, newRow].ColumnSpan = 2;
                                 }
                                 table[0, newRow].Image = _pureImages[imageId];
                                 table[0, newRow].ImageAlign = ImageAlign.Center;
 
-                                table[methodColumn, newRow].Text = name;
-                                table[methodColumn, newRow].ToolTip = name;
+                                table[nameColumn, newRow].Text = name;
+                                table[nameColumn, newRow].ToolTip = name;
                                 // Starting overload count. The cast in the overload search above
                                 // relies on this being an int.
-                                table[methodColumn, newRow].Tag = 0;
+                                table[nameColumn, newRow].Tag = 0;
 
                                 if (mi.IsStatic)
                                 {
@@ -693,11 +693,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 node.Tag = mi;
                                 ret.Nodes.Add(node);
 
-                                int methodColumn = 2;
+                                int nameColumn = 2;
 
                                 if (!IsStatic)
                                 {
-                                    methodColumn = 1;
+                                    nameColumn = 1;
                                 }
 
                                 if (propsRow == -1)
@@ -726,18 +726,18 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                 if (!IsStatic)
                                 {
-                                    table[methodColumn, newRow].ColumnSpan = 2;
+                                    table[nameColumn, newRow].ColumnSpan = 2;
                                 }
                                 table[0, newRow].Image = _pureImages[imageId];
                                 table[0, newRow].ImageAlign = ImageAlign.Center;
 
                                 // this can be set or get
 
-                                table[methodColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.PropertyType.Name + "</b></color>";
-                                table[methodColumn, newRow].ToolTip = mi.Name + " : " + mi.PropertyType.Namespace + Type.Delimiter + mi.PropertyType.Name;
+                                table[nameColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.PropertyType.Name + "</b></color>";
+                                table[nameColumn, newRow].ToolTip = mi.Name + " : " + mi.PropertyType.Namespace + Type.Delimiter + mi.PropertyType.Name;
                                 if (descr.Length > 0)
                                 {
-                                    table[methodColumn, newRow].ToolTip += "\n\n" + descr;
+                                    table[nameColumn, newRow].ToolTip += "\n\n" + descr;
                                 }
 
                                 if (IsStatic)
@@ -787,11 +787,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 node.Tag = mi;
                                 ret.Nodes.Add(node);
 
-                                int methodColumn = 2;
+                                int nameColumn = 2;
 
                                 if (!isStatic)
                                 {
-                                    methodColumn = 1;
+                                    nameColumn = 1;
                                 }
 
                                 if (eventsRow == -1)
@@ -817,14 +817,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                 if (!isStatic)
                                 {
-                                    table[methodColumn, newRow].ColumnSpan = 2;
+                                    table[nameColumn, newRow].ColumnSpan = 2;
                                 }
 
                                 table[0, newRow].Image = _pureImages[ImageEvent];
                                 table[0, newRow].ImageAlign = ImageAlign.Center;
 
-                                table[methodColumn, newRow].Text = mi.Name;
-                                table[methodColumn, newRow].ToolTip = mi.Name;
+                                table[nameColumn, newRow].Text = mi.Name;
+                                table[nameColumn, newRow].ToolTip = mi.Name;
 
                                 if (isStatic)
                                 {
@@ -860,11 +860,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                     node.Tag = mi;
                                     ret.Nodes.Add(node);
 
-                                    int methodColumn = 2;
+                                    int nameColumn = 2;
 
                                     if (!mi.IsStatic)
                                     {
-                                        methodColumn = 1;
+                                        nameColumn = 1;
                                     }
 
                                     if (fieldsRow == -1)
@@ -880,14 +880,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                     if (!mi.IsStatic)
                                     {
-                                        table[methodColumn, newRow].ColumnSpan = 2;
+                                        table[nameColumn, newRow].ColumnSpan = 2;
                                     }
 
                                     table[0, newRow].Image = _pureImages[imageId];
                                     table[0, newRow].ImageAlign = ImageAlign.Center;
 
-                                    table[methodColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.FieldType.Name + "</b></color>";
-                                    table[methodColumn, newRow].ToolTip = mi.Name + " : " + mi.FieldType.Namespace + Type.Delimiter + mi.FieldType.Name;
+                                    table[nameColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.FieldType.Name + "</b></color>";
+                                    table[nameColumn, newRow].ToolTip = mi.Name + " : " + mi.FieldType.Namespace + Type.Delimiter + mi.FieldType.Name;
 
 
                                     if (mi.IsStatic)
