@@ -155,11 +155,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             // Tree and diagram are emptied first, so a failed load leaves both empty.
             diagram.ClearAll();
 
-            System.Reflection.Assembly tmp;
+            System.Reflection.Assembly assembly;
 
             try
             {
-                tmp = System.Reflection.Assembly.LoadFrom(assemblyFile);
+                assembly = System.Reflection.Assembly.LoadFrom(assemblyFile);
             }
             catch (Exception ex)
             {
@@ -169,7 +169,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                 return;
             }
 
-            if (tmp == null)
+            if (assembly == null)
             {
                 MessageBox.Show(this, "Failed to load assembly.",
                     "ClassDiagrammer", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -177,7 +177,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                 return;
             }
 
-            System.Collections.ArrayList types = new ArrayList(tmp.GetExportedTypes());
+            System.Collections.ArrayList types = new ArrayList(assembly.GetExportedTypes());
             types.Sort(new TypeComparer());
 
             foreach (Type type in types)
@@ -422,18 +422,18 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             if (type.MemberType == System.Reflection.MemberTypes.NestedType)
             {
                 // Create parent-parent types
-                Stack t = new System.Collections.Stack();
-                Type tmp = type;
-                while (tmp.MemberType == System.Reflection.MemberTypes.NestedType)
+                Stack declaringTypes = new System.Collections.Stack();
+                Type outer = type;
+                while (outer.MemberType == System.Reflection.MemberTypes.NestedType)
                 {
-                    tmp = tmp.DeclaringType;
-                    t.Push(tmp);
+                    outer = outer.DeclaringType;
+                    declaringTypes.Push(outer);
                 }
 
                 TreeNode node = parent;
-                while (t.Count > 0)
+                while (declaringTypes.Count > 0)
                 {
-                    node = AddTypeNoContents(node, t.Pop() as Type);
+                    node = AddTypeNoContents(node, declaringTypes.Pop() as Type);
                 }
 
                 return AddTypeWithContents(node, type);
@@ -545,15 +545,15 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     ConstructorInfo[] ctors =
                         type.GetConstructors(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 
-                    ArrayList tmpList = new ArrayList();
+                    ArrayList members = new ArrayList();
 
-                    tmpList.AddRange(methods);
-                    tmpList.AddRange(ctors);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members.AddRange(methods);
+                    members.AddRange(ctors);
+                    members.Sort(new MemberInfoComparer());
 
                     int methodsRow = -1;
 
-                    foreach (MethodBase mi in tmpList)
+                    foreach (MethodBase mi in members)
                     {
                         if (!(mi.IsPrivate || mi.IsAssembly))
                         {
@@ -653,13 +653,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     // protected, and static if either is static.
                     PropertyInfo[] props = type.GetProperties(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
-                    tmpList.Clear();
-                    tmpList.AddRange(props);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members.Clear();
+                    members.AddRange(props);
+                    members.Sort(new MemberInfoComparer());
 
                     int propsRow = -1;
 
-                    foreach (PropertyInfo mi in tmpList)
+                    foreach (PropertyInfo mi in members)
                     {
                         MethodInfo get = mi.GetGetMethod(true);
                         MethodInfo set = mi.GetSetMethod(true);
@@ -753,13 +753,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                     EventInfo[] events = type.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
-                    tmpList.Clear();
-                    tmpList.AddRange(events);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members.Clear();
+                    members.AddRange(events);
+                    members.Sort(new MemberInfoComparer());
 
                     int eventsRow = -1;
 
-                    foreach (EventInfo mi in tmpList)
+                    foreach (EventInfo mi in members)
                     {
                         MethodInfo add = mi.GetAddMethod(true);
                         MethodInfo remove = mi.GetRemoveMethod(true);
@@ -842,13 +842,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     {
                         FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
-                        tmpList.Clear();
-                        tmpList.AddRange(fields);
-                        tmpList.Sort(new MemberInfoComparer());
+                        members.Clear();
+                        members.AddRange(fields);
+                        members.Sort(new MemberInfoComparer());
 
                         int fieldsRow = -1;
 
-                        foreach (FieldInfo mi in tmpList)
+                        foreach (FieldInfo mi in members)
                         {
                             if (mi.IsPublic || mi.IsFamily)
                             {
@@ -903,13 +903,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     break;
                 case ImageEnum:
 
-                    FieldInfo[] fields2 = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                    FieldInfo[] enumFields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
-                    tmpList = new ArrayList();
-                    tmpList.AddRange(fields2);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members = new ArrayList();
+                    members.AddRange(enumFields);
+                    members.Sort(new MemberInfoComparer());
 
-                    foreach (FieldInfo mi in tmpList)
+                    foreach (FieldInfo mi in members)
                     {
                         if (!(mi.IsPrivate || mi.IsAssembly || mi.IsSpecialName))
                         {
@@ -976,8 +976,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
         private void diagram_DrawNode(object sender, DrawNodeEventArgs e)
         {
-            TableNode p = e.Node as TableNode;
-            if (p == null)
+            TableNode table = e.Node as TableNode;
+            if (table == null)
             {
                 return;
             }
@@ -985,7 +985,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             IGraphics g = e.Graphics;
 
             // Capture type image
-            Image image = _pureImages[(p.Tag as TreeNode).ImageIndex];
+            Image image = _pureImages[(table.Tag as TreeNode).ImageIndex];
             PointF pt = new PointF(e.Bounds.X + 1.5f, e.Bounds.Y + .5f);
             // Mapping to client coordinates and back snaps the point to a whole device pixel, so
             // the icon lands on a pixel boundary at any zoom.
@@ -1002,7 +1002,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             pt = new PointF(e.Bounds.Right - upF.Width - 1.5f, e.Bounds.Y + 1);
             pt = diagramView.ClientToDoc(diagramView.DocToClient(pt));
 
-            if (p.CurrentScrollRow > 0)
+            if (table.CurrentScrollRow > 0)
             {
                 Image imageUp = _imageArrowUp.Image;
                 g.DrawImage(imageUp, pt.X, pt.Y);
@@ -1017,12 +1017,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             // Number of rows that fit below the caption, the inverse of the sizing in
             // ProcessAssembly. A 47-unit table with 5-unit rows shows (47 - 7) / 5 = 8 rows, and
             // the integer cast drops a partly visible row.
-            int localRows = (int)((p.Bounds.Height - 7) / (p.RowHeight));
+            int localRows = (int)((table.Bounds.Height - 7) / (table.RowHeight));
 
             // The down arrow appears only while rows remain below the visible window. Rows are
             // counted as GetRowCount counts them, so rows hidden under a collapsed header do not
             // keep it shown.
-            if (p.CurrentScrollRow + localRows < GetRowCount(p))
+            if (table.CurrentScrollRow + localRows < GetRowCount(table))
             {
                 g.DrawImage(down, pt.X, pt.Y);
             }
@@ -1035,13 +1035,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         /// </summary>
         private void diagram_NodeClicked(object sender, NodeEventArgs e)
         {
-            TableNode p = e.Node as TableNode;
-            if (p == null)
+            TableNode table = e.Node as TableNode;
+            if (table == null)
             {
                 return;
             }
 
-            RectangleF bounds = p.Bounds;
+            RectangleF bounds = table.Bounds;
 
             PointF pt = e.MousePosition;
 
@@ -1054,27 +1054,27 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             Rectangle upBounds = new Rectangle(0, 0, up.Width, up.Height);
             RectangleF upF = diagramView.ClientToDoc(upBounds);
 
-            PointF pt2 = new PointF(bounds.Right - upF.Width - 1.5f, bounds.Y + 1);
-            pt2 = diagramView.ClientToDoc(diagramView.DocToClient(pt2));
+            PointF arrowPt = new PointF(bounds.Right - upF.Width - 1.5f, bounds.Y + 1);
+            arrowPt = diagramView.ClientToDoc(diagramView.DocToClient(arrowPt));
 
-            if (p.CurrentScrollRow > 0)
+            if (table.CurrentScrollRow > 0)
             {
-                if ((new RectangleF(pt2.X, pt2.Y, upF.Width, upF.Height)).Contains(pt))
+                if ((new RectangleF(arrowPt.X, arrowPt.Y, upF.Width, upF.Height)).Contains(pt))
                 {
-                    p.CurrentScrollRow--;
+                    table.CurrentScrollRow--;
                 }
             }
 
-            pt2.Y += upF.Height + .2f;
-            pt2 = diagramView.ClientToDoc(diagramView.DocToClient(pt2));
+            arrowPt.Y += upF.Height + .2f;
+            arrowPt = diagramView.ClientToDoc(diagramView.DocToClient(arrowPt));
 
-            int localRows = (int)((bounds.Height - 7) / (p.RowHeight));
+            int localRows = (int)((bounds.Height - 7) / (table.RowHeight));
 
-            if (p.CurrentScrollRow + localRows < GetRowCount(p))
+            if (table.CurrentScrollRow + localRows < GetRowCount(table))
             {
-                if ((new RectangleF(pt2.X, pt2.Y, upF.Width, upF.Height)).Contains(pt))
+                if ((new RectangleF(arrowPt.X, arrowPt.Y, upF.Width, upF.Height)).Contains(pt))
                 {
-                    p.CurrentScrollRow++;
+                    table.CurrentScrollRow++;
                 }
             }
         }
