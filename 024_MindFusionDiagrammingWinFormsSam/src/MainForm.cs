@@ -1004,8 +1004,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
             if (table.CurrentScrollRow > 0)
             {
-                Image imageUp = _imageArrowUp.Image;
-                g.DrawImage(imageUp, pt.X, pt.Y);
+                g.DrawImage(_imageArrowUp.Image, pt.X, pt.Y);
             }
 
             // Scroll down image (enabled if not at the bottom scroll position)
