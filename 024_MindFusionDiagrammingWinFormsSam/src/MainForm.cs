@@ -80,7 +80,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         /// locale.
         /// </summary>
         private System.Collections.Comparer DefaultComparer = new System.Collections.Comparer(System.Globalization.CultureInfo.InvariantCulture);
-        private System.Drawing.Image[] _pureImages;
+        private Image[] _pureImages;
 
         private MindFusion.Drawing.Brush ClassBrush = new LinearGradientBrush(Color.White, Color.LightBlue, 45);
         private MindFusion.Drawing.Brush StructBrush = new LinearGradientBrush(Color.White, Color.LightPink, 45);
@@ -177,7 +177,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                 return;
             }
 
-            System.Collections.ArrayList types = new ArrayList(assembly.GetExportedTypes());
+            ArrayList types = new ArrayList(assembly.GetExportedTypes());
             types.Sort(new TypeComparer());
 
             foreach (Type type in types)
@@ -419,12 +419,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         /// </summary>
         private TreeNode AddType(TreeNode parent, Type type)
         {
-            if (type.MemberType == System.Reflection.MemberTypes.NestedType)
+            if (type.MemberType == MemberTypes.NestedType)
             {
                 // Create parent-parent types
-                Stack declaringTypes = new System.Collections.Stack();
+                Stack declaringTypes = new Stack();
                 Type outer = type;
-                while (outer.MemberType == System.Reflection.MemberTypes.NestedType)
+                while (outer.MemberType == MemberTypes.NestedType)
                 {
                     outer = outer.DeclaringType;
                     declaringTypes.Push(outer);
