@@ -545,7 +545,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 				// load photos
 				foreach (PersonDataSet.PersonRow person in personSet.Tables["Person"].Rows) {
 					if (!person.IsPhotoNull()) {
-						MindFusion.Diagramming.ShapeNode box = GetNodeByID(person.ID);
+						ShapeNode box = GetNodeByID(person.ID);
 						if (box != null) {
 							System.IO.MemoryStream ms = new System.IO.MemoryStream(person.Photo);
 							Person p = (Person)box.Tag;
@@ -558,9 +558,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			}
 		}
 
-		private MindFusion.Diagramming.ShapeNode GetNodeByID(int id)
+		private ShapeNode GetNodeByID(int id)
 		{
-			foreach (MindFusion.Diagramming.ShapeNode box in diagram.Nodes) {
+			foreach (ShapeNode box in diagram.Nodes) {
 				Person p = (Person)box.Tag;
 				if (id == p.Id)
 					return box;
@@ -623,7 +623,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			dbChartAdapter.DeleteCommand.ExecuteNonQuery();
 
 			// remove node images from the diagram
-			foreach (MindFusion.Diagramming.ShapeNode node in diagram.Nodes) {
+			foreach (ShapeNode node in diagram.Nodes) {
 				node.Image = null;
 				Person p = (Person)node.Tag;
 				p.Photo = null;
@@ -641,7 +641,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		private void dbPersonAdapter_RowUpdated(object sender, System.Data.Odbc.OdbcRowUpdatedEventArgs e)
 		{
 			if (e.StatementType == System.Data.StatementType.Insert) {
-				int newID = System.Convert.ToInt32((new System.Data.Odbc.OdbcCommand("select @@IDENTITY", dbConn)).ExecuteScalar());
+				int newID = System.Convert.ToInt32((new OdbcCommand("select @@IDENTITY", dbConn)).ExecuteScalar());
 				e.Row["ID"] = newID;
 			}
 		}
@@ -702,18 +702,18 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 		{
 			localDiagram.ClearAll();
 
-			MindFusion.Diagramming.ShapeNode copyOfPointedNode = CopyNodeLocal(pointedBox);
-			MindFusion.Diagramming.ShapeNode copyOfNeighborNode;
+			ShapeNode copyOfPointedNode = CopyNodeLocal(pointedBox);
+			ShapeNode copyOfNeighborNode;
 
 			// show outgoing neighbors and links on the local diagram
-			foreach (MindFusion.Diagramming.DiagramLink link in pointedBox.OutgoingLinks) {
-				copyOfNeighborNode = CopyNodeLocal(link.Destination as MindFusion.Diagramming.ShapeNode);
+			foreach (DiagramLink link in pointedBox.OutgoingLinks) {
+				copyOfNeighborNode = CopyNodeLocal(link.Destination as ShapeNode);
 				CopyLinkLocal(link, copyOfPointedNode, copyOfNeighborNode);
 			}
 
 			// show incomming neighbors and links on the local diagram
-			foreach (MindFusion.Diagramming.DiagramLink link in pointedBox.IncomingLinks) {
-				copyOfNeighborNode = CopyNodeLocal(link.Origin as MindFusion.Diagramming.ShapeNode);
+			foreach (DiagramLink link in pointedBox.IncomingLinks) {
+				copyOfNeighborNode = CopyNodeLocal(link.Origin as ShapeNode);
 				CopyLinkLocal(link, copyOfNeighborNode, copyOfPointedNode);
 			}
 
@@ -738,7 +738,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 
 		private void diagram_LinkCreated(object sender, LinkEventArgs e)
 		{
-			MindFusion.Diagramming.WinForms.Samples.VB.Genealogy.RelationPropsForm f = new MindFusion.Diagramming.WinForms.Samples.VB.Genealogy.RelationPropsForm();
+			RelationPropsForm f = new RelationPropsForm();
 			f.ShowDialog();
 			if (f.ParentToChild) {
 				e.Link.Pen = new MindFusion.Drawing.Pen(Color.Green, 0);
@@ -772,7 +772,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 
 		private void localDiagram_LinkCreated(object sender, LinkEventArgs e)
 		{
-			MindFusion.Diagramming.WinForms.Samples.VB.Genealogy.RelationPropsForm f = new MindFusion.Diagramming.WinForms.Samples.VB.Genealogy.RelationPropsForm();
+			RelationPropsForm f = new RelationPropsForm();
 			f.ShowDialog();
 			if (f.ParentToChild) {
 				e.Link.Pen = new MindFusion.Drawing.Pen(Color.Green, 0);
@@ -783,9 +783,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			}
 			f.Dispose();
 
-			MindFusion.Diagramming.ShapeNode destNode = diagram.FindNode(e.Link.Destination.Tag) as ShapeNode;
-			MindFusion.Diagramming.ShapeNode origNode = diagram.FindNode(e.Link.Origin.Tag) as ShapeNode;
-			MindFusion.Diagramming.DiagramLink link = diagram.Factory.CreateDiagramLink(origNode, destNode);
+			ShapeNode destNode = diagram.FindNode(e.Link.Destination.Tag) as ShapeNode;
+			ShapeNode origNode = diagram.FindNode(e.Link.Origin.Tag) as ShapeNode;
+			DiagramLink link = diagram.Factory.CreateDiagramLink(origNode, destNode);
 			link.Pen = e.Link.Pen;
 			link.HeadShape = e.Link.HeadShape;
 		}
@@ -797,7 +797,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 
 		private void localDiagram_NodeCreated(object sender, NodeEventArgs e)
 		{
-			MindFusion.Diagramming.ShapeNode newNode = diagram.Factory.CreateShapeNode(e.Node.Bounds);
+			ShapeNode newNode = diagram.Factory.CreateShapeNode(e.Node.Bounds);
 			AfterBoxCreated(newNode);
 
 			//remove from local diagram
