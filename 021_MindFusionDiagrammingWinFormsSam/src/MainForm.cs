@@ -832,12 +832,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.Genealogy
 			return copyBox;
 		}
 
-		private DiagramLink CopyLinkLocal(DiagramLink a, ShapeNode s, ShapeNode d)
+		private DiagramLink CopyLinkLocal(DiagramLink link, ShapeNode origin, ShapeNode destination)
 		{
-			DiagramLink copyLink = localDiagram.Factory.CreateDiagramLink(s, d);
-			copyLink.HeadShape = a.HeadShape;
-			copyLink.Pen = a.Pen;
-			copyLink.Brush = a.Brush;
+			DiagramLink copyLink = localDiagram.Factory.CreateDiagramLink(origin, destination);
+			copyLink.HeadShape = link.HeadShape;
+			copyLink.Pen = link.Pen;
+			copyLink.Brush = link.Brush;
 			return copyLink;
 		}
 
