@@ -80,7 +80,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         /// locale.
         /// </summary>
         private System.Collections.Comparer DefaultComparer = new System.Collections.Comparer(System.Globalization.CultureInfo.InvariantCulture);
-        private System.Drawing.Image[] _pureImages;
+        private Image[] _pureImages;
 
         private MindFusion.Drawing.Brush ClassBrush = new LinearGradientBrush(Color.White, Color.LightBlue, 45);
         private MindFusion.Drawing.Brush StructBrush = new LinearGradientBrush(Color.White, Color.LightPink, 45);
@@ -155,11 +155,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             // Tree and diagram are emptied first, so a failed load leaves both empty.
             diagram.ClearAll();
 
-            System.Reflection.Assembly tmp;
+            System.Reflection.Assembly assembly;
 
             try
             {
-                tmp = System.Reflection.Assembly.LoadFrom(assemblyFile);
+                assembly = System.Reflection.Assembly.LoadFrom(assemblyFile);
             }
             catch (Exception ex)
             {
@@ -169,7 +169,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                 return;
             }
 
-            if (tmp == null)
+            if (assembly == null)
             {
                 MessageBox.Show(this, "Failed to load assembly.",
                     "ClassDiagrammer", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -177,7 +177,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                 return;
             }
 
-            System.Collections.ArrayList types = new ArrayList(tmp.GetExportedTypes());
+            ArrayList types = new ArrayList(assembly.GetExportedTypes());
             types.Sort(new TypeComparer());
 
             foreach (Type type in types)
@@ -308,10 +308,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     // BaseType is null for interfaces, which are skipped. Only base types that
                     // have a table of their own from this assembly are found in the map; others,
                     // such as object, get no link.
-                    Type type = (tag.Tag as Type).BaseType;
-                    if (type != null)
+                    Type baseType = (tag.Tag as Type).BaseType;
+                    if (baseType != null)
                     {
-                        string key = type.Namespace + Type.Delimiter + type.Name;
+                        string key = baseType.Namespace + Type.Delimiter + baseType.Name;
 
                         TableNode baseTable = _workMap[key] as TableNode;
                         if (baseTable != null)
@@ -419,21 +419,21 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         /// </summary>
         private TreeNode AddType(TreeNode parent, Type type)
         {
-            if (type.MemberType == System.Reflection.MemberTypes.NestedType)
+            if (type.MemberType == MemberTypes.NestedType)
             {
                 // Create parent-parent types
-                Stack t = new System.Collections.Stack();
-                Type tmp = type;
-                while (tmp.MemberType == System.Reflection.MemberTypes.NestedType)
+                Stack declaringTypes = new Stack();
+                Type outer = type;
+                while (outer.MemberType == MemberTypes.NestedType)
                 {
-                    tmp = tmp.DeclaringType;
-                    t.Push(tmp);
+                    outer = outer.DeclaringType;
+                    declaringTypes.Push(outer);
                 }
 
                 TreeNode node = parent;
-                while (t.Count > 0)
+                while (declaringTypes.Count > 0)
                 {
-                    node = AddTypeNoContents(node, t.Pop() as Type);
+                    node = AddTypeNoContents(node, declaringTypes.Pop() as Type);
                 }
 
                 return AddTypeWithContents(node, type);
@@ -545,15 +545,15 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     ConstructorInfo[] ctors =
                         type.GetConstructors(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 
-                    ArrayList tmpList = new ArrayList();
+                    ArrayList members = new ArrayList();
 
-                    tmpList.AddRange(methods);
-                    tmpList.AddRange(ctors);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members.AddRange(methods);
+                    members.AddRange(ctors);
+                    members.Sort(new MemberInfoComparer());
 
                     int methodsRow = -1;
 
-                    foreach (MethodBase mi in tmpList)
+                    foreach (MethodBase mi in members)
                     {
                         if (!(mi.IsPrivate || mi.IsAssembly))
                         {
@@ -575,11 +575,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 node.Tag = mi;
                                 ret.Nodes.Add(node);
 
-                                int methodColumn = 2;
+                                int nameColumn = 2;
 
                                 if (!mi.IsStatic)
                                 {
-                                    methodColumn = 1;
+                                    nameColumn = 1;
                                 }
 
                                 // Each section header is added with the first member shown, so a
@@ -594,7 +594,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 }
                                 else
                                 {
-                                    bool needDuplicate = false;
+                                    bool isOverload = false;
 
                                     // An overload adds no row. The first row of that name in the
                                     // same column keeps a count of extra overloads in its Tag, so
@@ -603,19 +603,19 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                     // columns and get separate rows.
                                     for (int i = (methodsRow + 1); i < table.RowCount; i++)
                                     {
-                                        if (table[methodColumn, i].Text == name)
+                                        if (table[nameColumn, i].Text == name)
                                         {
                                             // Another method definition
-                                            int cnt = ((int)table[methodColumn, i].Tag) + 1;
+                                            int cnt = ((int)table[nameColumn, i].Tag) + 1;
 
-                                            table[methodColumn, i].ToolTip = name + " (+ " + cnt.ToString() + (cnt == 1 ? " overload)" : " overloads)");
-                                            table[methodColumn, i].Tag = cnt;
-                                            needDuplicate = true;
+                                            table[nameColumn, i].ToolTip = name + " (+ " + cnt.ToString() + (cnt == 1 ? " overload)" : " overloads)");
+                                            table[nameColumn, i].Tag = cnt;
+                                            isOverload = true;
                                             break;
                                         }
                                     }
 
-                                    if (needDuplicate)
+                                    if (isOverload)
                                     {
                                         continue;
                                     }
@@ -627,16 +627,16 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 {
                                     // Instance names take both name columns; static names leave
                                     // column 1 for the static icon.
-                                    table[methodColumn, newRow].ColumnSpan = 2;
+                                    table[nameColumn, newRow].ColumnSpan = 2;
                                 }
                                 table[0, newRow].Image = _pureImages[imageId];
                                 table[0, newRow].ImageAlign = ImageAlign.Center;
 
-                                table[methodColumn, newRow].Text = name;
-                                table[methodColumn, newRow].ToolTip = name;
+                                table[nameColumn, newRow].Text = name;
+                                table[nameColumn, newRow].ToolTip = name;
                                 // Starting overload count. The cast in the overload search above
                                 // relies on this being an int.
-                                table[methodColumn, newRow].Tag = 0;
+                                table[nameColumn, newRow].Tag = 0;
 
                                 if (mi.IsStatic)
                                 {
@@ -653,13 +653,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     // protected, and static if either is static.
                     PropertyInfo[] props = type.GetProperties(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
-                    tmpList.Clear();
-                    tmpList.AddRange(props);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members.Clear();
+                    members.AddRange(props);
+                    members.Sort(new MemberInfoComparer());
 
                     int propsRow = -1;
 
-                    foreach (PropertyInfo mi in tmpList)
+                    foreach (PropertyInfo mi in members)
                     {
                         MethodInfo get = mi.GetGetMethod(true);
                         MethodInfo set = mi.GetSetMethod(true);
@@ -693,11 +693,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 node.Tag = mi;
                                 ret.Nodes.Add(node);
 
-                                int methodColumn = 2;
+                                int nameColumn = 2;
 
                                 if (!IsStatic)
                                 {
-                                    methodColumn = 1;
+                                    nameColumn = 1;
                                 }
 
                                 if (propsRow == -1)
@@ -726,18 +726,18 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                 if (!IsStatic)
                                 {
-                                    table[methodColumn, newRow].ColumnSpan = 2;
+                                    table[nameColumn, newRow].ColumnSpan = 2;
                                 }
                                 table[0, newRow].Image = _pureImages[imageId];
                                 table[0, newRow].ImageAlign = ImageAlign.Center;
 
                                 // this can be set or get
 
-                                table[methodColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.PropertyType.Name + "</b></color>";
-                                table[methodColumn, newRow].ToolTip = mi.Name + " : " + mi.PropertyType.Namespace + Type.Delimiter + mi.PropertyType.Name;
+                                table[nameColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.PropertyType.Name + "</b></color>";
+                                table[nameColumn, newRow].ToolTip = mi.Name + " : " + mi.PropertyType.Namespace + Type.Delimiter + mi.PropertyType.Name;
                                 if (descr.Length > 0)
                                 {
-                                    table[methodColumn, newRow].ToolTip += "\n\n" + descr;
+                                    table[nameColumn, newRow].ToolTip += "\n\n" + descr;
                                 }
 
                                 if (IsStatic)
@@ -753,13 +753,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                     EventInfo[] events = type.GetEvents(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly);
 
-                    tmpList.Clear();
-                    tmpList.AddRange(events);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members.Clear();
+                    members.AddRange(events);
+                    members.Sort(new MemberInfoComparer());
 
                     int eventsRow = -1;
 
-                    foreach (EventInfo mi in tmpList)
+                    foreach (EventInfo mi in members)
                     {
                         MethodInfo add = mi.GetAddMethod(true);
                         MethodInfo remove = mi.GetRemoveMethod(true);
@@ -787,11 +787,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                 node.Tag = mi;
                                 ret.Nodes.Add(node);
 
-                                int methodColumn = 2;
+                                int nameColumn = 2;
 
                                 if (!isStatic)
                                 {
-                                    methodColumn = 1;
+                                    nameColumn = 1;
                                 }
 
                                 if (eventsRow == -1)
@@ -817,14 +817,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                 if (!isStatic)
                                 {
-                                    table[methodColumn, newRow].ColumnSpan = 2;
+                                    table[nameColumn, newRow].ColumnSpan = 2;
                                 }
 
                                 table[0, newRow].Image = _pureImages[ImageEvent];
                                 table[0, newRow].ImageAlign = ImageAlign.Center;
 
-                                table[methodColumn, newRow].Text = mi.Name;
-                                table[methodColumn, newRow].ToolTip = mi.Name;
+                                table[nameColumn, newRow].Text = mi.Name;
+                                table[nameColumn, newRow].ToolTip = mi.Name;
 
                                 if (isStatic)
                                 {
@@ -842,13 +842,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     {
                         FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
-                        tmpList.Clear();
-                        tmpList.AddRange(fields);
-                        tmpList.Sort(new MemberInfoComparer());
+                        members.Clear();
+                        members.AddRange(fields);
+                        members.Sort(new MemberInfoComparer());
 
                         int fieldsRow = -1;
 
-                        foreach (FieldInfo mi in tmpList)
+                        foreach (FieldInfo mi in members)
                         {
                             if (mi.IsPublic || mi.IsFamily)
                             {
@@ -860,11 +860,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                                     node.Tag = mi;
                                     ret.Nodes.Add(node);
 
-                                    int methodColumn = 2;
+                                    int nameColumn = 2;
 
                                     if (!mi.IsStatic)
                                     {
-                                        methodColumn = 1;
+                                        nameColumn = 1;
                                     }
 
                                     if (fieldsRow == -1)
@@ -880,14 +880,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
                                     if (!mi.IsStatic)
                                     {
-                                        table[methodColumn, newRow].ColumnSpan = 2;
+                                        table[nameColumn, newRow].ColumnSpan = 2;
                                     }
 
                                     table[0, newRow].Image = _pureImages[imageId];
                                     table[0, newRow].ImageAlign = ImageAlign.Center;
 
-                                    table[methodColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.FieldType.Name + "</b></color>";
-                                    table[methodColumn, newRow].ToolTip = mi.Name + " : " + mi.FieldType.Namespace + Type.Delimiter + mi.FieldType.Name;
+                                    table[nameColumn, newRow].Text = mi.Name + " : <color=#777777><b>" + mi.FieldType.Name + "</b></color>";
+                                    table[nameColumn, newRow].ToolTip = mi.Name + " : " + mi.FieldType.Namespace + Type.Delimiter + mi.FieldType.Name;
 
 
                                     if (mi.IsStatic)
@@ -903,13 +903,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
                     break;
                 case ImageEnum:
 
-                    FieldInfo[] fields2 = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                    FieldInfo[] enumFields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
-                    tmpList = new ArrayList();
-                    tmpList.AddRange(fields2);
-                    tmpList.Sort(new MemberInfoComparer());
+                    members = new ArrayList();
+                    members.AddRange(enumFields);
+                    members.Sort(new MemberInfoComparer());
 
-                    foreach (FieldInfo mi in tmpList)
+                    foreach (FieldInfo mi in members)
                     {
                         if (!(mi.IsPrivate || mi.IsAssembly || mi.IsSpecialName))
                         {
@@ -976,8 +976,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
 
         private void diagram_DrawNode(object sender, DrawNodeEventArgs e)
         {
-            TableNode p = e.Node as TableNode;
-            if (p == null)
+            TableNode table = e.Node as TableNode;
+            if (table == null)
             {
                 return;
             }
@@ -985,7 +985,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             IGraphics g = e.Graphics;
 
             // Capture type image
-            Image image = _pureImages[(p.Tag as TreeNode).ImageIndex];
+            Image image = _pureImages[(table.Tag as TreeNode).ImageIndex];
             PointF pt = new PointF(e.Bounds.X + 1.5f, e.Bounds.Y + .5f);
             // Mapping to client coordinates and back snaps the point to a whole device pixel, so
             // the icon lands on a pixel boundary at any zoom.
@@ -1002,10 +1002,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             pt = new PointF(e.Bounds.Right - upF.Width - 1.5f, e.Bounds.Y + 1);
             pt = diagramView.ClientToDoc(diagramView.DocToClient(pt));
 
-            if (p.CurrentScrollRow > 0)
+            if (table.CurrentScrollRow > 0)
             {
-                Image imageUp = _imageArrowUp.Image;
-                g.DrawImage(imageUp, pt.X, pt.Y);
+                g.DrawImage(_imageArrowUp.Image, pt.X, pt.Y);
             }
 
             // Scroll down image (enabled if not at the bottom scroll position)
@@ -1017,12 +1016,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             // Number of rows that fit below the caption, the inverse of the sizing in
             // ProcessAssembly. A 47-unit table with 5-unit rows shows (47 - 7) / 5 = 8 rows, and
             // the integer cast drops a partly visible row.
-            int localRows = (int)((p.Bounds.Height - 7) / (p.RowHeight));
+            int localRows = (int)((table.Bounds.Height - 7) / (table.RowHeight));
 
             // The down arrow appears only while rows remain below the visible window. Rows are
             // counted as GetRowCount counts them, so rows hidden under a collapsed header do not
             // keep it shown.
-            if (p.CurrentScrollRow + localRows < GetRowCount(p))
+            if (table.CurrentScrollRow + localRows < GetRowCount(table))
             {
                 g.DrawImage(down, pt.X, pt.Y);
             }
@@ -1035,13 +1034,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
         /// </summary>
         private void diagram_NodeClicked(object sender, NodeEventArgs e)
         {
-            TableNode p = e.Node as TableNode;
-            if (p == null)
+            TableNode table = e.Node as TableNode;
+            if (table == null)
             {
                 return;
             }
 
-            RectangleF bounds = p.Bounds;
+            RectangleF bounds = table.Bounds;
 
             PointF pt = e.MousePosition;
 
@@ -1054,27 +1053,27 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.ClassDiagram
             Rectangle upBounds = new Rectangle(0, 0, up.Width, up.Height);
             RectangleF upF = diagramView.ClientToDoc(upBounds);
 
-            PointF pt2 = new PointF(bounds.Right - upF.Width - 1.5f, bounds.Y + 1);
-            pt2 = diagramView.ClientToDoc(diagramView.DocToClient(pt2));
+            PointF arrowPt = new PointF(bounds.Right - upF.Width - 1.5f, bounds.Y + 1);
+            arrowPt = diagramView.ClientToDoc(diagramView.DocToClient(arrowPt));
 
-            if (p.CurrentScrollRow > 0)
+            if (table.CurrentScrollRow > 0)
             {
-                if ((new RectangleF(pt2.X, pt2.Y, upF.Width, upF.Height)).Contains(pt))
+                if ((new RectangleF(arrowPt.X, arrowPt.Y, upF.Width, upF.Height)).Contains(pt))
                 {
-                    p.CurrentScrollRow--;
+                    table.CurrentScrollRow--;
                 }
             }
 
-            pt2.Y += upF.Height + .2f;
-            pt2 = diagramView.ClientToDoc(diagramView.DocToClient(pt2));
+            arrowPt.Y += upF.Height + .2f;
+            arrowPt = diagramView.ClientToDoc(diagramView.DocToClient(arrowPt));
 
-            int localRows = (int)((bounds.Height - 7) / (p.RowHeight));
+            int localRows = (int)((bounds.Height - 7) / (table.RowHeight));
 
-            if (p.CurrentScrollRow + localRows < GetRowCount(p))
+            if (table.CurrentScrollRow + localRows < GetRowCount(table))
             {
-                if ((new RectangleF(pt2.X, pt2.Y, upF.Width, upF.Height)).Contains(pt))
+                if ((new RectangleF(arrowPt.X, arrowPt.Y, upF.Width, upF.Height)).Contains(pt))
                 {
-                    p.CurrentScrollRow++;
+                    table.CurrentScrollRow++;
                 }
             }
         }
