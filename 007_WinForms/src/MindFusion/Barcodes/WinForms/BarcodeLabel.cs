@@ -55,10 +55,7 @@ namespace MindFusion.Barcodes.WinForms
 
 			// The clear is required because Opaque suppresses background erasing; without it old
 			// pixels from a previous size or barcode would remain visible.
-			pe.Graphics.Clear
-			((
-				backColor
-			));
+			pe.Graphics.Clear(backColor);
 	
 			// The barcode is built lazily here because property setters only discard it.
 			EnsureBarcode();
