@@ -530,7 +530,7 @@ namespace MindFusion.Barcodes.WinForms
 			// The document name uses at most the first 20 characters of the content.
 			doc.DocumentName = "Barcode " + Content.Substring
 			(
-				0, System.Math.Min(20, Content.Length)
+				0, Math.Min(20, Content.Length)
 			);
 
 			if (pd.ShowDialog() == DialogResult.OK)
@@ -559,7 +559,7 @@ namespace MindFusion.Barcodes.WinForms
 			PrintDocument doc = new PrintDocument();
 			doc.DocumentName = "Preview " + Content.Substring
 			(
-				0, System.Math.Min(20, Content.Length)
+				0, Math.Min(20, Content.Length)
 			);
 
 			doc.PrintPage += new PrintPageEventHandler
