@@ -188,11 +188,11 @@ public class GoogleCalendarImporter
 
 									int i = 0;
 									while (i < parts.Length &&
-										       TryParseOrdinal(parts[i], out int ordinal, out string day2))
+										       TryParseOrdinal(parts[i], out int ordinal, out string dayCode))
 									{
 										DayOfWeekType day = DayOfWeekType.Weekday;
 
-										switch (day2)
+										switch (dayCode)
 										{
 											case "MO": day = DayOfWeekType.Monday; break;
 											case "TU": day = DayOfWeekType.Tuesday; break;
@@ -229,11 +229,11 @@ public class GoogleCalendarImporter
 
 										int i = 0;
 										while (i < parts.Length &&
-											       TryParseOrdinal(parts[i], out int ordinal, out string day2))
+											       TryParseOrdinal(parts[i], out int ordinal, out string dayCode))
 										{
 											DayOfWeekType day = DayOfWeekType.Weekday;
 
-											switch (day2)
+											switch (dayCode)
 											{
 												case "MO": day = DayOfWeekType.Monday; break;
 												case "TU": day = DayOfWeekType.Tuesday; break;
