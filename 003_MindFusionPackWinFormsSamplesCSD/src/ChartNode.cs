@@ -14,8 +14,7 @@ namespace MindFusion.Pack.WinForms.Samples.CS.DiagramComponents
 	{
 		ChartComponent chart;
 
-		public
-		ChartNode(Diagram diagram)
+		public ChartNode(Diagram diagram)
 			: base(diagram)
 		{
 			chart = new ChartComponent();

@@ -12,8 +12,7 @@ namespace MindFusion.Pack.WinForms.Samples.CS.DiagramComponents
 	{
 		private BorderComponent root;
 
-		public
-		GenericNode(Diagram diagram)
+		public GenericNode(Diagram diagram)
 			: base(diagram)
 		{
 			// Define the default component controlling its visual appearance

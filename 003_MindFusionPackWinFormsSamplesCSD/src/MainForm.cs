@@ -17,8 +17,7 @@ namespace MindFusion.Pack.WinForms.Samples.CS.DiagramComponents
 	/// </summary>
 	public partial class MainForm : Form
 	{
-		public 
-		MainForm()
+		public MainForm()
 		{
 			//
 			// Required for Windows Form Designer support
