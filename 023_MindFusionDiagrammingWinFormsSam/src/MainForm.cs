@@ -43,7 +43,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         private ToolStripMenuItem menuItem1;
 
         private DataTable dT;
-        private int counter;
+        private int lastNodeId;
         private int labelCounter;
 
         protected override void Dispose( bool disposing )
@@ -319,7 +319,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 diagram.ClearAll();
                 labelCounter = 1;
                 // Set to -1 because createNode increments before use, so the next node gets id 0.
-                counter = -1;
+                lastNodeId = -1;
             }
             
         }
@@ -342,7 +342,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 {
                     diagram.LoadFromFile(ofd.FileName);
                     // New nodes continue after the loaded nodes' ids and start numbers.
-                    counter = -1;
+                    lastNodeId = -1;
                     labelCounter = 1;
                     foreach (ShapeNode node in diagram.Nodes)
                     {
@@ -351,7 +351,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                         {
                             continue;
                         }
-                        counter = Math.Max(counter, Convert.ToInt32(tN[1]));
+                        lastNodeId = Math.Max(lastNodeId, Convert.ToInt32(tN[1]));
                         int nodeType = Convert.ToInt32(tN[0]);
                         if (nodeType == 8 || nodeType == 9)
                         {
@@ -509,7 +509,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             lsvToolbox.Items[0].Selected = true;
             view.ScrollTo(0,0);
             showInstrctionBox();
-            counter = -1;
+            lastNodeId = -1;
         }
 
         /// <summary>
@@ -556,16 +556,16 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         /// </summary>
         private void createNode(int type, float x, float y)
         {
-            counter++;
+            lastNodeId++;
             // A 16-pixel offset places the click point 16 pixels inside the 70x70 node's top-left
             // corner.
             ShapeNode node = diagram.Factory.CreateShapeNode(x-16, y-16, 70, 70);
             node.Transparent = true;
             // Nodes can only be moved, not resized.
             node.EnabledHandles = AdjustmentHandles.Move;
-            // Ids come from counter, so they are unique within a session and follow creation
+            // Ids come from lastNodeId, so they are unique within a session and follow creation
             // order.
-            node.Tag = (object)(type.ToString() + "|" + counter.ToString());
+            node.Tag = (object)(type.ToString() + "|" + lastNodeId.ToString());
             node.ImageAlign = ImageAlign.Center;
             node.TextFormat.Alignment = StringAlignment.Center;
             node.TextFormat.LineAlignment = StringAlignment.Far;

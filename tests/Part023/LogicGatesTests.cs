@@ -216,7 +216,7 @@ namespace Tests.Part023
 
             Assert.Contains("Are You Sure", TextOf(Assert.Single(dialogs)));
             Assert.Empty(Field<Diagram>(form, "diagram").Nodes);
-            Assert.Equal(-1, Field<int>(form, "counter"));
+            Assert.Equal(-1, Field<int>(form, "lastNodeId"));
         }
     }
 }
