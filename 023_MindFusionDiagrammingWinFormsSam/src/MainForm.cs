@@ -44,7 +44,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 
         private DataTable dT;
         private int lastNodeId;
-        private int labelCounter;
+        private int inputCounter;
 
         protected override void Dispose( bool disposing )
         {
@@ -317,7 +317,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 // ClearAll also removes the instruction box, so a new diagram starts with an empty
                 // canvas.
                 diagram.ClearAll();
-                labelCounter = 1;
+                inputCounter = 1;
                 // Set to -1 because createNode increments before use, so the next node gets id 0.
                 lastNodeId = -1;
             }
@@ -343,7 +343,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     diagram.LoadFromFile(ofd.FileName);
                     // New nodes continue after the loaded nodes' ids and start numbers.
                     lastNodeId = -1;
-                    labelCounter = 1;
+                    inputCounter = 1;
                     foreach (ShapeNode node in diagram.Nodes)
                     {
                         string[] tN = node.Tag.ToString().Split('|');
@@ -355,7 +355,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                         int nodeType = Convert.ToInt32(tN[0]);
                         if (nodeType == 8 || nodeType == 9)
                         {
-                            labelCounter = Math.Max(labelCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
+                            inputCounter = Math.Max(inputCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
                         }
                     }
                 }
@@ -503,7 +503,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         private void MainForm_Load(object sender, System.EventArgs e)
         {
             // Start numbering begins at 1, so the first input is labelled "1:START0".
-            labelCounter = 1;
+            inputCounter = 1;
             // AND is preselected, so the first click on the canvas creates a node without a pick
             // from the list.
             lsvToolbox.Items[0].Selected = true;
@@ -615,16 +615,16 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 
                 case 8:
                     node.Image = ilsIcons.Images[8];
-                    node.Text = labelCounter.ToString() + ":START0";
-                    // Only start nodes advance labelCounter, so inputs are numbered 1, 2, 3 in the
+                    node.Text = inputCounter.ToString() + ":START0";
+                    // Only start nodes advance inputCounter, so inputs are numbered 1, 2, 3 in the
                     // order they are placed.
-                    labelCounter++;
+                    inputCounter++;
                     break;
                 
                 case 9:
                     node.Image = ilsIcons.Images[9];
-                    node.Text = labelCounter.ToString() + ":START1";
-                    labelCounter++;
+                    node.Text = inputCounter.ToString() + ":START1";
+                    inputCounter++;
                     break;
                 
                 case 10:

@@ -172,7 +172,7 @@ namespace Tests.Part023
         public void TheTwelfthInputKeepsItsWholeNumber()
         {
             MainForm form = Start();
-            SetField(form, "labelCounter", 12);
+            SetField(form, "inputCounter", 12);
             ShapeNode start = Place(form, START0, 50, 50);
             ShapeNode not = Place(form, NOT, 200, 50), end = Place(form, TERMINATOR, 350, 50);
             Link(form, start, not);
