@@ -346,13 +346,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     inputCounter = 1;
                     foreach (ShapeNode node in diagram.Nodes)
                     {
-                        string[] tN = node.Tag.ToString().Split('|');
-                        if (tN.Length < 2)
+                        string[] typeNID = node.Tag.ToString().Split('|');
+                        if (typeNID.Length < 2)
                         {
                             continue;
                         }
-                        lastNodeId = Math.Max(lastNodeId, Convert.ToInt32(tN[1]));
-                        int nodeType = Convert.ToInt32(tN[0]);
+                        lastNodeId = Math.Max(lastNodeId, Convert.ToInt32(typeNID[1]));
+                        int nodeType = Convert.ToInt32(typeNID[0]);
                         if (nodeType == 8 || nodeType == 9)
                         {
                             inputCounter = Math.Max(inputCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
@@ -521,12 +521,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             {
                 foreach (ShapeNode node in diagram.Nodes)                                                
                 {
-                    string[] tN = ((DiagramItem)node).Tag.ToString().Split('|');
-                    if (tN.Length == 0)
+                    string[] typeNID = ((DiagramItem)node).Tag.ToString().Split('|');
+                    if (typeNID.Length == 0)
                     {
                         continue;
                     }
-                    if(Convert.ToInt32(tN[0]) == type)
+                    if(Convert.ToInt32(typeNID[0]) == type)
                     {
                     return false;
                     }
@@ -683,15 +683,15 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 return;
             }
 
-            string[] tN = ((DiagramItem)node).Tag.ToString().Split('|');
-            if(tN.Length == 0)
+            string[] typeNID = ((DiagramItem)node).Tag.ToString().Split('|');
+            if(typeNID.Length == 0)
             {
                 return;
             }
 
             // The path chosen here becomes the node text, which mitGenerateTruthTable loads as the
             // sub-circuit.
-            if(Convert.ToInt32(tN[0]) == 7)
+            if(Convert.ToInt32(typeNID[0]) == 7)
             {
                 if(ofd.ShowDialog() == DialogResult.OK)
                 {
