@@ -406,7 +406,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     {
                         // Only links 0 and 1 are read; any other count sets no source columns
                         // here.
-                        string[] source = ((DiagramItem)inLinks[0].Origin).Tag.ToString().Split('|');
+                        string[] source = inLinks[0].Origin.Tag.ToString().Split('|');
                         dr["FirstSourceID"] = source[1];
                         dr["SecondSourceID"] = -15;
                         dr["FirstSourceType"] = source[0];
@@ -415,8 +415,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     else if (inLinks.Count == 2)
                     {
                         // First and second source follow the order of IncomingLinks.
-                        string[] source1 = ((DiagramItem)inLinks[0].Origin).Tag.ToString().Split('|');
-                        string[] source2 = ((DiagramItem)inLinks[1].Origin).Tag.ToString().Split('|');
+                        string[] source1 = inLinks[0].Origin.Tag.ToString().Split('|');
+                        string[] source2 = inLinks[1].Origin.Tag.ToString().Split('|');
                         dr["FirstSourceID"] = source1[1];
                         dr["SecondSourceID"] = source2[1];
                         dr["FirstSourceType"] = source1[0];
@@ -431,7 +431,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     }
                     else if (outLinks.Count == 1)
                     {
-                        string[] destination = ((DiagramItem)outLinks[0].Destination).Tag.ToString().Split('|');
+                        string[] destination = outLinks[0].Destination.Tag.ToString().Split('|');
                         dr["DestinationID"] = destination[1];
                         dr["DestinationType"] = destination[0];
                     }
@@ -521,7 +521,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             {
                 foreach (ShapeNode node in diagram.Nodes)                                                
                 {
-                    string[] typeNID = ((DiagramItem)node).Tag.ToString().Split('|');
+                    string[] typeNID = node.Tag.ToString().Split('|');
                     if (typeNID.Length == 0)
                     {
                         continue;
@@ -565,11 +565,11 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             node.EnabledHandles = AdjustmentHandles.Move;
             // Ids come from lastNodeId, so they are unique within a session and follow creation
             // order.
-            node.Tag = (object)(type.ToString() + "|" + lastNodeId.ToString());
+            node.Tag = type.ToString() + "|" + lastNodeId.ToString();
             node.ImageAlign = ImageAlign.Center;
             node.TextFormat.Alignment = StringAlignment.Center;
             node.TextFormat.LineAlignment = StringAlignment.Far;
-            ((DiagramNode)node).AnchorPattern = clsBLL.CreatePattern(type);
+            node.AnchorPattern = clsBLL.CreatePattern(type);
 
             switch (type)
             {
@@ -639,7 +639,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 
         private void diagram_Clicked(object sender, MindFusion.Diagramming.DiagramEventArgs e)
         {
-            if((int)e.MouseButton == (int)MouseButtons.Left)  // Left Mouse Click
+            if(e.MouseButton == MouseButtons.Left)  // Left Mouse Click
             {
                 if(lsvToolbox.SelectedItems.Count == 0)
                 {
@@ -683,7 +683,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 return;
             }
 
-            string[] typeNID = ((DiagramItem)node).Tag.ToString().Split('|');
+            string[] typeNID = node.Tag.ToString().Split('|');
             if(typeNID.Length == 0)
             {
                 return;
@@ -695,7 +695,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             {
                 if(ofd.ShowDialog() == DialogResult.OK)
                 {
-                    ((DiagramItem)node).Text = ofd.FileName;
+                    node.Text = ofd.FileName;
                 }
             }
             
