@@ -377,7 +377,6 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         /// </summary>
         private void mitGenerateTruthTable_Click(object sender, System.EventArgs e)
         {
-            dT = null;
             dT = clsBLL.BuildTransactionTable(); // build transaction table
 
             foreach (ShapeNode node in diagram.Nodes)                                                   // go through all the nodes of the diagram
@@ -466,8 +465,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             // of the handler.
                             return;
                         }
-                        int circuitResult = clsBLL.circuitCalculator(ref circuits);
-                        dr["OutputResult"] = circuitResult;
+                        dr["OutputResult"] = clsBLL.circuitCalculator(ref circuits);
                     }
 
                     dT.Rows.Add(dr);                                                                        // add row to transaction table
@@ -486,8 +484,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             ResultForm rForm = new ResultForm();
             rForm.SetResult(result.ToString());
             
-            DataTable tempData = null;
-            tempData = clsBLL.BuildTruthTable();                                                            // Reset all values and building truth table
+            DataTable tempData = clsBLL.BuildTruthTable();                                                  // Reset all values and building truth table
             
             // The truth table comes after the result is computed, using the same dT.
             int inputsCount = clsBLL.TruthTablePrepare(ref dT, ref tempData);
