@@ -484,14 +484,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             ResultForm rForm = new ResultForm();
             rForm.SetResult(result.ToString());
             
-            DataTable tempData = clsBLL.BuildTruthTable();                                                  // Reset all values and building truth table
+            DataTable truthTable = clsBLL.BuildTruthTable();                                                // Reset all values and building truth table
             
             // The truth table comes after the result is computed, using the same dT.
-            int inputsCount = clsBLL.TruthTablePrepare(ref dT, ref tempData);
+            int inputsCount = clsBLL.TruthTablePrepare(ref dT, ref truthTable);
 
 			rForm.tt = clsBLL.GeneratedTruthTable;
 			rForm.SetData(rForm.tt);                                                                        // truth table 
-            rForm.dT = tempData;                                                                            // Set the data table
+            rForm.dT = truthTable;                                                                          // Set the data table
             rForm.inputsCount = inputsCount;                                                                // Set input count
             rForm.ShowDialog();
             rForm.Dispose();
