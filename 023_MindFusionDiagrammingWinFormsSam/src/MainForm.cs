@@ -396,10 +396,10 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     if (inLinks.Count == 0)                                                             
                     {
                         // -15 goes in every source column when the node has no incoming link.
-                        dr["FirstSourceID"] = -15;;
-                        dr["SecondSourceID"] = -15;
-                        dr["FirstSourceType"] = -15;
-                        dr["SecondSourceType"] = -15;
+                        dr["FirstSourceID"] = clsBLL.None;;
+                        dr["SecondSourceID"] = clsBLL.None;
+                        dr["FirstSourceType"] = clsBLL.None;
+                        dr["SecondSourceType"] = clsBLL.None;
                     }
                     else if (inLinks.Count == 1)
                     {
@@ -407,9 +407,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                         // here.
                         string[] source = inLinks[0].Origin.Tag.ToString().Split('|');
                         dr["FirstSourceID"] = source[1];
-                        dr["SecondSourceID"] = -15;
+                        dr["SecondSourceID"] = clsBLL.None;
                         dr["FirstSourceType"] = source[0];
-                        dr["SecondSourceType"] = -15;
+                        dr["SecondSourceType"] = clsBLL.None;
                     }
                     else if (inLinks.Count == 2)
                     {
@@ -425,8 +425,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     // Only the first outgoing link is recorded, and -15 marks a node with none.
                     if (outLinks.Count == 0)
                     {
-                        dr["DestinationID"] = -15;
-                        dr["DestinationType"] = -15;
+                        dr["DestinationID"] = clsBLL.None;
+                        dr["DestinationType"] = clsBLL.None;
                     }
                     else if (outLinks.Count == 1)
                     {
@@ -439,9 +439,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     dr["CurrentType"] = typeNID[0];                                                         // set CurrentType
                     // Result and inputs start at -15; a circuit node overwrites OutputResult
                     // below.
-                    dr["OutputResult"] = -15;                                                               // set OutputResult
-                    dr["FirstInput"] = -15;                                                                 // set FirstInput
-                    dr["SecondInput"] = -15;                                                                // set SecondInput
+                    dr["OutputResult"] = clsBLL.None;                                                       // set OutputResult
+                    dr["FirstInput"] = clsBLL.None;                                                         // set FirstInput
+                    dr["SecondInput"] = clsBLL.None;                                                        // set SecondInput
                     dr["BoxText"] = node.Text;
                     int nodeType = Convert.ToInt32(typeNID[0]);
                     if (nodeType == 8 || nodeType == 9)                                                     // set the existance of starters
