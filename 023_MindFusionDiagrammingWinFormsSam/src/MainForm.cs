@@ -361,7 +361,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 }
                 catch(Exception ex)
                 {
-                    System.Windows.Forms.MessageBox.Show(ex.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -396,7 +396,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     if (inLinks.Count == 0)                                                             
                     {
                         // -15 goes in every source column when the node has no incoming link.
-                        dr["FirstSourceID"] = clsBLL.None;;
+                        dr["FirstSourceID"] = clsBLL.None;
                         dr["SecondSourceID"] = clsBLL.None;
                         dr["FirstSourceType"] = clsBLL.None;
                         dr["SecondSourceType"] = clsBLL.None;
