@@ -194,9 +194,9 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 			if (type == null)
 				return;
 
-			object obj = Activator.CreateInstance(type);
-			((Form)obj).ShowDialog(this);
-			((Form)obj).Dispose();
+			object aboutForm = Activator.CreateInstance(type);
+			((Form)aboutForm).ShowDialog(this);
+			((Form)aboutForm).Dispose();
 		}
 
 		private void OnExit(object sender, EventArgs e)
