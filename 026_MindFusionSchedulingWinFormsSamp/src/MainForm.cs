@@ -58,7 +58,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 			//
 			InitializeComponent();
 
-			_appPath = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+			_appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
 
 			_lbInfo.DocumentText = Resources.Info;
 			_lbInfo.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(OnDocumentCompleted);
@@ -253,7 +253,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 			// check if the data being dragged is a Calendar item type
 			if (e.Data.GetDataPresent(typeof(CalendarDragData)))
 			{
-				System.Drawing.Point cp = _schedule.PointToClient(new Point(e.X, e.Y));
+				Point cp = _schedule.PointToClient(new Point(e.X, e.Y));
 				if (this._rbMethod1.Checked)
 				{
 					// get exact coordinates of the drop location
