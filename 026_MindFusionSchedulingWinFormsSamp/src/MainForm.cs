@@ -394,8 +394,8 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 					// the cell just below the pointed one. The pointed cell gets the top half of
 					// the outline and the time label, and the next cell gets the bottom half and
 					// the image, so two cells read as one highlight.
-					DateTime realStart = startTime - cellTime;
-					DateTime realEnd = endTime - cellTime;
+					DateTime previousStart = startTime - cellTime;
+					DateTime previousEnd = endTime - cellTime;
 
 					Rectangle r = e.Bounds;
 					// Shrinking by one pixel keeps lines drawn at Right and Bottom inside the cell
@@ -418,7 +418,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 						e.Graphics.DrawString(text, this.Font, System.Drawing.Brushes.Black, r.Left + 2, r.Top + 2);
 					}
 
-					if (realStart <= _pointedDate && _pointedDate < realEnd)
+					if (previousStart <= _pointedDate && _pointedDate < previousEnd)
 					{
 						e.Graphics.FillRectangle(System.Drawing.Brushes.LightSteelBlue, r);
 						r.Height -= 1;
