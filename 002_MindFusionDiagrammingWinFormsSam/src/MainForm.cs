@@ -72,7 +72,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 							new LineTemplate(80f, 20f, 0f, 20f),
 							new LineTemplate(0f, 20f, 0f, 100f)
 					},
-				System.Drawing.Drawing2D.FillMode.Winding, "SequenceObject");
+				FillMode.Winding, "SequenceObject");
 
 			// Create Sequence Message shape that will be displayed in rubberband toolbox
 			Shape seqMessage = new Shape(
@@ -123,8 +123,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 
 				// Set visual style
 				sn.Brush = new LinearGradientBrush(
-					System.Drawing.Color.White,
-					System.Drawing.Color.FromArgb(102, 154, 204),
+					Color.White,
+					Color.FromArgb(102, 154, 204),
 					90.0f);
 
 				// Add them to the list and to the diagram
@@ -139,7 +139,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 				// 20-unit gap between the 24-wide boxes. Keep this formula the same as the one in
 				// diagram1_NodeCreated.
 				NodeColection[i].Bounds =
-					new System.Drawing.RectangleF(44 * i + 10, 10, 24, 24);
+					new RectangleF(44 * i + 10, 10, 24, 24);
 			}
 		}
 
@@ -164,8 +164,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 				node.EnabledHandles = AdjustmentHandles.None;
 				// Set visual style
 				node.Brush = new LinearGradientBrush(
-					System.Drawing.Color.White,
-					System.Drawing.Color.FromArgb(102, 154, 204),
+					Color.White,
+					Color.FromArgb(102, 154, 204),
 					90.0f);
 				// Add it to the node list
 				NodeColection.Add(node);
@@ -178,7 +178,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.SequenceDiagram
 				// Every drop re-applies the slot layout, so a newly added object lands at the end
 				// of the row.
 				NodeColection[i].Bounds =
-					new System.Drawing.RectangleF(44 * i + 10, 10, 24, 24);
+					new RectangleF(44 * i + 10, 10, 24, 24);
 			}
 
 			// When UML SequenceMessage is dropped
