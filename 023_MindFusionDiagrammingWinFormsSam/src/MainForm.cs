@@ -43,8 +43,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         private ToolStripMenuItem menuItem1;
 
         private DataTable dT;
-        private int counter;
-        private int labelCounter;
+        private int lastNodeId;
+        private int inputCounter;
 
         protected override void Dispose( bool disposing )
         {
@@ -317,9 +317,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 // ClearAll also removes the instruction box, so a new diagram starts with an empty
                 // canvas.
                 diagram.ClearAll();
-                labelCounter = 1;
+                inputCounter = 1;
                 // Set to -1 because createNode increments before use, so the next node gets id 0.
-                counter = -1;
+                lastNodeId = -1;
             }
             
         }
@@ -342,26 +342,26 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 {
                     diagram.LoadFromFile(ofd.FileName);
                     // New nodes continue after the loaded nodes' ids and start numbers.
-                    counter = -1;
-                    labelCounter = 1;
+                    lastNodeId = -1;
+                    inputCounter = 1;
                     foreach (ShapeNode node in diagram.Nodes)
                     {
-                        string[] tN = node.Tag.ToString().Split('|');
-                        if (tN.Length < 2)
+                        string[] typeNID = node.Tag.ToString().Split('|');
+                        if (typeNID.Length < 2)
                         {
                             continue;
                         }
-                        counter = Math.Max(counter, Convert.ToInt32(tN[1]));
-                        int nodeType = Convert.ToInt32(tN[0]);
+                        lastNodeId = Math.Max(lastNodeId, Convert.ToInt32(typeNID[1]));
+                        int nodeType = Convert.ToInt32(typeNID[0]);
                         if (nodeType == 8 || nodeType == 9)
                         {
-                            labelCounter = Math.Max(labelCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
+                            inputCounter = Math.Max(inputCounter, Convert.ToInt32(node.Text.Substring(0, node.Text.IndexOf(':'))) + 1);
                         }
                     }
                 }
                 catch(Exception ex)
                 {
-                    System.Windows.Forms.MessageBox.Show(ex.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -377,7 +377,6 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         /// </summary>
         private void mitGenerateTruthTable_Click(object sender, System.EventArgs e)
         {
-            dT = null;
             dT = clsBLL.BuildTransactionTable(); // build transaction table
 
             foreach (ShapeNode node in diagram.Nodes)                                                   // go through all the nodes of the diagram
@@ -397,26 +396,26 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     if (inLinks.Count == 0)                                                             
                     {
                         // -15 goes in every source column when the node has no incoming link.
-                        dr["FirstSourceID"] = -15;;
-                        dr["SecondSourceID"] = -15;
-                        dr["FirstSourceType"] = -15;
-                        dr["SecondSourceType"] = -15;
+                        dr["FirstSourceID"] = clsBLL.None;
+                        dr["SecondSourceID"] = clsBLL.None;
+                        dr["FirstSourceType"] = clsBLL.None;
+                        dr["SecondSourceType"] = clsBLL.None;
                     }
                     else if (inLinks.Count == 1)
                     {
                         // Only links 0 and 1 are read; any other count sets no source columns
                         // here.
-                        string[] source = ((DiagramItem)inLinks[0].Origin).Tag.ToString().Split('|');
+                        string[] source = inLinks[0].Origin.Tag.ToString().Split('|');
                         dr["FirstSourceID"] = source[1];
-                        dr["SecondSourceID"] = -15;
+                        dr["SecondSourceID"] = clsBLL.None;
                         dr["FirstSourceType"] = source[0];
-                        dr["SecondSourceType"] = -15;
+                        dr["SecondSourceType"] = clsBLL.None;
                     }
                     else if (inLinks.Count == 2)
                     {
                         // First and second source follow the order of IncomingLinks.
-                        string[] source1 = ((DiagramItem)inLinks[0].Origin).Tag.ToString().Split('|');
-                        string[] source2 = ((DiagramItem)inLinks[1].Origin).Tag.ToString().Split('|');
+                        string[] source1 = inLinks[0].Origin.Tag.ToString().Split('|');
+                        string[] source2 = inLinks[1].Origin.Tag.ToString().Split('|');
                         dr["FirstSourceID"] = source1[1];
                         dr["SecondSourceID"] = source2[1];
                         dr["FirstSourceType"] = source1[0];
@@ -426,12 +425,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     // Only the first outgoing link is recorded, and -15 marks a node with none.
                     if (outLinks.Count == 0)
                     {
-                        dr["DestinationID"] = -15;
-                        dr["DestinationType"] = -15;
+                        dr["DestinationID"] = clsBLL.None;
+                        dr["DestinationType"] = clsBLL.None;
                     }
                     else if (outLinks.Count == 1)
                     {
-                        string[] destination = ((DiagramItem)outLinks[0].Destination).Tag.ToString().Split('|');
+                        string[] destination = outLinks[0].Destination.Tag.ToString().Split('|');
                         dr["DestinationID"] = destination[1];
                         dr["DestinationType"] = destination[0];
                     }
@@ -440,9 +439,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                     dr["CurrentType"] = typeNID[0];                                                         // set CurrentType
                     // Result and inputs start at -15; a circuit node overwrites OutputResult
                     // below.
-                    dr["OutputResult"] = -15;                                                               // set OutputResult
-                    dr["FirstInput"] = -15;                                                                 // set FirstInput
-                    dr["SecondInput"] = -15;                                                                // set SecondInput
+                    dr["OutputResult"] = clsBLL.None;                                                       // set OutputResult
+                    dr["FirstInput"] = clsBLL.None;                                                         // set FirstInput
+                    dr["SecondInput"] = clsBLL.None;                                                        // set SecondInput
                     dr["BoxText"] = node.Text;
                     int nodeType = Convert.ToInt32(typeNID[0]);
                     if (nodeType == 8 || nodeType == 9)                                                     // set the existance of starters
@@ -466,8 +465,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                             // of the handler.
                             return;
                         }
-                        int circuitResult = clsBLL.circuitCalculator(ref circuits);
-                        dr["OutputResult"] = circuitResult;
+                        dr["OutputResult"] = clsBLL.circuitCalculator(ref circuits);
                     }
 
                     dT.Rows.Add(dr);                                                                        // add row to transaction table
@@ -486,15 +484,14 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             ResultForm rForm = new ResultForm();
             rForm.SetResult(result.ToString());
             
-            DataTable tempData = null;
-            tempData = clsBLL.BuildTruthTable();                                                            // Reset all values and building truth table
+            DataTable truthTable = clsBLL.BuildTruthTable();                                                // Reset all values and building truth table
             
             // The truth table comes after the result is computed, using the same dT.
-            int inputsCount = clsBLL.TruthTablePrepare(ref dT, ref tempData);
+            int inputsCount = clsBLL.TruthTablePrepare(ref dT, ref truthTable);
 
 			rForm.tt = clsBLL.GeneratedTruthTable;
 			rForm.SetData(rForm.tt);                                                                        // truth table 
-            rForm.dT = tempData;                                                                            // Set the data table
+            rForm.dT = truthTable;                                                                          // Set the data table
             rForm.inputsCount = inputsCount;                                                                // Set input count
             rForm.ShowDialog();
             rForm.Dispose();
@@ -503,13 +500,13 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         private void MainForm_Load(object sender, System.EventArgs e)
         {
             // Start numbering begins at 1, so the first input is labelled "1:START0".
-            labelCounter = 1;
+            inputCounter = 1;
             // AND is preselected, so the first click on the canvas creates a node without a pick
             // from the list.
             lsvToolbox.Items[0].Selected = true;
             view.ScrollTo(0,0);
             showInstrctionBox();
-            counter = -1;
+            lastNodeId = -1;
         }
 
         /// <summary>
@@ -521,12 +518,12 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
             {
                 foreach (ShapeNode node in diagram.Nodes)                                                
                 {
-                    string[] tN = ((DiagramItem)node).Tag.ToString().Split('|');
-                    if (tN.Length == 0)
+                    string[] typeNID = node.Tag.ToString().Split('|');
+                    if (typeNID.Length == 0)
                     {
                         continue;
                     }
-                    if(Convert.ToInt32(tN[0]) == type)
+                    if(Convert.ToInt32(typeNID[0]) == type)
                     {
                     return false;
                     }
@@ -556,20 +553,20 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
         /// </summary>
         private void createNode(int type, float x, float y)
         {
-            counter++;
+            lastNodeId++;
             // A 16-pixel offset places the click point 16 pixels inside the 70x70 node's top-left
             // corner.
             ShapeNode node = diagram.Factory.CreateShapeNode(x-16, y-16, 70, 70);
             node.Transparent = true;
             // Nodes can only be moved, not resized.
             node.EnabledHandles = AdjustmentHandles.Move;
-            // Ids come from counter, so they are unique within a session and follow creation
+            // Ids come from lastNodeId, so they are unique within a session and follow creation
             // order.
-            node.Tag = (object)(type.ToString() + "|" + counter.ToString());
+            node.Tag = type.ToString() + "|" + lastNodeId.ToString();
             node.ImageAlign = ImageAlign.Center;
             node.TextFormat.Alignment = StringAlignment.Center;
             node.TextFormat.LineAlignment = StringAlignment.Far;
-            ((DiagramNode)node).AnchorPattern = clsBLL.CreatePattern(type);
+            node.AnchorPattern = clsBLL.CreatePattern(type);
 
             switch (type)
             {
@@ -615,16 +612,16 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 
                 case 8:
                     node.Image = ilsIcons.Images[8];
-                    node.Text = labelCounter.ToString() + ":START0";
-                    // Only start nodes advance labelCounter, so inputs are numbered 1, 2, 3 in the
+                    node.Text = inputCounter.ToString() + ":START0";
+                    // Only start nodes advance inputCounter, so inputs are numbered 1, 2, 3 in the
                     // order they are placed.
-                    labelCounter++;
+                    inputCounter++;
                     break;
                 
                 case 9:
                     node.Image = ilsIcons.Images[9];
-                    node.Text = labelCounter.ToString() + ":START1";
-                    labelCounter++;
+                    node.Text = inputCounter.ToString() + ":START1";
+                    inputCounter++;
                     break;
                 
                 case 10:
@@ -639,7 +636,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
 
         private void diagram_Clicked(object sender, MindFusion.Diagramming.DiagramEventArgs e)
         {
-            if((int)e.MouseButton == (int)MouseButtons.Left)  // Left Mouse Click
+            if(e.MouseButton == MouseButtons.Left)  // Left Mouse Click
             {
                 if(lsvToolbox.SelectedItems.Count == 0)
                 {
@@ -683,19 +680,19 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.LogicGates
                 return;
             }
 
-            string[] tN = ((DiagramItem)node).Tag.ToString().Split('|');
-            if(tN.Length == 0)
+            string[] typeNID = node.Tag.ToString().Split('|');
+            if(typeNID.Length == 0)
             {
                 return;
             }
 
             // The path chosen here becomes the node text, which mitGenerateTruthTable loads as the
             // sub-circuit.
-            if(Convert.ToInt32(tN[0]) == 7)
+            if(Convert.ToInt32(typeNID[0]) == 7)
             {
                 if(ofd.ShowDialog() == DialogResult.OK)
                 {
-                    ((DiagramItem)node).Text = ofd.FileName;
+                    node.Text = ofd.FileName;
                 }
             }
             

@@ -58,7 +58,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 			//
 			InitializeComponent();
 
-			_appPath = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+			_appPath = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
 
 			_lbInfo.DocumentText = Resources.Info;
 			_lbInfo.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(OnDocumentCompleted);
@@ -194,9 +194,9 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 			if (type == null)
 				return;
 
-			object obj = Activator.CreateInstance(type);
-			((Form)obj).ShowDialog(this);
-			((Form)obj).Dispose();
+			object aboutForm = Activator.CreateInstance(type);
+			((Form)aboutForm).ShowDialog(this);
+			((Form)aboutForm).Dispose();
 		}
 
 		private void OnExit(object sender, EventArgs e)
@@ -253,7 +253,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 			// check if the data being dragged is a Calendar item type
 			if (e.Data.GetDataPresent(typeof(CalendarDragData)))
 			{
-				System.Drawing.Point cp = _schedule.PointToClient(new Point(e.X, e.Y));
+				Point cp = _schedule.PointToClient(new Point(e.X, e.Y));
 				if (this._rbMethod1.Checked)
 				{
 					// get exact coordinates of the drop location
@@ -394,8 +394,8 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 					// the cell just below the pointed one. The pointed cell gets the top half of
 					// the outline and the time label, and the next cell gets the bottom half and
 					// the image, so two cells read as one highlight.
-					DateTime realStart = startTime - cellTime;
-					DateTime realEnd = endTime - cellTime;
+					DateTime previousStart = startTime - cellTime;
+					DateTime previousEnd = endTime - cellTime;
 
 					Rectangle r = e.Bounds;
 					// Shrinking by one pixel keeps lines drawn at Right and Bottom inside the cell
@@ -418,7 +418,7 @@ namespace MindFusion.Scheduling.WinForms.Samples.CS.DragDrop
 						e.Graphics.DrawString(text, this.Font, System.Drawing.Brushes.Black, r.Left + 2, r.Top + 2);
 					}
 
-					if (realStart <= _pointedDate && _pointedDate < realEnd)
+					if (previousStart <= _pointedDate && _pointedDate < previousEnd)
 					{
 						e.Graphics.FillRectangle(System.Drawing.Brushes.LightSteelBlue, r);
 						r.Height -= 1;

@@ -172,7 +172,7 @@ namespace Tests.Part023
         public void TheTwelfthInputKeepsItsWholeNumber()
         {
             MainForm form = Start();
-            SetField(form, "labelCounter", 12);
+            SetField(form, "inputCounter", 12);
             ShapeNode start = Place(form, START0, 50, 50);
             ShapeNode not = Place(form, NOT, 200, 50), end = Place(form, TERMINATOR, 350, 50);
             Link(form, start, not);
@@ -216,7 +216,7 @@ namespace Tests.Part023
 
             Assert.Contains("Are You Sure", TextOf(Assert.Single(dialogs)));
             Assert.Empty(Field<Diagram>(form, "diagram").Nodes);
-            Assert.Equal(-1, Field<int>(form, "counter"));
+            Assert.Equal(-1, Field<int>(form, "lastNodeId"));
         }
     }
 }
