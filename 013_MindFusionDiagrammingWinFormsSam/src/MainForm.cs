@@ -521,7 +521,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.CopyPaste {
         }
 
         private void btnPaste_Click(object sender, System.EventArgs e) {
-            this.diagramView.PasteFromClipboard(((float)(this.pasteDX)), ((float)(this.pasteDY)), true);
+            this.diagramView.PasteFromClipboard(this.pasteDX, this.pasteDY, true);
             // Each paste moves the next one 10 further: after a copy they land at 10, 20, 30.
             // checked makes an overflow throw OverflowException instead of wrapping.
             this.pasteDX = checked(this.pasteDX + 10);
@@ -576,7 +576,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.CopyPaste {
                 // Removing from the highest index down keeps the indexes still in removelist
                 // pointing at the same entries.
                 for (int i = (removelist.Count - 1); (i >= 0); i = (i + -1)) {
-                    int j = ((int)(Conversions.ToInteger(removelist[i])));
+                    int j = Conversions.ToInteger(removelist[i]);
                     this.clipboard.RemoveAt(j);
                 }
             }
