@@ -576,8 +576,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.CopyPaste {
                 // Removing from the highest index down keeps the indexes still in removelist
                 // pointing at the same entries.
                 for (int i = (removelist.Count - 1); (i >= 0); i = (i + -1)) {
-                    int j = Conversions.ToInteger(removelist[i]);
-                    this.clipboard.RemoveAt(j);
+                    this.clipboard.RemoveAt(Conversions.ToInteger(removelist[i]));
                 }
             }
         }
@@ -671,8 +670,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.VB.CopyPaste {
                 }
                 catch (System.IO.FileLoadException ex) {
                     ProjectData.SetProjectError(ex);
-                    System.IO.FileLoadException fce = ex;
-                    System.Windows.Forms.MessageBox.Show(fce.Message);
+                    System.Windows.Forms.MessageBox.Show(ex.Message);
                     ProjectData.ClearProjectError();
                 }
             }
