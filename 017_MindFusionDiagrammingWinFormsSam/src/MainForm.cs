@@ -125,8 +125,8 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.DecisionLayout
 			lastLevel.Enqueue(new ArrayList(new ShapeNode[] {first}));
 			// The seed is 0..999, so at most 1000 distinct charts.
 			Random rnd = new Random(DateTime.Now.Millisecond);
-			int minNodes = 0;
-			int maxNodes = 10;
+			int level = 0;
+			int maxLevel = 10;
 		
 			while(lastLevel.Count > 0)
 			{
@@ -145,16 +145,16 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.DecisionLayout
 					string[] linkText = isDecision ? new string[] {"YES", "NO"} : new string[] {""};
 					for(int j = 0; j < linkCount; j++)
 					{
-						// rnd.Next(10) gives 0..9, so a link makes a new node with probability (9
-						// - minNodes)/10: 9/10 on the START level, 4/10 at level 5, none from
+						// rnd.Next(10) gives 0..9, so a link makes a new node with probability
+						// (9 - level)/10: 9/10 on the START level, 4/10 at level 5, none from
 						// level 9 on.
-						bool branch = (rnd.Next(10) > minNodes);
+						bool branch = (rnd.Next(10) > level);
 						// The last node of a level always makes at least one new node if none has
-						// yet, so every level before maxNodes passes a node down.
+						// yet, so every level before maxLevel passes a node down.
 						if(!branchCreated && i == thisLevel.Count-1)
 							branch = true;
 						// At level 10 no new nodes are made, so all links of that level go to END.
-						if(minNodes == maxNodes)
+						if(level == maxLevel)
 							branch = false;
 
 						DiagramLink link;
@@ -185,7 +185,7 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.DecisionLayout
 						}
 						else
 						{
-							if(minNodes == maxNodes || lastLevel.Count == 0)
+							if(level == maxLevel || lastLevel.Count == 0)
 							{
 								link = f.CreateDiagramLink(node, last);
 							}
@@ -204,9 +204,9 @@ namespace MindFusion.Diagramming.WinForms.Samples.CS.DecisionLayout
 				}
 				if(currentLevel.Count > 0)
 					lastLevel.Enqueue(currentLevel);
-				// minNodes counts levels, not nodes; with 146 and 148 the loop always runs 11
-				// times, START plus 10 generated levels.
-				minNodes++;
+				// With the two checks above the loop always runs 11 times, START plus 10
+				// generated levels.
+				level++;
 			}
 
 			Arrange();
